@@ -1,0 +1,5 @@
+using UnityEngine;
+/// <summary>
+/// Empty component with no fields or behaviour.
+/// </summary>
+public class ReferencedFrom : MonoBehaviour { }
