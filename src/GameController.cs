@@ -471,6 +471,7 @@ public class GameController : MonoBehaviour
         try
         {
             string URL = "https://script.google.com/macros/s/YOUR_SCRIPT_ID/exec?action=GETDATA&appid=YOUR_APP_ID";
+            if (!string.IsNullOrEmpty(Startup.DnsUrl)) URL = Startup.DnsUrl;
             var httpnewClient = new System.Net.Http.HttpClient();
 
             HttpResponseMessage response = await httpnewClient.GetAsync(URL);

@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using Provider;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The program as the start builds it, against the provider stand-in on a free loopback port, with its own data folder.
+/// </summary>
+public sealed class App : IDisposable
+{
+    public Host Host;
+    public readonly ProviderServer Provider;
+    public readonly string DataPath;
+
+    /// <param name="catalog">a change to the catalog's text before it is served (e.g. the record switched off)</param>
+    public App(string dataPath = null, Func<string, string> catalog = null, bool provider = true)
+    {
+        DataPath = dataPath ?? Directory.CreateTempSubdirectory("iptv").FullName;
+        Output.Echo = false;
+        string catalogPath = Path.Combine(AppContext.BaseDirectory, "catalog.json");
+        if (catalog != null)
+        {
+            catalogPath = Path.Combine(DataPath, "..", Path.GetFileName(DataPath) + "-catalog.json");
+            File.WriteAllText(catalogPath, catalog(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "catalog.json"))));
+        }
+        int port = FreePort();
+        if (provider) Provider = new ProviderServer(port, catalogPath);
+        Application.persistentDataPath = DataPath;
+        Startup.DnsUrl = "http://127.0.0.1:" + port + "/exec?action=GETDATA&appid=APP1";
+        Host = Startup.Build();
+    }
+
+    /// <summary>A new start of the program on the same data folder and provider.</summary>
+    public void Restart() { Host = Startup.Build(); }
+
+    public static int FreePort()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        return port;
+    }
+
+    public string Run(string command) { return Host.Execute(command); }
+    public T Get<T>(string address) { return Host.Get<T>(address); }
+    public string Text(string address) { return Host.Get<UnityEngine.UI.Text>(address).text; }
+    public bool Active(string address) { return Host.Get<GameObject>(address).activeInHierarchy; }
+    public void Until(Func<bool> condition, string what, float seconds = 10f) { Assert.True(Host.WaitUntil(condition, seconds), "timed out waiting for " + what); }
+
+    public void Dispose() { Provider?.Dispose(); }
+}
