@@ -361,8 +361,13 @@ public class VideoPanelChannel : MonoBehaviour
         {
             return;
         }
+
         // The unsorted list keeps the favourites category first; a name sort moves it.
         List<Categories> liveCategories = gc.Default_categories_LiveStream != null && gc.Default_categories_LiveStream.Count > 0 ? gc.Default_categories_LiveStream : gc.CurrentUserChannels.categories_LiveStream;
+        if (liveCategories == null || liveCategories.Count == 0)
+        {
+            return;
+        }
         List<AvailableChannel> favCategory = liveCategories[0].availableChannel;
 
         AvailableChannel favLive = gc.CurrentFavData.FavLive.Find(x => x.stream_id == channel.stream_id);

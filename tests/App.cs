@@ -48,6 +48,34 @@ public sealed class App : IDisposable
         return port;
     }
 
+    /// <summary>Signs in from the sign-in panel as a user does.</summary>
+    public string SignIn(string user, string password, bool remember = false)
+    {
+        Until(() => Active("ScreenHandler.ClientLoginPanel") || Active("ScreenHandler.ManageUserPanel"), "the sign-in panel");
+        Run("set UIController.ClientUserName_InputField " + user);
+        Run("set UIController.ClientPassword_InputField " + password);
+        Run("set UIController.toggleCheckbox " + (remember ? "on" : "off"));
+        lock (Output.Lines) Output.Lines.Clear();
+        Run("call GameController.LoginUser");
+        Until(() => Output.Lines.Any(l => l.StartsWith("Toast:") || l.StartsWith("Dialog:")), "the sign-in answer");
+        lock (Output.Lines) return string.Join("\n", Output.Lines);
+    }
+
+    /// <summary>Signs in and picks the user, then waits for the dashboard with the channels loaded.</summary>
+    public void Pick(string user = "alice", string password = "alice123")
+    {
+        SignIn(user, password);
+        Until(() => Exists("ManageUser#0"), "the user row");
+        Run("call ManageUser#0.OnUserClick");
+        Until(() => Active("ScreenHandler.DashBoardPanel") && !Active("UIController.ProgressBar"), "the dashboard");
+    }
+
+    public bool Exists(string address)
+    {
+        try { return Host.Resolve(address) != null; }
+        catch (ArgumentException) { return false; }
+    }
+
     public string Run(string command) { return Host.Execute(command); }
     public T Get<T>(string address) { return Host.Get<T>(address); }
     public string Text(string address) { return Host.Get<UnityEngine.UI.Text>(address).text; }
