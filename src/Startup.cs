@@ -37,7 +37,7 @@ public static class Startup
         var language = root.AddComponent<Language>();
         root.AddComponent<MovieInformation>();
         root.AddComponent<SeriesInformation>();
-        root.AddComponent<VideoPanelChannel>();
+        var video = root.AddComponent<VideoPanelChannel>();
         root.AddComponent<APIhandler>();
         var lists = new MonoBehaviour[]
         {
@@ -112,6 +112,7 @@ public static class Startup
         game.AutoUpdateToggleChannel.onValueChanged.AddListener(v => game.SetAutoUpdateChannels());
         game.AutoUpdateToggleEpg.onValueChanged.AddListener(v => game.SetAutoUpdateEpg());
         ui.FullScreen.onValueChanged.AddListener(v => ui.SetFullScreen());
+        game.liveFavBtn.onClick.AddListener(video.OnLiveFavClick);
         foreach (var mute in new[] { ui.toggleMuteUnmute, ui.toggleMuteUnmuteMovies, ui.toggleMuteUnmuteCatchup }) mute.onValueChanged.AddListener(ui.OnMuteVolumeButtonClick);
         foreach (var mute in new[] { game.MSMuteToggle1, game.MSMuteToggle2, game.MSMuteToggle3, game.MSMuteToggle4 }) mute.onValueChanged.AddListener(game.MSOnMuteVolumeButtonClick);
 
