@@ -374,11 +374,16 @@ public class APIhandler : MonoBehaviour
     }
 
     /// <summary>
-    /// The silent guide update.
+    /// The silent guide update. It dates the daily check (a guide-only update downloads no channels)
+    /// and ends the loader OpenCatergotyListPanel showed.
     /// </summary>
     public async void Epg()
     {
-        await DownloadEpg();
+        if (await DownloadEpg())
+        {
+            PlayerPrefs.SetString("ChannelAutoUpdate", DateTime.Now.ToString());
+        }
+        GameController.Instance.UIControllerInstance.ProgressBar.SetActive(false);
     }
 
     /// <summary>

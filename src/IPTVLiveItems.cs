@@ -172,6 +172,7 @@ public class IPTVLiveItems : InfinityBaseItem
     public void OnPlayButtonClick1()
     {
         StartCoroutine(SetVid(0));
+        StartCoroutine(GameController.Instance.ScreenHandlerInstance.CheckCurrentSelectedChannel(gameObject));
 
     }
 

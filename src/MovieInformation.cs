@@ -371,10 +371,8 @@ public class MovieInformation : MonoBehaviour
     {
         yield return new WaitForEndOfFrame();
 
-        // The bound check uses available_channele_Movie, but the item is then read from
-        // CurrentCategories, so the two lists are assumed to be the same length. Past the end, the
-        // index is reset to the current channel's position.
-        if (GameController.Instance.CurrentUserChannels.available_channele_Movie.Count > GameController.Instance.MovieIndex)
+        // Past the end, the index is reset to the current channel's position.
+        if (GameController.Instance.CurrentCategories.availableChannel.Count > GameController.Instance.MovieIndex)
         {
             mChannel = GameController.Instance.CurrentCategories.availableChannel[GameController.Instance.MovieIndex];
             gameController.currentAvailableChannel = mChannel;
@@ -399,8 +397,7 @@ public class MovieInformation : MonoBehaviour
         }
         else
         {
-            // The reset position comes from available_channele_Movie, not CurrentCategories.
-            GameController.Instance.MovieIndex = GameController.Instance.CurrentUserChannels.available_channele_Movie.IndexOf(GameController.Instance.currentAvailableChannel);
+            GameController.Instance.MovieIndex = GameController.Instance.CurrentCategories.availableChannel.IndexOf(GameController.Instance.currentAvailableChannel);
         }
     }
 

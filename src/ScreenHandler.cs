@@ -672,11 +672,11 @@ public class ScreenHandler : MonoBehaviour
             }
             else if (GameController.Instance.UIControllerInstance.SortLiveCategoryDropdown.value == 1)
             {
-                GameController.Instance.CurrentUserChannels.categories_LiveStream = GameController.Instance.Default_categories_LiveStream;
+                GameController.Instance.CurrentUserChannels.categories_LiveStream = GameController.Instance.CurrentUserChannels.categories_LiveStream.OrderByDescending(o => o.category_id).ToList();
             }
             else if (GameController.Instance.UIControllerInstance.SortLiveCategoryDropdown.value == 2)
             {
-                GameController.Instance.CurrentUserChannels.categories_LiveStream = GameController.Instance.CurrentUserChannels.categories_LiveStream.OrderByDescending(o => o.category_name).ToList();
+                GameController.Instance.CurrentUserChannels.categories_LiveStream = GameController.Instance.CurrentUserChannels.categories_LiveStream.OrderBy(o => o.category_name).ToList();
             }
             else if (GameController.Instance.UIControllerInstance.SortLiveCategoryDropdown.value == 3)
             {
@@ -1940,8 +1940,8 @@ public class ScreenHandler : MonoBehaviour
 
                 // Adds the device offset minus the guide offset. With a guide at +0100 and a
                 // device at UTC+3, every time moves forward two hours.
-                DateTime dtstart = Convert.ToDateTime(strstart).Add(DateTime.Now - (DateTime.UtcNow + systemOffset));
-                DateTime dtStop = Convert.ToDateTime(strStop).Add(DateTime.Now - (DateTime.UtcNow + systemOffset));
+                DateTime dtstart = Convert.ToDateTime(strstart).Add(TimeZoneInfo.Local.GetUtcOffset(DateTime.Now) - systemOffset);
+                DateTime dtStop = Convert.ToDateTime(strStop).Add(TimeZoneInfo.Local.GetUtcOffset(DateTime.Now) - systemOffset);
 
                 GameObject item3_1 = Instantiate(EpgStartTemplate, Epg_Parent);
                 item3_1.transform.localScale = Vector3.one;

@@ -118,6 +118,9 @@ public static class Startup
 
         // Objects sit where they show: the splash text on the splash, the sign-in controls on the sign-in panel, list rows under their panels.
         game.txtLoading.transform.SetParent(game.splashScreenPanel.transform);
+        // The live error label on the live player is the text the language writes.
+        language.LiveTvError = game.liveTvError;
+        game.liveTvError.transform.SetParent(game.umpPlayerObj_Live.transform);
         foreach (var control in new Component[] { ui.ClientAnyName_InputField, ui.ClientUserName_InputField, ui.ClientPassword_InputField, ui.toggleCheckbox, ui.multiDnsToggleGroup, ui.LoginBTN })
             control.transform.SetParent(Panel(screens, "ClientLoginPanel").transform);
         foreach (var control in new Component[] { ui.UserName_InputField, ui.Password_InputField, ui.Link_InputField, ui.NickName_InputField })

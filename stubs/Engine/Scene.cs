@@ -206,7 +206,8 @@ namespace UnityEngine
 
         static void Step(Coroutine c, bool endOfFrame)
         {
-            if (c.done || c.lastFrame == Time.frameCount || (c.waitFor is WaitForEndOfFrame) != endOfFrame) return;
+            // WaitForEndOfFrame resumes at the end of the frame it was yielded in; other waits resume in a later frame.
+            if (c.done || (c.lastFrame == Time.frameCount && !endOfFrame) || (c.waitFor is WaitForEndOfFrame) != endOfFrame) return;
             bool ready;
             switch (c.waitFor)
             {

@@ -202,7 +202,8 @@ namespace UnityEngine.UI
         public string text
         {
             get { return current; }
-            set { value = value ?? ""; if (current == value) return; current = value; onValueChanged.Invoke(value); }
+            // As the engine: compared before null becomes "", so setting null on an empty field still fires.
+            set { if (current == value) return; current = value ?? ""; onValueChanged.Invoke(current); }
         }
         public bool isFocused { get { return EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject; } }
         public void ActivateInputField() { Select(); }
