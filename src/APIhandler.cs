@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
-using System.Xml;
 using System.Xml.Linq;
 using LitJson;
 using MaterialUI;
@@ -60,15 +58,11 @@ public class APIhandler : MonoBehaviour
             user.user_info.auth = Int(info, "auth");
             user.user_info.status = Str(info, "status");
             user.user_info.exp_date = Str(info, "exp_date");
-            user.user_info.is_trial = Str(info, "is_trial") == "" ? "0" : Str(info, "is_trial");
+            user.user_info.is_trial = Str(info, "is_trial");
             user.user_info.active_cons = Str(info, "active_cons");
-            user.user_info.created_at = Str(info, "created_at") == "" ? "0" : Str(info, "created_at");
+            user.user_info.created_at = Str(info, "created_at");
             user.user_info.max_connections = Str(info, "max_connections");
             user.server_info.url = Str(Obj(json, "server_info"), "url");
-            if (user.server_info.url == "")
-            {
-                user.server_info.url = link;
-            }
             user.server_info.serverurl = link;
             string key = user.user_info.username + user.server_info.url;
 
@@ -223,7 +217,7 @@ public class APIhandler : MonoBehaviour
         s.cast = Str(j, "cast");
         s.director = Str(j, "director");
         s.genre = Str(j, "genre");
-        s.releaseDate = Str(j, "releaseDate") != "" ? Str(j, "releaseDate") : Str(j, "release_date");
+        s.releaseDate = Str(j, "releaseDate");
         s.rating = Str(j, "rating");
         s.backdrop_path = StrList(j, "backdrop_path");
         s.category_id = Str(j, "category_id");
@@ -245,18 +239,14 @@ public class APIhandler : MonoBehaviour
             Movie_INFO movie = new Movie_INFO();
             movie.info.movie_image = Str(info, "movie_image");
             movie.info.cover_big = Str(info, "cover_big");
-            movie.info.description = Str(info, "description") != "" ? Str(info, "description") : Str(info, "plot");
+            movie.info.description = Str(info, "description");
             movie.info.director = Str(info, "director");
-            movie.info.actors = Str(info, "actors") != "" ? Str(info, "actors") : Str(info, "cast");
+            movie.info.actors = Str(info, "actors");
             movie.info.genre = Str(info, "genre");
             movie.info.releasedate = Str(info, "releasedate");
             movie.info.rating = Str(info, "rating");
             movie.info.backdrop_path = StrList(info, "backdrop_path");
             movie.info.video.duration = Str(Obj(info, "video"), "duration");
-            if (movie.info.video.duration == "")
-            {
-                movie.info.video.duration = Str(info, "duration_secs");
-            }
             gc.currentMovieInfo = movie;
             gc.UIControllerInstance.ProgressBar.SetActive(false);
             gc.Call_MovieInfoGetSuccesFully();
@@ -281,23 +271,11 @@ public class APIhandler : MonoBehaviour
             List<Categories> seasons = new List<Categories>();
             List<Episode> episodes = new List<Episode>();
 
-            // Episodes come grouped by season: an object keyed by season number, or a list of lists.
+            // Episodes come grouped by season, in an object keyed by season number.
             JsonData groups = Obj(json, "episodes");
-            if (groups != null && groups.IsObject)
+            foreach (string k in groups.Keys)
             {
-                foreach (string k in groups.Keys)
-                {
-                    int seasonNo;
-                    int.TryParse(k, out seasonNo);
-                    ReadEpisodes(groups[k], seasonNo, episodes, seasons);
-                }
-            }
-            else if (groups != null && groups.IsArray)
-            {
-                for (int i = 0; i < groups.Count; i++)
-                {
-                    ReadEpisodes(groups[i], groups[i] != null && groups[i].IsArray ? i + 1 : 1, episodes, seasons);
-                }
+                ReadEpisodes(groups[k], episodes, seasons);
             }
             seasons = seasons.OrderBy(s => int.Parse(s.category_id)).ToList();
 
@@ -324,24 +302,18 @@ public class APIhandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds one season's episodes (a list, or a single episode) to episodes and to the season's
-    /// category, made when first needed. An episode's own season number wins over seasonNo.
+    /// Adds one season's episodes to episodes and to the season's category, made when first needed.
     /// </summary>
-    static void ReadEpisodes(JsonData group, int seasonNo, List<Episode> episodes, List<Categories> seasons)
+    static void ReadEpisodes(JsonData group, List<Episode> episodes, List<Categories> seasons)
     {
-        List<JsonData> items = group != null && group.IsArray ? Items(group) : new List<JsonData>();
-        if (group != null && group.IsObject)
-        {
-            items.Add(group);
-        }
-        foreach (JsonData e in items)
+        foreach (JsonData e in Items(group))
         {
             Episode episode = new Episode();
             episode.id = Str(e, "id");
             episode.episode_num = Int(e, "episode_num");
             episode.title = Str(e, "title");
             episode.container_extension = Str(e, "container_extension");
-            episode.season = Int(e, "season") != 0 ? Int(e, "season") : seasonNo;
+            episode.season = Int(e, "season");
             episode.info.movie_image = Str(Obj(e, "info"), "movie_image");
             episodes.Add(episode);
 
@@ -398,20 +370,15 @@ public class APIhandler : MonoBehaviour
             string xml = await GetText(user.server_info.serverurl + "/xmltv.php?username=" + Uri.EscapeDataString(user.user_info.username)
                 + "&password=" + Uri.EscapeDataString(user.user_info.password));
             EPGDATA epg = new EPGDATA();
-            XmlReaderSettings settings = new XmlReaderSettings();
-            settings.DtdProcessing = DtdProcessing.Ignore;
-            using (XmlReader reader = XmlReader.Create(new StringReader(xml), settings))
+            foreach (XElement p in XDocument.Parse(xml).Descendants("programme"))
             {
-                foreach (XElement p in XDocument.Load(reader).Descendants("programme"))
-                {
-                    programme item = new programme();
-                    item.start = WithOffset((string)p.Attribute("start"));
-                    item.stop = WithOffset((string)p.Attribute("stop"));
-                    item.channel = (string)p.Attribute("channel") ?? "";
-                    item.title = (string)p.Element("title") ?? "";
-                    item.desc = (string)p.Element("desc") ?? "";
-                    epg.epgProgramme.Add(item);
-                }
+                programme item = new programme();
+                item.start = (string)p.Attribute("start");
+                item.stop = (string)p.Attribute("stop");
+                item.channel = (string)p.Attribute("channel");
+                item.title = (string)p.Element("title") ?? "";
+                item.desc = (string)p.Element("desc") ?? "";
+                epg.epgProgramme.Add(item);
             }
 
             Dictionary<string, EPGDATA> store = DataHandler.GetEpgInfo();
@@ -425,13 +392,6 @@ public class APIhandler : MonoBehaviour
             Debug.Log("EPG: " + e.Message);
             return false;
         }
-    }
-
-    // The guide readers split the time at the space, so a time without an offset gets "+0000".
-    static string WithOffset(string time)
-    {
-        time = (time ?? "").Trim();
-        return time.Contains(" ") ? time : time + " +0000";
     }
     #endregion
 
@@ -518,26 +478,16 @@ public class APIhandler : MonoBehaviour
     static async Task<JsonData> GetJson(string url)
     {
         string text = await GetText(url);
-        return string.IsNullOrWhiteSpace(text) ? null : JsonMapper.ToObject(text);
+        return JsonMapper.ToObject(text);
     }
 
-    // The elements of a JSON list (or the values of an object), nulls left out.
+    // The elements of a JSON list.
     static List<JsonData> Items(JsonData d)
     {
         List<JsonData> list = new List<JsonData>();
-        if (d != null && d.IsArray)
+        for (int i = 0; i < d.Count; i++)
         {
-            for (int i = 0; i < d.Count; i++)
-            {
-                if (d[i] != null) list.Add(d[i]);
-            }
-        }
-        else if (d != null && d.IsObject)
-        {
-            foreach (string k in d.Keys)
-            {
-                if (d[k] != null) list.Add(d[k]);
-            }
+            list.Add(d[i]);
         }
         return list;
     }
@@ -551,43 +501,23 @@ public class APIhandler : MonoBehaviour
     static string Str(JsonData d, string key)
     {
         JsonData v = Obj(d, key);
-        if (v == null || v.IsArray || v.IsObject) return "";
+        if (v == null) return "";
         if (v.IsString) return (string)v;
         if (v.IsDouble) return ((double)v).ToString(CultureInfo.InvariantCulture);
         return v.ToString();
     }
 
-    // A value that may be a number, a numeric string, a bool or null, as an int (0 otherwise).
+    // A value that may be a number or a numeric string, as an int (0 when missing).
     static int Int(JsonData d, string key)
     {
-        JsonData v = Obj(d, key);
-        if (v == null) return 0;
-        if (v.IsInt) return (int)v;
-        if (v.IsLong) return (int)(long)v;
-        if (v.IsDouble) return (int)(double)v;
-        if (v.IsBoolean) return (bool)v ? 1 : 0;
-        double number;
-        double.TryParse(Str(d, key), NumberStyles.Float, CultureInfo.InvariantCulture, out number);
-        return (int)number;
+        string v = Str(d, key);
+        return v == "" ? 0 : int.Parse(v, CultureInfo.InvariantCulture);
     }
 
-    // A list of strings, or a single string, as a list.
+    // A list of strings.
     static List<string> StrList(JsonData d, string key)
     {
-        List<string> list = new List<string>();
-        JsonData v = Obj(d, key);
-        if (v != null && v.IsArray)
-        {
-            for (int i = 0; i < v.Count; i++)
-            {
-                if (v[i] != null && !v[i].IsArray && !v[i].IsObject) list.Add(v[i].IsString ? (string)v[i] : v[i].ToString());
-            }
-        }
-        else if (Str(d, key) != "")
-        {
-            list.Add(Str(d, key));
-        }
-        return list;
+        return Items(Obj(d, key)).Select(v => (string)v).ToList();
     }
     #endregion
 }

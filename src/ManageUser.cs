@@ -19,7 +19,7 @@ public class ManageUser : MonoBehaviour
     {
         mUser = user;
         UserName.text = user.user_info.username;
-        ServerName.text = string.IsNullOrEmpty(user.server_info.url) ? user.server_info.serverurl : user.server_info.url;
+        ServerName.text = user.server_info.url;
 
         btnUser.onClick.RemoveAllListeners();
         btnUser.onClick.AddListener(OnUserClick);
