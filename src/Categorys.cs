@@ -112,8 +112,6 @@ public class Categorys : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
             Name.text = name;
         }
         ChannelNumber.text = count;
-        // Copies of a row can carry the template's listener, so the old ones are dropped first.
-        btnPlay.onClick.RemoveAllListeners();
         btnPlay.onClick.AddListener(OnClick);
     }
 

@@ -21,9 +21,7 @@ public class ManageUser : MonoBehaviour
         UserName.text = user.user_info.username;
         ServerName.text = user.server_info.url;
 
-        btnUser.onClick.RemoveAllListeners();
         btnUser.onClick.AddListener(OnUserClick);
-        btnDelete.onClick.RemoveAllListeners();
         btnDelete.onClick.AddListener(OnDeleteClick);
     }
 

@@ -48,10 +48,6 @@ public class VideoPanelChannel : MonoBehaviour
     public void StartEpgPrcess(AvailableChannel channel)
     {
         int screenNo = PlayerPrefs.GetInt("ScreenNo");
-        if (screenNo < 0 || screenNo > 4)
-        {
-            return;
-        }
         CancelInvoke(SeekMethod(screenNo));
         epgChannel[screenNo] = channel;
         if (FillEpg(screenNo))
@@ -81,18 +77,14 @@ public class VideoPanelChannel : MonoBehaviour
         AvailableChannel channel = epgChannel[screenNo];
         EPGDATA epgData = GameController.Instance.CurrentEPGData;
 
-        if (channel != null && !string.IsNullOrEmpty(channel.epg_channel_id) && epgData != null && epgData.epgProgramme != null)
+        if (!string.IsNullOrEmpty(channel.epg_channel_id))
         {
             DateTime dtNow = DateTime.Now;
             // Start strings begin with yyyyMMddHHmmss, so ordering them is chronological.
             List<programme> programmes = epgData.epgProgramme.FindAll(x => x.channel == channel.epg_channel_id).OrderBy(o => o.start).ToList();
             foreach (programme p in programmes)
             {
-                DateTime dtStart, dtStop;
-                if (!EpgTime(p.start, out dtStart) || !EpgTime(p.stop, out dtStop))
-                {
-                    continue;
-                }
+                DateTime dtStart = EpgTime(p.start), dtStop = EpgTime(p.stop);
                 if (now == null)
                 {
                     if (dtStart <= dtNow && dtNow < dtStop)
@@ -169,33 +161,9 @@ public class VideoPanelChannel : MonoBehaviour
     /// <summary>
     /// Reads a guide time "yyyyMMddHHmmss +HHMM" as local time, as GenerateEpgList does.
     /// </summary>
-    bool EpgTime(string strTime, out DateTime dt)
+    DateTime EpgTime(string strTime)
     {
-        dt = DateTime.MinValue;
-        if (string.IsNullOrEmpty(strTime))
-        {
-            return false;
-        }
-        string[] parts = strTime.Trim().Split(' ');
-        if (parts[0].Length < 14 || !DateTime.TryParseExact(parts[0].Substring(0, 14), "yyyyMMddHHmmss", CultureInfo.InvariantCulture, DateTimeStyles.None, out dt))
-        {
-            return false;
-        }
-        TimeSpan offset = TimeSpan.Zero;
-        if (parts.Length > 1 && parts[1].Length >= 5)
-        {
-            int hours, minutes;
-            if (int.TryParse(parts[1].Substring(1, 2), out hours) && int.TryParse(parts[1].Substring(3, 2), out minutes))
-            {
-                offset = new TimeSpan(hours, minutes, 0);
-                if (parts[1][0] == '-')
-                {
-                    offset = offset.Negate();
-                }
-            }
-        }
-        dt = DateTime.SpecifyKind(dt - offset, DateTimeKind.Utc).ToLocalTime();
-        return true;
+        return DateTimeOffset.ParseExact(strTime.Insert(strTime.Length - 2, ":"), "yyyyMMddHHmmss zzz", CultureInfo.InvariantCulture).LocalDateTime;
     }
 
     float Elapsed(int screenNo)
@@ -210,10 +178,6 @@ public class VideoPanelChannel : MonoBehaviour
 
     string Fix(string text)
     {
-        if (text == null)
-        {
-            return "";
-        }
         return GameController.Instance.isArabic ? ArabicFixer.Fix(text, false, false) : text;
     }
 
@@ -357,18 +321,8 @@ public class VideoPanelChannel : MonoBehaviour
     {
         GameController gc = GameController.Instance;
         AvailableChannel channel = gc.currentAvailableChannel;
-        if (channel == null)
-        {
-            return;
-        }
-
         // The unsorted list keeps the favourites category first; a name sort moves it.
-        List<Categories> liveCategories = gc.Default_categories_LiveStream != null && gc.Default_categories_LiveStream.Count > 0 ? gc.Default_categories_LiveStream : gc.CurrentUserChannels.categories_LiveStream;
-        if (liveCategories == null || liveCategories.Count == 0)
-        {
-            return;
-        }
-        List<AvailableChannel> favCategory = liveCategories[0].availableChannel;
+        List<AvailableChannel> favCategory = gc.Default_categories_LiveStream[0].availableChannel;
 
         AvailableChannel favLive = gc.CurrentFavData.FavLive.Find(x => x.stream_id == channel.stream_id);
         if (favLive != null)
@@ -418,25 +372,17 @@ public class VideoPanelChannel : MonoBehaviour
             Destroy(screenHandler.AudioList_Parent.GetChild(ijk).gameObject);
         }
 
-        MediaTrackInfo[] spuTracks = player.SpuTracks;
-        if (spuTracks != null)
+        for (int ijk = 0; ijk < player.SpuTracks.Length; ijk++)
         {
-            for (int ijk = 0; ijk < spuTracks.Length; ijk++)
-            {
-                GameObject item = Instantiate(screenHandler.SubtitleTemplate, screenHandler.SubtitleList_Parent);
-                item.transform.localScale = Vector3.one;
-                item.GetComponent<SubtitleAudioTrackTemplate>().Init(spuTracks[ijk].Name, ijk, "SUB", isLive);
-            }
+            GameObject item = Instantiate(screenHandler.SubtitleTemplate, screenHandler.SubtitleList_Parent);
+            item.transform.localScale = Vector3.one;
+            item.GetComponent<SubtitleAudioTrackTemplate>().Init(player.SpuTracks[ijk].Name, ijk, "SUB", isLive);
         }
-        MediaTrackInfo[] audioTracks = player.AudioTracks;
-        if (audioTracks != null)
+        for (int ijk = 0; ijk < player.AudioTracks.Length; ijk++)
         {
-            for (int ijk = 0; ijk < audioTracks.Length; ijk++)
-            {
-                GameObject item = Instantiate(screenHandler.AudioTemplate, screenHandler.AudioList_Parent);
-                item.transform.localScale = Vector3.one;
-                item.GetComponent<SubtitleAudioTrackTemplate>().Init(audioTracks[ijk].Name, ijk, "AUDIO", isLive);
-            }
+            GameObject item = Instantiate(screenHandler.AudioTemplate, screenHandler.AudioList_Parent);
+            item.transform.localScale = Vector3.one;
+            item.GetComponent<SubtitleAudioTrackTemplate>().Init(player.AudioTracks[ijk].Name, ijk, "AUDIO", isLive);
         }
         screenHandler.PlayerSettingsPanel.SetActive(true);
     }
