@@ -427,6 +427,7 @@ public class APIhandler : MonoBehaviour
             else
             {
                 gc.UIControllerInstance.ProgressBar.SetActive(false);
+                gc.ScreenHandlerInstance.CatchupChannelListPanel.SetActive(false);
                 ToastManager.Show(lang.CatchupNoRecordFound.text, 2f, Color.white, Color.black, 36);
             }
         }

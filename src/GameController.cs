@@ -451,6 +451,7 @@ public class GameController : MonoBehaviour
         {
             PlayerPrefs.SetInt("PlayerAutoUpdateEpg", 0);
         }
+        UIControllerInstance.FullScreen.isOn = PlayerPrefs.GetInt("FullScreen") == 1;
 
         // Multi-screen paths, overlays and reconnect timers are reset at every launch, so no
         // screen resumes a stream from a previous session.
@@ -661,12 +662,12 @@ public class GameController : MonoBehaviour
     {
         if (string.IsNullOrEmpty(UIControllerInstance.UserName()))
         {
-            UIControllerInstance.UserName_InputField.ActivateInputField();
+            (blnClientApp ? UIControllerInstance.ClientUserName_InputField : UIControllerInstance.UserName_InputField).ActivateInputField();
             ToastManager.Show(GetComponent<Language>().FillUsernameToast, 2f, Color.white, Color.black, 36);
         }
         else if (string.IsNullOrEmpty(UIControllerInstance.Password()))
         {
-            UIControllerInstance.Password_InputField.ActivateInputField();
+            (blnClientApp ? UIControllerInstance.ClientPassword_InputField : UIControllerInstance.Password_InputField).ActivateInputField();
             ToastManager.Show(GetComponent<Language>().FillPasswordToast, 2f, Color.white, Color.black, 36);
         }
         else if (!blnClientApp && string.IsNullOrEmpty(UIControllerInstance.Link()))

@@ -171,8 +171,8 @@ public class IPTVLiveItems : InfinityBaseItem
     }
     public void OnPlayButtonClick1()
     {
-        StartCoroutine(SetVid(0));
         StartCoroutine(GameController.Instance.ScreenHandlerInstance.CheckCurrentSelectedChannel(gameObject));
+        StartCoroutine(SetVid(0));
 
     }
 

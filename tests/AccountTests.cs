@@ -35,8 +35,10 @@ public class AccountTests
     public void SignInRefusesEmptyFieldsAndBadAccounts()
     {
         using var app = new App();
-        Assert.Contains("Toast: Please enter username!", app.SignIn("", "x"));
         Assert.Contains("Toast: Please enter password!", app.SignIn("alice", ""));
+        Assert.Contains("input UIController.ClientPassword_InputField (focused)", app.Run("show"));
+        Assert.Contains("Toast: Please enter username!", app.SignIn("", "x"));
+        Assert.Contains("input UIController.ClientUserName_InputField (focused)", app.Run("show"));
         Assert.Contains("Invalid Username or Password", app.SignIn("alice", "wrong"));
         app.Run("dialog OK");
         Assert.Contains("Your account has been suspended", app.SignIn("carol", "carol123"));

@@ -145,14 +145,19 @@ public class CatchupTests
             Assert.False(app.Active("ScreenHandler.CatchupCatergoryListPanel"));
             Assert.True(app.Active("ScreenHandler.DashBoardPanel"));
         }
-        using (var app = new App(catalog: c => c.Replace("\"tv_archive_duration\": 3", "\"tv_archive_duration\": 0")))
+        // Ledger Business keeps an archive but lists nothing in it; North News 24 was opened before.
+        using (var app = new App(catalog: c => c.Replace("\"tv_archive_duration\": 3, \"audio\"", "\"tv_archive_duration\": 0, \"audio\"")))
         {
             app.Pick();
             OpenCatchup(app);
+            OpenChannel(app, "1");
+            app.Run("call ScreenHandler.BackCatchupChannelListPanelToCatchupCategory");
             lock (Output.Lines) Output.Lines.Clear();
-            app.Run("call IPTVCatchupCatItems#0.OnPlayButtonClick1");
+            app.Run("call IPTVCatchupCatItems#0.OnPlayButtonClick2");
             app.Until(() => Output.Lines.Contains("Toast: NO CATCHUP FOUND"), "the toast");
             app.Host.Wait(0.6f);
+            Assert.False(app.Active("ScreenHandler.CatchupChannelListPanel"));
+            Assert.True(app.Active("ScreenHandler.CatchupCatergoryListPanel"));
             Assert.Single(Rows(app, "Categorys"));
             Assert.Empty(Rows(app, "IPTVCatchupItems"));
             Assert.False(app.Active("UIController.ProgressBar"));

@@ -213,7 +213,7 @@ public class LiveTests
         {
             app.Run("call GameController.SetScreen " + tile);
             OpenLive(app);
-            app.Run("call IPTVLiveItems#" + (tile - 1) + ".OnPlayButtonClick1");
+            Assert.DoesNotContain("inactive", app.Run("call IPTVLiveItems#" + (tile - 1) + ".OnPlayButtonClick1"));
             Assert.True(app.Active("GameController.MultiScreenPanel") && !app.Active("ScreenHandler.CatergoryListPanel"));
         }
         app.Until(() => Game.UMP_MultiScreen1.IsPlaying && Game.UMP_MultiScreen2.IsPlaying, "both tiles playing");
@@ -276,11 +276,9 @@ public class LiveTests
         app.Run("call VideoPanelChannel.OpenPlayerSettings");
         Assert.True(app.Active("ScreenHandler.PlayerSettingsPanel"));
         Assert.Equal("English,Spanish,English,French", Rows(app, "SubtitleAudioTrackTemplate", 4));
-        Toggle Track(int i) { return app.Get<SubtitleAudioTrackTemplate>("SubtitleAudioTrackTemplate#" + i).GetComponent<Toggle>(); }
-        Track(1).isOn = true;
-        Assert.Equal("Spanish", Game.UMP_Live.SpuTrack.Name);
-        Track(3).isOn = true;
-        Assert.Equal("French", Game.UMP_Live.AudioTrack.Name);
+        app.Run("click SubtitleAudioTrackTemplate#1");
+        app.Run("click SubtitleAudioTrackTemplate#3");
+        Assert.Matches(@"player \S+: playing \S+/101\.ts .* subtitle Spanish audio French", app.Run("show"));
 
         // A stream with one audio track and no subtitles.
         app.Run("call IPTVLiveItems#1.OnPlayButtonClick1");

@@ -130,6 +130,7 @@ public class SettingsTests
         Assert.False(app.Get<Toggle>("GameController.StreamFormatToggle[1]").isOn);
         Assert.False(app.Get<Toggle>("GameController.AutoUpdateToggleChannel").isOn);
         Assert.False(app.Get<Toggle>("GameController.AutoUpdateToggleEpg").isOn);
+        Assert.True(app.Get<Toggle>("UIController.FullScreen").isOn);
         Assert.Equal(3, app.Get<Dropdown>("Language.LanguageSlider").value);
         Assert.Equal("TV EN VIVO", app.Text("Language.Live"));
         Assert.Equal("Nombre de usuario", app.Text("Language.UserNamePlaceholder"));

@@ -102,7 +102,8 @@ namespace UnityEngine
                     break;
                 case "click":
                     var target = Resolve(rest);
-                    if (target is Toggle toggle) toggle.isOn = !toggle.isOn;
+                    var toggle = target as Toggle ?? AsGameObject(target).GetComponent<Toggle>();
+                    if (toggle != null) toggle.isOn = !toggle.isOn;
                     else AsGameObject(target).GetComponent<Button>().onClick.Invoke();
                     break;
                 case "call": CallMethod(rest); break;
@@ -225,7 +226,7 @@ namespace UnityEngine
                         case Dropdown d: s.AppendLine("dropdown " + Address(g) + ": " + d.value); break;
                         case Slider sl: s.AppendLine("slider " + Address(g) + ": " + sl.value.ToString(CultureInfo.InvariantCulture)); break;
                         case UMP.UniversalMediaPlayer p when !string.IsNullOrEmpty(p.Path):
-                            s.AppendLine("player " + Address(g) + ": " + p.State + " " + p.Path + " " + p.Time + "/" + p.Length + " ms"); break;
+                            s.AppendLine("player " + Address(g) + ": " + p.State + " " + p.Path + " " + p.Time + "/" + p.Length + " ms" + (p.SpuTrack != null ? " subtitle " + p.SpuTrack : "") + (p.AudioTrack != null ? " audio " + p.AudioTrack : "")); break;
                     }
             var counts = new Dictionary<string, int>();
             foreach (var g in objects.Where(o => o.isClone && (o.transform.parent == null || !o.transform.parent.gameObject.isClone)))
