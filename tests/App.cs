@@ -77,6 +77,13 @@ public sealed class App : IDisposable
     }
 
     public string Run(string command) { return Host.Execute(command); }
+
+    /// <summary>A list row's texts as `show` prints them (null when not shown).</summary>
+    public string Row(string row)
+    {
+        string line = Run("show").Split('\n').FirstOrDefault(l => l.StartsWith("row " + row + ": "));
+        return line?.Substring(("row " + row + ": ").Length);
+    }
     public T Get<T>(string address) { return Host.Get<T>(address); }
     public string Text(string address) { return Host.Get<UnityEngine.UI.Text>(address).text; }
     public bool Active(string address) { return Host.Get<GameObject>(address).activeInHierarchy; }

@@ -19,8 +19,6 @@ public class CatchupTests
         return app.Run("show").Split('\n').Where(l => l.StartsWith(head)).Select(l => l.Substring(l.IndexOf(": ") + 2)).ToList();
     }
 
-    static string Row(App app, string row) { return Rows(app, row.Split('#')[0]).ElementAtOrDefault(int.Parse(row.Split('#')[1])); }
-
     // A programme as the provider lists it.
     record Show(string Title, DateTime Start, DateTime End, bool NowPlaying, bool Archived)
     {
@@ -55,13 +53,13 @@ public class CatchupTests
     static void OpenCatchup(App app)
     {
         app.Run("call ScreenHandler.OpenCatergotyListPanel CatchupCategory");
-        app.Until(() => Row(app, "IPTVCatchupCatItems#0") is string r && r != "" && !app.Active("UIController.ProgressBar"), "the archived channels");
+        app.Until(() => app.Row("IPTVCatchupCatItems#0") is string r && r != "" && !app.Active("UIController.ProgressBar"), "the archived channels");
     }
 
     static void OpenChannel(App app, string slot)
     {
         app.Run("call IPTVCatchupCatItems#0.OnPlayButtonClick" + slot);
-        app.Until(() => Row(app, "IPTVCatchupItems#0") is string r && r != "" && !app.Active("UIController.ProgressBar"), "the programmes");
+        app.Until(() => app.Row("IPTVCatchupItems#0") is string r && r != "" && !app.Active("UIController.ProgressBar"), "the programmes");
     }
 
     [Fact]
@@ -72,14 +70,14 @@ public class CatchupTests
         OpenCatchup(app);
         Assert.Equal(new[] { "News | 2" }, Rows(app, "Categorys"));
         Assert.Equal("<size=50>CATCHUP |</size> News", app.Text("UIController.CatchupHeading"));
-        Assert.Equal("NORTH NEWS 24 | LEDGER BUSINESS", Row(app, "IPTVCatchupCatItems#0"));
+        Assert.Equal("NORTH NEWS 24 | LEDGER BUSINESS", app.Row("IPTVCatchupCatItems#0"));
         foreach (var (sort, first) in new[] { (2, "LEDGER BUSINESS | NORTH NEWS 24"), (3, "NORTH NEWS 24 | LEDGER BUSINESS"), (1, "LEDGER BUSINESS | NORTH NEWS 24"), (0, "NORTH NEWS 24 | LEDGER BUSINESS") })
         {
             app.Run("set UIController.SortCatchupDropdown " + sort);
-            app.Until(() => Row(app, "IPTVCatchupCatItems#0") == first, "sort order " + sort);
+            app.Until(() => app.Row("IPTVCatchupCatItems#0") == first, "sort order " + sort);
         }
         app.Run("set UIController.SearchCatchupInputField ledger");
-        app.Until(() => Row(app, "IPTVCatchupCatItems#0") == "LEDGER BUSINESS", "the channel found");
+        app.Until(() => app.Row("IPTVCatchupCatItems#0") == "LEDGER BUSINESS", "the channel found");
         app.Run("set UIController.SearchCatchupInputField xyz");
         app.Until(() => app.Active("ScreenHandler.CatchupchannelList_Text"), "no channel found");
         app.Run("set UIController.SearchCatchupInputField ");
@@ -91,11 +89,11 @@ public class CatchupTests
         OpenChannel(app, "1");
         var days = Days(Listings(app, 101));
         Assert.EndsWith("North News 24 | " + days[0].Key, app.Text("UIController.CatchupChannelHeading"));
-        Assert.Equal(ProgrammeRows(days[0].Shows)[0], Row(app, "IPTVCatchupItems#0"));
+        Assert.Equal(ProgrammeRows(days[0].Shows)[0], app.Row("IPTVCatchupItems#0"));
 
         app.Run("click Categorys#2.btnPlay");
         app.Until(() => app.Text("UIController.CatchupChannelHeading").EndsWith("North News 24 | " + days[1].Key), "the second day");
-        Assert.Equal(ProgrammeRows(days[1].Shows)[0], Row(app, "IPTVCatchupItems#0"));
+        Assert.Equal(ProgrammeRows(days[1].Shows)[0], app.Row("IPTVCatchupItems#0"));
 
         app.Run("call IPTVCatchupItems#0.OnPlayButtonClick1");
         app.Until(() => Game.UMP_Other.IsPlaying, "the programme playing");
@@ -107,7 +105,7 @@ public class CatchupTests
         app.Run("call ScreenHandler.BackCatchupChannelListPanelToCatchupCategory");
         Assert.False(app.Active("ScreenHandler.CatchupChannelListPanel"));
         Assert.True(app.Active("ScreenHandler.CatchupCatergoryListPanel"));
-        Assert.Equal("NORTH NEWS 24 | LEDGER BUSINESS", Row(app, "IPTVCatchupCatItems#0"));
+        Assert.Equal("NORTH NEWS 24 | LEDGER BUSINESS", app.Row("IPTVCatchupCatItems#0"));
     }
 
     [Fact]

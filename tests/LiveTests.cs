@@ -11,13 +11,8 @@ public class LiveTests
     static GameController Game { get { return GameController.Instance; } }
     static UIController UI { get { return Game.UIControllerInstance; } }
 
-    // A list row's texts as `show` prints them (null: no row); Rows joins rows 0..n-1.
-    static string Row(App app, string row)
-    {
-        string line = app.Run("show").Split('\n').FirstOrDefault(l => l.StartsWith("row " + row + ": "));
-        return line == null ? null : line.Substring(("row " + row + ": ").Length);
-    }
-    static string Rows(App app, string type, int n) { return string.Join(",", Enumerable.Range(0, n).Select(i => Row(app, type + "#" + i))); }
+    // Rows joins the texts of rows 0..n-1.
+    static string Rows(App app, string type, int n) { return string.Join(",", Enumerable.Range(0, n).Select(i => app.Row(type + "#" + i))); }
 
     static void OpenLive(App app)
     {
@@ -121,7 +116,7 @@ public class LiveTests
         app.Restart();
         PickSaved(app);
         OpenLive(app);
-        Assert.Equal("FAVOURITES | 1", Row(app, "Categorys#0"));
+        Assert.Equal("FAVOURITES | 1", app.Row("Categorys#0"));
         Assert.Equal("North News 24", Game.liveTvChannelName.text);
         Assert.True(Red(Game.liveFavBtn));
     }
@@ -133,7 +128,7 @@ public class LiveTests
         app.Pick();
         OpenLive(app);
         app.Run("set UIController.SearchChannel_Text nothing");
-        app.Until(() => app.Active("ScreenHandler.channelList_Text") && Row(app, "IPTVLiveItems#0") == "", "the no-record label");
+        app.Until(() => app.Active("ScreenHandler.channelList_Text") && app.Row("IPTVLiveItems#0") == "", "the no-record label");
         app.Run("set UIController.SearchChannel_Text news");
         app.Until(() => !app.Active("ScreenHandler.channelList_Text"), "the rows back");
         Assert.False(Game.liveTvError.gameObject.activeInHierarchy);
@@ -162,11 +157,11 @@ public class LiveTests
 
         // Four header cells, then four cells a programme from yesterday 00:00; the sixth is World Desk.
         app.Run("call ScreenHandler.GenerateEpgList");
-        app.Until(() => Row(app, "EpgTemplate#27") != null, "the guide rows");
+        app.Until(() => app.Row("EpgTemplate#27") != null, "the guide rows");
         Assert.Equal("START TIME,END TIME,TITLE,DESCRIPTION", Rows(app, "EpgTemplate", 4));
         string day = DateTime.Today.AddDays(-1).ToString("dd-MMM-yyyy");
-        Assert.Equal(day + " 10:00 | " + day + " 12:00 | World Desk", string.Join(" | ", new[] { 24, 25, 26 }.Select(i => Row(app, "EpgTemplate#" + i))));
-        string desc = Row(app, "EpgTemplate#27");
+        Assert.Equal(day + " 10:00 | " + day + " 12:00 | World Desk", string.Join(" | ", new[] { 24, 25, 26 }.Select(i => app.Row("EpgTemplate#" + i))));
+        string desc = app.Row("EpgTemplate#27");
         Assert.Equal(152, desc.Length);
         Assert.EndsWith("in the field and a look at...", desc);
     }

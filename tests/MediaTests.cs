@@ -9,14 +9,7 @@ public class MediaTests
 {
     static GameController Game { get { return GameController.Instance; } }
 
-    // A list row's texts as `show` prints them (null when not shown).
-    static string Row(App app, string row)
-    {
-        string line = app.Run("show").Split('\n').FirstOrDefault(l => l.StartsWith("row " + row + ": "));
-        return line?.Substring(("row " + row + ": ").Length);
-    }
-
-    static string Categories(App app) { return Row(app, "Categorys#0") + " / " + Row(app, "Categorys#1"); }
+    static string Categories(App app) { return app.Row("Categorys#0") + " / " + app.Row("Categorys#1"); }
 
     static string Texts(App app, string owner, params string[] fields) { return string.Join(" | ", fields.Select(f => app.Text(owner + "." + f))); }
 
@@ -30,7 +23,7 @@ public class MediaTests
     static void Open(App app, string type, string row = "IPTVMovieItems#0")
     {
         app.Run("call ScreenHandler.OpenCatergotyListPanel " + type);
-        app.Until(() => Row(app, row) != null && !app.Active("UIController.ProgressBar"), type);
+        app.Until(() => app.Row(row) != null && !app.Active("UIController.ProgressBar"), type);
     }
 
     static void Info(App app, string call, string panel = "ScreenHandler.MovieInfoPanel")
@@ -49,7 +42,7 @@ public class MediaTests
     static void Episodes(App app, string call)
     {
         app.Run("call " + call);
-        app.Until(() => Row(app, "IPTVEpisodeItems#0") != null && !app.Active("UIController.ProgressBar"), "the episodes");
+        app.Until(() => app.Row("IPTVEpisodeItems#0") != null && !app.Active("UIController.ProgressBar"), "the episodes");
     }
 
     // Signs in again after a restart, removes the favourite the info screen still shows, refreshes.
@@ -60,7 +53,7 @@ public class MediaTests
         app.Restart();
         app.Pick();
         Open(app, type, row);
-        Assert.Equal("FAVOURITES | 1", Row(app, "Categorys#0"));
+        Assert.Equal("FAVOURITES | 1", app.Row("Categorys#0"));
         Info(app, info, panel);
         Assert.True(Shown(app, owner + ".RemoveToFavBtn"));
         app.Run("click " + owner + ".RemoveToFavBtn");
@@ -69,7 +62,7 @@ public class MediaTests
         app.Run("dialog YES");
         app.Until(() => Game.IsUpdationCompleted, "the refresh");
         Open(app, type, row);
-        Assert.NotEqual("FAVOURITES | 1", Row(app, "Categorys#0"));
+        Assert.NotEqual("FAVOURITES | 1", app.Row("Categorys#0"));
         Info(app, info, panel);
         Assert.True(Shown(app, owner + ".AddToFavBtn"));
     }
@@ -81,19 +74,19 @@ public class MediaTests
         app.Pick();
         Open(app, "Movie_Stream");
         Assert.Equal("Action | 5 / Drama | 2", Categories(app));
-        Assert.Equal("STEEL HORIZON | NIGHT RUNNER | LAST CHECKPOINT | IRON COAST", Row(app, "IPTVMovieItems#0"));
-        Assert.Equal("ZERO HOUR PROTOCOL", Row(app, "IPTVMovieItems#1"));
+        Assert.Equal("STEEL HORIZON | NIGHT RUNNER | LAST CHECKPOINT | IRON COAST", app.Row("IPTVMovieItems#0"));
+        Assert.Equal("ZERO HOUR PROTOCOL", app.Row("IPTVMovieItems#1"));
         app.Run("set UIController.SearchMovInputField night");
-        app.Until(() => Row(app, "IPTVMovieItems#0") == "NIGHT RUNNER", "the search result");
+        app.Until(() => app.Row("IPTVMovieItems#0") == "NIGHT RUNNER", "the search result");
         app.Run("set UIController.SortMoviesDropdown 2");
-        app.Until(() => Row(app, "IPTVMovieItems#0") == "IRON COAST | LAST CHECKPOINT | NIGHT RUNNER | STEEL HORIZON", "A to Z");
+        app.Until(() => app.Row("IPTVMovieItems#0") == "IRON COAST | LAST CHECKPOINT | NIGHT RUNNER | STEEL HORIZON", "A to Z");
         app.Run("set UIController.SortMoviesDropdown 3");
-        app.Until(() => Row(app, "IPTVMovieItems#0") == "ZERO HOUR PROTOCOL | STEEL HORIZON | NIGHT RUNNER | LAST CHECKPOINT", "Z to A");
-        Assert.Equal("Drama | 2", Row(app, "Categorys#0"));
+        app.Until(() => app.Row("IPTVMovieItems#0") == "ZERO HOUR PROTOCOL | STEEL HORIZON | NIGHT RUNNER | LAST CHECKPOINT", "Z to A");
+        Assert.Equal("Drama | 2", app.Row("Categorys#0"));
         app.Run("set UIController.SortMoviesDropdown 1");
-        app.Until(() => Row(app, "IPTVMovieItems#0") == "IRON COAST | NIGHT RUNNER | STEEL HORIZON | ZERO HOUR PROTOCOL", "newest first");
+        app.Until(() => app.Row("IPTVMovieItems#0") == "IRON COAST | NIGHT RUNNER | STEEL HORIZON | ZERO HOUR PROTOCOL", "newest first");
         app.Run("set UIController.SortMoviesDropdown 0");
-        app.Until(() => Row(app, "IPTVMovieItems#0").StartsWith("STEEL"), "the provider's order");
+        app.Until(() => app.Row("IPTVMovieItems#0").StartsWith("STEEL"), "the provider's order");
 
         Info(app, "IPTVMovieItems#0.OnInfoButtonClick1");
         Assert.Equal("STEEL HORIZON | A pilot grounded for good gets one last mission over hostile sea. | Mara Quinn | 01:53:00 | 2019-06-14 | Action, Thriller | Leo Grant, Ada Moreno, Sam Park",
@@ -105,7 +98,7 @@ public class MediaTests
         app.Run("click MovieInformation.AddToFavBtn");
         app.Until(() => Shown(app, "MovieInformation.RemoveToFavBtn") && !Shown(app, "MovieInformation.AddToFavBtn"), "the remove button");
         Open(app, "Movie_Stream");
-        Assert.Equal("FAVOURITES | 1", Row(app, "Categorys#0"));
+        Assert.Equal("FAVOURITES | 1", app.Row("Categorys#0"));
         RestartAndRemoveFavourite(app, true);
 
         var player = Game.UMP_Other;
@@ -138,7 +131,7 @@ public class MediaTests
         app.Pick();
         Open(app, "Movie_Stream");
         app.Run("click Categorys#1.btnPlay");
-        app.Until(() => Row(app, "IPTVMovieItems#0") == "QUIET ORCHARD | LETTERS TO MARSEILLE", "the drama movies");
+        app.Until(() => app.Row("IPTVMovieItems#0") == "QUIET ORCHARD | LETTERS TO MARSEILLE", "the drama movies");
         Play(app, "IPTVMovieItems#0.OnPlayButtonClick2", "movie/207.mkv");
         app.Run("call GameController.PlayNextVideo");
         app.Host.Wait(0.5f);
@@ -154,7 +147,7 @@ public class MediaTests
         app.Pick();
         Open(app, "Series_Stream", "IPTVSeriesItems#0");
         Assert.Equal("Comedy | 1 / Crime | 1", Categories(app));
-        Assert.Equal("PAPER TRAIL", Row(app, "IPTVSeriesItems#0"));
+        Assert.Equal("PAPER TRAIL", app.Row("IPTVSeriesItems#0"));
         Episodes(app, "IPTVSeriesItems#0.OnPlayButtonClick1");
         Assert.Equal("Season 1 | 3 / Season 2 | 3", Categories(app));
         app.Run("call ScreenHandler.BackFromEpisode");
@@ -171,16 +164,16 @@ public class MediaTests
         RestartAndRemoveFavourite(app, false);
 
         app.Run("click SeriesInformation.SeasonButton");
-        app.Until(() => Row(app, "IPTVEpisodeItems#0") == "FIRST DAY | TRAINING DAY TROUBLE | THE NEW PLAN", "the first season");
+        app.Until(() => app.Row("IPTVEpisodeItems#0") == "FIRST DAY | TRAINING DAY TROUBLE | THE NEW PLAN", "the first season");
         Assert.False(app.Active("ScreenHandler.SeriesInfoPanel"));
         app.Run("click Categorys#1.btnPlay");
-        app.Until(() => Row(app, "IPTVEpisodeItems#0") == "AWARDS NIGHT | POLICY WEEK | DESK GAMES", "the second season");
+        app.Until(() => app.Row("IPTVEpisodeItems#0") == "AWARDS NIGHT | POLICY WEEK | DESK GAMES", "the second season");
         app.Run("set UIController.SearchEpisodeInputField desk");
-        app.Until(() => Row(app, "IPTVEpisodeItems#0") == "DESK GAMES", "the search result");
+        app.Until(() => app.Row("IPTVEpisodeItems#0") == "DESK GAMES", "the search result");
         app.Run("set UIController.SortEpisodeDropdown 2");
-        app.Until(() => Row(app, "IPTVEpisodeItems#0") == "AWARDS NIGHT | DESK GAMES | POLICY WEEK", "title order");
+        app.Until(() => app.Row("IPTVEpisodeItems#0") == "AWARDS NIGHT | DESK GAMES | POLICY WEEK", "title order");
         app.Run("set UIController.SortEpisodeDropdown 0");
-        app.Until(() => Row(app, "IPTVEpisodeItems#0") == "AWARDS NIGHT | POLICY WEEK | DESK GAMES", "the provider's order");
+        app.Until(() => app.Row("IPTVEpisodeItems#0") == "AWARDS NIGHT | POLICY WEEK | DESK GAMES", "the provider's order");
         Play(app, "IPTVEpisodeItems#0.OnPlayButtonClick1", "series/1004.mkv");
         Assert.Equal("Awards Night", app.Text("UIController.OnPlayerMovieName"));
         Play(app, "GameController.PlayNextVideo", "series/1005.mkv");
