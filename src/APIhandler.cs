@@ -158,8 +158,7 @@ public class APIhandler : MonoBehaviour
         }
         catch (Exception e)
         {
-            Debug.Log("Channels: " + e.Message);
-            ToastManager.Show(lang.PlayerReconnetingToast, 2f, Color.white, Color.black, 36);
+            Failed("Channels", e);
         }
         // Set on failure too: the EPG update waits for it.
         gc.IsUpdationCompleted = true;
