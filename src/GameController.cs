@@ -998,10 +998,10 @@ public class GameController : MonoBehaviour
         if (playeTime > 0)
         {
             Dictionary<string, FAVDATA> Favdatas = DataHandler.GetFavInfo();
+            // A user with no stored favourites entry gets CurrentFavData as that entry.
+            if (!Favdatas.ContainsKey(CurrentUserData.user_info.username + CurrentUserData.server_info.url)) Favdatas[CurrentUserData.user_info.username + CurrentUserData.server_info.url] = CurrentFavData;
             if (type == "EPISODE")
             {
-                // The lookup indexes Favdatas with the user key, so it throws when this user has
-                // no favourites entry.
                 RecentWatchEpisode val = Favdatas[CurrentUserData.user_info.username + CurrentUserData.server_info.url].RecentWatchEpisode.Find(o => o.SeriesStreamid == StreamID);
 
                 if (val != null)
@@ -1048,7 +1048,8 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void CheckRecentWatch(string type)
     {
-        CurrentFavData = DataHandler.GetFavData(CurrentUserData.user_info.username + CurrentUserData.server_info.url);
+        // NullFavData stands in when nothing is stored, as in GetChannels.
+        CurrentFavData = DataHandler.GetFavData(CurrentUserData.user_info.username + CurrentUserData.server_info.url) ?? NullFavData;
         if (type == "MOVIES")
         {
             recMovVal = Instance.CurrentFavData.RecentWatchMovies.Find((RecentWatchMovies o) => o.MovieStreamid == Instance.currentAvailableChannel.stream_id);
@@ -1471,6 +1472,8 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void MSInvokeToolPnael()
     {
+        // A pending countdown is cancelled first, so only one runs.
+        CancelInvoke("MSDisblePlayerToolPanel");
         InvokeRepeating("MSDisblePlayerToolPanel", 5f, 1f);
         // The counter is reset so each call restarts the full countdown.
         intC = 0;

@@ -142,20 +142,23 @@ public class IPTVCatchupCatItems : InfinityBaseItem
     /// </summary>
     IEnumerator GetSprite_MoviePoster(string url, Image movieimg)//Getting Sprite from server for Series and Movies Posters.
     {
+        // The sprite and texture made for this image's previous load are released first.
+        if (movieimg.sprite != null && movieimg.sprite != spriteDefault) { Destroy(movieimg.sprite.texture); Destroy(movieimg.sprite); }
         movieimg.sprite = spriteDefault;
         if (!GetImagesFromResources(url))
         {
             WWW www = new WWW(url);
             yield return www;
-            // An empty response body is treated as a failed download, and the slot keeps the
-            // default sprite.
-            if (!string.IsNullOrEmpty(www.text))
+            // An error status or an empty response body is treated as a failed download, and the
+            // slot keeps the default sprite.
+            if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
             {
-                movieimg.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+                Texture2D tex = www.texture;
+                movieimg.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
                 movieimg.gameObject.SetActive(true);
                 // Saving runs as its own coroutine, so a later Reload's StopAllCoroutines can
                 // cancel it.
-                StartCoroutine(SaveImageInResources(www.texture, url));
+                StartCoroutine(SaveImageInResources(tex, url));
                 yield return new WaitForSeconds(0);
             }
             www.Dispose();

@@ -85,6 +85,8 @@ public class IPTVLiveItems : InfinityBaseItem
     /// </summary>
     IEnumerator GetSprite_MoviePoster(string url, Image movieimg)
     {
+        // The sprite and texture made for this image's previous load are released first.
+        if (movieimg.sprite != null && movieimg.sprite != spriteDefault) { Destroy(movieimg.sprite.texture); Destroy(movieimg.sprite); }
         // Shows the default sprite straight away, so a reused row never keeps the previous item's
         // poster while this one loads.
         movieimg.sprite = spriteDefault;
@@ -93,15 +95,17 @@ public class IPTVLiveItems : InfinityBaseItem
 
             WWW www = new WWW(url);
             yield return www;
-            // Only an empty response body skips the poster, and the default sprite then stays.
-            if (!string.IsNullOrEmpty(www.text))
+            // An error status or an empty response body skips the poster, and the default sprite
+            // then stays.
+            if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
             {
-                movieimg.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+                Texture2D tex = www.texture;
+                movieimg.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
                 movieimg.gameObject.SetActive(true);
 
                 // Downloaded posters are written to the cache so the next load of the same url
                 // reads from disk.
-                StartCoroutine(SaveImageInResources(www.texture, url));
+                StartCoroutine(SaveImageInResources(tex, url));
                 yield return new WaitForSeconds(0.0f);
             }
             www.Dispose();
@@ -279,8 +283,7 @@ public class IPTVLiveItems : InfinityBaseItem
 
                 GameController.Instance.MSProgressBar2.SetActive(true);
                 GameController.Instance.MSErrorText2.SetActive(false);
-                // Unlike pane 1, the name shown here is not passed through ArabicFixer.
-                GameController.Instance.MSChannelName2.text = availableChannelsT.name;
+                GameController.Instance.MSChannelName2.text = GameController.Instance.isArabic ? ArabicFixer.Fix(availableChannelsT.name, false, false) : availableChannelsT.name;
 
                 GameController.Instance.UMP_MultiScreen2.Path = CreateLiveVideoURL(availableChannelsT.stream_id + "", "live");
                 GameController.Instance.UMP_MultiScreen2.Play();
@@ -306,7 +309,7 @@ public class IPTVLiveItems : InfinityBaseItem
 
                 GameController.Instance.MSProgressBar3.SetActive(true);
                 GameController.Instance.MSErrorText3.SetActive(false);
-                GameController.Instance.MSChannelName3.text = availableChannelsT.name;
+                GameController.Instance.MSChannelName3.text = GameController.Instance.isArabic ? ArabicFixer.Fix(availableChannelsT.name, false, false) : availableChannelsT.name;
 
                 GameController.Instance.UMP_MultiScreen3.Path = CreateLiveVideoURL(availableChannelsT.stream_id + "", "live");
                 GameController.Instance.UMP_MultiScreen3.Play();
@@ -332,7 +335,7 @@ public class IPTVLiveItems : InfinityBaseItem
 
                 GameController.Instance.MSProgressBar4.SetActive(true);
                 GameController.Instance.MSErrorText4.SetActive(false);
-                GameController.Instance.MSChannelName4.text = availableChannelsT.name;
+                GameController.Instance.MSChannelName4.text = GameController.Instance.isArabic ? ArabicFixer.Fix(availableChannelsT.name, false, false) : availableChannelsT.name;
 
                 GameController.Instance.UMP_MultiScreen4.Path = CreateLiveVideoURL(availableChannelsT.stream_id + "", "live");
                 GameController.Instance.UMP_MultiScreen4.Play();

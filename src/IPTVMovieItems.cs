@@ -196,18 +196,21 @@ public class IPTVMovieItems : InfinityBaseItem
     /// </summary>
     IEnumerator GetSprite_MoviePoster(string url, Image movieimg)
     {
+        // The sprite and texture made for this image's previous load are released first.
+        if (movieimg.sprite != null && movieimg.sprite != spriteDefault) { Destroy(movieimg.sprite.texture); Destroy(movieimg.sprite); }
         movieimg.sprite = spriteDefault;
         if (!GetImagesFromResources(url))
         {
 
             WWW www = new WWW(url);
             yield return www;
-            if (!string.IsNullOrEmpty(www.text))
+            if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
             {
-                movieimg.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0));
+                Texture2D tex = www.texture;
+                movieimg.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
                 movieimg.gameObject.SetActive(true);
 
-                StartCoroutine(SaveImageInResources(www.texture, url));
+                StartCoroutine(SaveImageInResources(tex, url));
                 yield return new WaitForSeconds(0.0f);
             }
             www.Dispose();

@@ -106,22 +106,24 @@ public class IPTVSeriesItems : InfinityBaseItem
 
     private IEnumerator GetSprite_MoviePoster(string url, Image movieimg)
     {
-        // The default sprite shows while the cover loads and stays if the download returns no
-        // text.
+        // The sprite and texture made for this image's previous load are released first.
+        if (movieimg.sprite != null && movieimg.sprite != this.spriteDefault) { Destroy(movieimg.sprite.texture); Destroy(movieimg.sprite); }
+        // The default sprite shows while the cover loads and stays if the download fails.
         movieimg.sprite = this.spriteDefault;
         if (!this.GetImagesFromResources(url))
         {
             WWW www = new WWW(url);
             yield return www;
-            // The download counts as successful only when its text is non-empty; otherwise no
-            // sprite is made and nothing is cached.
-            if (!string.IsNullOrEmpty(www.text))
+            // The download counts as successful only without an error status and with non-empty
+            // text; otherwise no sprite is made and nothing is cached.
+            if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
             {
-                movieimg.sprite = Sprite.Create(www.texture, new Rect(0f, 0f, (float) www.texture.width, (float) www.texture.height), new Vector2(0f, 0f));
+                Texture2D tex = www.texture;
+                movieimg.sprite = Sprite.Create(tex, new Rect(0f, 0f, (float) tex.width, (float) tex.height), new Vector2(0f, 0f));
                 movieimg.gameObject.SetActive(true);
                 // Caches the downloaded texture as PNG so later reloads of the same URL read from
                 // disk instead of the network.
-                base.StartCoroutine(this.SaveImageInResources(www.texture, url));
+                base.StartCoroutine(this.SaveImageInResources(tex, url));
                 yield return new WaitForSeconds(0f);
             }
             www.Dispose();

@@ -2,6 +2,7 @@ using ArabicSupport;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Threading.Tasks;
 using UnityEngine;
@@ -188,6 +189,10 @@ public class MovieInformation : MonoBehaviour
         {
             RatingUI(GameController.Instance.currentMovieInfo.info.rating);
         }
+        else
+        {
+            RatingUI("");
+        }
 
 
         if (!string.IsNullOrEmpty(GameController.Instance.currentMovieInfo.info.cover_big))
@@ -197,14 +202,14 @@ public class MovieInformation : MonoBehaviour
             StartCoroutine(GetSprite(GameController.Instance.currentMovieInfo.info.cover_big, movieImage));
         }
         // When both images are present, movie_image is requested last, so it normally ends up on
-        // movieImage. If it is missing, movieImage is hidden even when cover_big was just loaded.
+        // movieImage. movieImage is hidden only when neither is present.
         if (!string.IsNullOrEmpty(GameController.Instance.currentMovieInfo.info.movie_image))
         {
             movieImage.sprite = blankMovieImg;
             StartCoroutine(GetSprite(GameController.Instance.currentMovieInfo.info.movie_image, movieImage));
             movieImage.gameObject.SetActive(true);
         }
-        else
+        else if (string.IsNullOrEmpty(GameController.Instance.currentMovieInfo.info.cover_big))
         {
             movieImage.gameObject.SetActive(false);
         }
@@ -471,8 +476,9 @@ public class MovieInformation : MonoBehaviour
 
             yield return www;
 
-            // An empty body is taken as a failed download, so nothing is shown or cached for it.
-            if (!string.IsNullOrEmpty(www.text))
+            // An error status or an empty body is taken as a failed download, so nothing is shown
+            // or cached for it.
+            if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
             {
                 Texture2D tex = www.texture;
                 // The pivot is set to the bottom-left corner.
@@ -481,7 +487,7 @@ public class MovieInformation : MonoBehaviour
                 yield return new WaitForSeconds(0);
 
                 // Save Image in Phone
-                StartCoroutine(SaveImageInResources(www.texture, url));
+                StartCoroutine(SaveImageInResources(tex, url));
             }
 
         }
@@ -568,17 +574,15 @@ public class MovieInformation : MonoBehaviour
             MovieRating[i].gameObject.SetActive(false);
         }
 
-        // Takes only the part before any '/' and splits it on '.', so "7.4/10" gives ["7", "4"]
-        // and "8" gives ["8"]. The score is read as out of ten and shown as up to five stars.
-        string[] ocGroup = rating.Split('/')[0].Split('.');
+        // Takes only the part before any '/', so "7.4/10" gives 7.4. The score is read as out of
+        // ten and shown as up to five stars.
+        float stars = 0;
+        float.TryParse(rating.Split('/')[0], NumberStyles.Float, CultureInfo.InvariantCulture, out stars);
 
-
-        int FullStarNumber = 0;
-
-        int.TryParse(ocGroup[0], out FullStarNumber);
-        // Integer halving maps the ten-point whole part to stars: 7 becomes 3 full stars and 9
-        // becomes 4. A score that does not parse leaves the count at 0, so no stars show.
-        FullStarNumber /= 2;
+        // Halving maps the ten-point score to stars: 7.4 becomes 3.7 and 7 becomes 3.5. A score
+        // that does not parse leaves 0, so no stars show.
+        stars /= 2;
+        int FullStarNumber = (int)stars;
 
         for (int i = 0; i < FullStarNumber; i++)
         {
@@ -586,26 +590,22 @@ public class MovieInformation : MonoBehaviour
             MovieRating[i].gameObject.SetActive(true);
         }
 
-        // The decimal part adds one more star after the full ones: 1 to 5 gives a half star and 6
-        // or more gives a full star. A zero or unparsable decimal adds nothing, so "7.4" shows 3
-        // full stars and a half, and "7.0" shows 3.
-        if (ocGroup.Length > 1)
+        // The fraction of a star adds one more star after the full ones: up to a half gives a
+        // half star and more gives a full star. No fraction adds nothing, so "7.4" shows 4 full
+        // stars, "7.0" shows 3 and a half, and "8.0" shows 4.
+        float halfStarNumber = stars - FullStarNumber;
+        if (halfStarNumber != 0)
         {
-            int halfStarNumber = 0;
-            int.TryParse(ocGroup[1], out halfStarNumber);
-            if (halfStarNumber != 0)
+            // This slot is the one just after the last full star, so MovieRating needs at
+            // least FullStarNumber + 1 entries whenever a fraction is present.
+            MovieRating[FullStarNumber].gameObject.SetActive(true);
+            if (halfStarNumber <= 0.5f)
             {
-                // This slot is the one just after the last full star, so MovieRating needs at
-                // least FullStarNumber + 1 entries whenever a decimal part is present.
-                MovieRating[FullStarNumber].gameObject.SetActive(true);
-                if (halfStarNumber <= 5)
-                {
-                    MovieRating[FullStarNumber].sprite = halfStar;
-                }
-                else
-                {
-                    MovieRating[FullStarNumber].sprite = fullstar;
-                }
+                MovieRating[FullStarNumber].sprite = halfStar;
+            }
+            else
+            {
+                MovieRating[FullStarNumber].sprite = fullstar;
             }
         }
     }

@@ -1886,6 +1886,8 @@ public class ScreenHandler : MonoBehaviour
                 Texture2D texture = new Texture2D(50, 50);
                 texture.LoadImage(bytes);
                 texture.Apply();
+                // The icon made when the panel was last opened is released first.
+                if (EpgChannelImage.sprite != null && EpgChannelImage.sprite != EpgChannelImageBlank) { Destroy(EpgChannelImage.sprite.texture); Destroy(EpgChannelImage.sprite); }
                 EpgChannelImage.sprite = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.0f, 0.0f));
             }
             else

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -113,11 +114,15 @@ public class SeriesInformation : MonoBehaviour
             StarCast.text = ArabicFixer.Fix(GameController.Instance.currentAvailableChannel_Stream.cast, true, false);
         }
 
-        // RatingUI hides every star before drawing, so it is called only when a rating string
-        // exists.
+        // RatingUI hides every star before drawing; without a rating it draws none, so the
+        // previous series' stars do not stay.
         if (!string.IsNullOrEmpty(GameController.Instance.currentAvailableChannel_Stream.rating))
         {
             RatingUI(GameController.Instance.currentAvailableChannel_Stream.rating);
+        }
+        else
+        {
+            RatingUI("");
         }
         // Cleared first so the previous series' backdrop does not show while the new one
         // downloads.
@@ -364,7 +369,7 @@ public class SeriesInformation : MonoBehaviour
                 yield return new WaitForSeconds(0);
                 // The cache file holds PNG bytes despite the .jpg name. LoadImage reads either
                 // format.
-                StartCoroutine(SaveImageInResources(www.texture, url));
+                StartCoroutine(SaveImageInResources(texture, url));
             }
         }
         else
@@ -419,10 +424,10 @@ public class SeriesInformation : MonoBehaviour
     }
 
     /// <summary>
-    /// Expects a 10-point rating such as "7.5" or "7.5/10". The integer part is halved into full
-    /// stars (7 gives 3). A non-zero fraction adds one star: up to 5 gives a half star, above 5 a
-    /// full star. So "7.5" shows 3.5 stars and "8.0" shows 4. An unparsable integer part gives 0
-    /// full stars.
+    /// Expects a 10-point rating such as "7.5" or "7.5/10", halved into stars (7.5 gives 3.75). A
+    /// non-zero fraction of a star adds one star: up to a half gives a half star, above a half a
+    /// full star. So "7.0" shows 3.5 stars, "7.5" shows 4 and "8.0" shows 4. An unparsable
+    /// rating gives no stars.
     /// </summary>
     void RatingUI(string rating)
     {
@@ -430,33 +435,28 @@ public class SeriesInformation : MonoBehaviour
         {
             SeriesRating[j].gameObject.SetActive(false);
         }
-        string[] arrayRating = rating.Split('/')[0].Split('.');
-        int fullStarCount = 0;
-        int.TryParse(arrayRating[0], out fullStarCount);
-        fullStarCount = fullStarCount / 2;
+        float stars = 0;
+        float.TryParse(rating.Split('/')[0], NumberStyles.Float, CultureInfo.InvariantCulture, out stars);
+        stars = stars / 2;
+        int fullStarCount = (int)stars;
         for (int i = 0; i < fullStarCount; i++)
         {
             SeriesRating[i].sprite = fullstar;
             SeriesRating[i].gameObject.SetActive(true);
         }
-        if (arrayRating.Length > 1)
+        float decimalRating = stars - fullStarCount;
+        if (decimalRating != 0)
         {
-            Debug.Log(arrayRating);
-            int decimalRating = 0;
-            int.TryParse(arrayRating[1], out decimalRating);
-            if (decimalRating != 0)
+            // SeriesRating needs at least fullStarCount+1 images here. For example, "9.5"
+            // uses index 4.
+            SeriesRating[fullStarCount].gameObject.SetActive(true);
+            if (decimalRating <= 0.5f)
             {
-                // SeriesRating needs at least fullStarCount+1 images here. For example, "10.5"
-                // uses index 5.
-                SeriesRating[fullStarCount].gameObject.SetActive(true);
-                if (decimalRating <= 5)
-                {
-                    SeriesRating[fullStarCount].sprite = halfStar;
-                }
-                else
-                {
-                    SeriesRating[fullStarCount].sprite = fullstar;
-                }
+                SeriesRating[fullStarCount].sprite = halfStar;
+            }
+            else
+            {
+                SeriesRating[fullStarCount].sprite = fullstar;
             }
         }
     }

@@ -20,9 +20,9 @@ public class SubtitleAudioTrackTemplate : MonoBehaviour
 		{
 				TrackName.text = strValue;
 				// A listener is added on every Init call, so a reused row would fire once per
-				// call; it also fires when the toggle is switched off.
-				GetComponent<Toggle> ().onValueChanged.AddListener (delegate {
-						SetSubtitle (intId, strType, islive);
+				// call; switching the toggle off sets no track.
+				GetComponent<Toggle> ().onValueChanged.AddListener (delegate (bool isOn) {
+						if (isOn) SetSubtitle (intId, strType, islive);
 				});
 
 		}

@@ -38,9 +38,11 @@ public class UITabNavigator : MonoBehaviour
                 } 
 				else 
 				{
-                    // When no neighbour exists, focus wraps to the first selectable in Unity's
-                    // list, which may not be the top field.
-                    next = Selectable.allSelectables[ 0 ];
+                    // When no neighbour exists, focus wraps around: Tab to the first selectable
+                    // in Unity's list, Shift+Tab to the last, with the caret as above.
+                    next = Input.GetKey( KeyCode.LeftShift ) ||Input.GetKey( KeyCode.RightShift ) ? Selectable.allSelectables[ Selectable.allSelectables.Count - 1 ] : Selectable.allSelectables[ 0 ];
+                    if( next.GetComponent<InputField>() != null )
+                        next.GetComponent<InputField>().OnPointerClick(new PointerEventData(system));
 					system.SetSelectedGameObject(next.gameObject);
                 }
             }

@@ -84,6 +84,14 @@ public sealed class App : IDisposable
         string line = Run("show").Split('\n').FirstOrDefault(l => l.StartsWith("row " + row + ": "));
         return line?.Substring(("row " + row + ": ").Length);
     }
+    /// <summary>Waits for a list row's downloaded picture, re-binds the list's rows as scrolling does, and waits for the old picture to be released.</summary>
+    public void ReleasedOnReload(string image, string list)
+    {
+        Until(() => Get<UnityEngine.UI.Image>(image).sprite?.texture?.width == 2, image + "'s picture");
+        Sprite shown = Get<UnityEngine.UI.Image>(image).sprite;
+        Get<OneP.InfinityScrollView.InfinityScrollView>(list + ".verticleScroll").InternalReload();
+        Until(() => shown == null, "the old picture of " + image + " released");
+    }
     public T Get<T>(string address) { return Host.Get<T>(address); }
     public string Text(string address) { return Host.Get<UnityEngine.UI.Text>(address).text; }
     public bool Active(string address) { return Host.Get<GameObject>(address).activeInHierarchy; }

@@ -76,6 +76,7 @@ public class CatchupTests
             app.Run("set UIController.SortCatchupDropdown " + sort);
             app.Until(() => app.Row("IPTVCatchupCatItems#0") == first, "sort order " + sort);
         }
+        app.ReleasedOnReload("IPTVCatchupCatItems#0.avatar1", "IPTVInfinityCatchupCat");
         app.Run("set UIController.SearchCatchupInputField ledger");
         app.Until(() => app.Row("IPTVCatchupCatItems#0") == "LEDGER BUSINESS", "the channel found");
         app.Run("set UIController.SearchCatchupInputField xyz");

@@ -62,6 +62,7 @@ public class LiveTests
 
         app.Run("set UIController.SearchCatInputfield sport");
         app.Until(() => Rows(app, "Categorys", 2) == "Sports | 2,", "the category search");
+        app.ReleasedOnReload("IPTVLiveItems#0.avatar1", "IPTVInfinityLive");
         app.Run("set UIController.SearchChannel_Text ledger");
         app.Until(() => Rows(app, "IPTVLiveItems", 2) == "LEDGER BUSINESS,", "the channel search");
         app.Run("set UIController.SearchCatInputfield ");

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using MaterialUI;
 using UnityEngine;
@@ -76,6 +77,7 @@ public class MediaTests
         Assert.Equal("Action | 5 / Drama | 2", Categories(app));
         Assert.Equal("STEEL HORIZON | NIGHT RUNNER | LAST CHECKPOINT | IRON COAST", app.Row("IPTVMovieItems#0"));
         Assert.Equal("ZERO HOUR PROTOCOL", app.Row("IPTVMovieItems#1"));
+        app.ReleasedOnReload("IPTVMovieItems#0.avatar1", "IPTVInfinityMovie");
         app.Run("set UIController.SearchMovInputField night");
         app.Until(() => app.Row("IPTVMovieItems#0") == "NIGHT RUNNER", "the search result");
         app.Run("set UIController.SortMoviesDropdown 2");
@@ -91,7 +93,7 @@ public class MediaTests
         Info(app, "IPTVMovieItems#0.OnInfoButtonClick1");
         Assert.Equal("STEEL HORIZON | A pilot grounded for good gets one last mission over hostile sea. | Mara Quinn | 01:53:00 | 2019-06-14 | Action, Thriller | Leo Grant, Ada Moreno, Sam Park",
             Texts(app, "MovieInformation", "MovieName", "Description", "DirectedBy", "Duration", "Releasedate", "Genre", "StarCast"));
-        Assert.Equal("fullstar fullstar fullstar halfStar", Stars(app, "MovieInformation.MovieRating"));
+        Assert.Equal("fullstar fullstar fullstar fullstar", Stars(app, "MovieInformation.MovieRating"));         // 7.4
         app.Until(() => app.Get<Image>("MovieInformation.movieImage").sprite?.texture?.width == 2
             && app.Get<Image>("MovieInformation.backdropImage").sprite?.texture?.width == 2, "the cover and backdrop");
         Assert.True(Shown(app, "MovieInformation.movieImage") && Shown(app, "MovieInformation.backdropImage"));
@@ -148,6 +150,7 @@ public class MediaTests
         Open(app, "Series_Stream", "IPTVSeriesItems#0");
         Assert.Equal("Comedy | 1 / Crime | 1", Categories(app));
         Assert.Equal("PAPER TRAIL", app.Row("IPTVSeriesItems#0"));
+        app.ReleasedOnReload("IPTVSeriesItems#0.avatar1", "IPTVInfinitySeries");
         Episodes(app, "IPTVSeriesItems#0.OnPlayButtonClick1");
         Assert.Equal("Season 1 | 3 / Season 2 | 3", Categories(app));
         app.Run("call ScreenHandler.BackFromEpisode");
@@ -166,6 +169,7 @@ public class MediaTests
         app.Run("click SeriesInformation.SeasonButton");
         app.Until(() => app.Row("IPTVEpisodeItems#0") == "FIRST DAY | TRAINING DAY TROUBLE | THE NEW PLAN", "the first season");
         Assert.False(app.Active("ScreenHandler.SeriesInfoPanel"));
+        app.ReleasedOnReload("IPTVEpisodeItems#0.avatar1", "IPTVInfinityEpisode");
         app.Run("click Categorys#1.btnPlay");
         app.Until(() => app.Row("IPTVEpisodeItems#0") == "AWARDS NIGHT | POLICY WEEK | DESK GAMES", "the second season");
         app.Run("set UIController.SearchEpisodeInputField desk");
@@ -187,15 +191,31 @@ public class MediaTests
     [Fact]
     public void RatingShowsHalfTheScoreInStars()
     {
-        using var app = new App();
+        // Night Runner is rated a whole 7, Harbor Detectives not at all, and its cover is not found.
+        using var app = new App(catalog: c => c.Replace("\"rating\": \"6.1\"", "\"rating\": \"7.0\"").Replace("\"rating\": \"7.2\"", "\"rating\": \"\"")
+            .Replace("images/series302.png", "missing/series302.png"));
         app.Pick();
         Open(app, "Movie_Stream");
         Info(app, "IPTVMovieItems#0.OnInfoButtonClick3");
         Assert.Equal("fullstar fullstar fullstar fullstar halfStar", Stars(app, "MovieInformation.MovieRating"));  // 8.2
         Info(app, "IPTVMovieItems#0.OnInfoButtonClick4");
-        Assert.Equal("fullstar fullstar halfStar", Stars(app, "MovieInformation.MovieRating"));                     // 5.5
+        Assert.Equal("fullstar fullstar fullstar", Stars(app, "MovieInformation.MovieRating"));                     // 5.5
         Info(app, "IPTVMovieItems#1.OnInfoButtonClick1");
-        Assert.Equal("fullstar fullstar fullstar fullstar", Stars(app, "MovieInformation.MovieRating"));            // 6.8
+        Assert.Equal("fullstar fullstar fullstar halfStar", Stars(app, "MovieInformation.MovieRating"));            // 6.8
+        Info(app, "IPTVMovieItems#0.OnInfoButtonClick2");
+        Assert.Equal("fullstar fullstar fullstar halfStar", Stars(app, "MovieInformation.MovieRating"));            // 7.0
+
+        Open(app, "Series_Stream", "IPTVSeriesItems#0");
+        Info(app, "IPTVSeriesItems#0.OnInfoButtonClick1", "ScreenHandler.SeriesInfoPanel");
+        Assert.Equal("fullstar fullstar fullstar fullstar halfStar", Stars(app, "SeriesInformation.SeriesRating"));  // 8.1
+        Open(app, "Series_Stream", "IPTVSeriesItems#0");
+        app.Run("click Categorys#1.btnPlay");
+        app.Until(() => app.Row("IPTVSeriesItems#0") == "HARBOR DETECTIVES", "the crime series");
+        app.Host.Wait(1f);  // the cover's error page is neither shown nor cached
+        Assert.NotEqual(8, app.Get<Image>("IPTVSeriesItems#0.avatar1").sprite?.texture?.width);
+        Assert.Empty(Directory.GetFiles(app.DataPath, "*missingseries302png.png"));
+        Info(app, "IPTVSeriesItems#0.OnInfoButtonClick1", "ScreenHandler.SeriesInfoPanel");
+        Assert.Equal("", Stars(app, "SeriesInformation.SeriesRating"));
     }
 
     [Fact]
@@ -203,6 +223,7 @@ public class MediaTests
     {
         using var app = new App();
         app.Pick();
+        File.Delete(Path.Combine(app.DataPath, "FAVDATABASE.bin"));  // a user with no stored favourites entry
         var player = Game.UMP_Other;
         Open(app, "Movie_Stream");
         Play(app, "IPTVMovieItems#0.OnPlayButtonClick2", "movie/202.mkv");

@@ -163,7 +163,8 @@ namespace Provider
             s.rating, rating_5based = FiveBased(s.rating), s.backdrop_path, youtube_trailer = "", s.episode_run_time, s.category_id,
         };
 
-        static double FiveBased(string rating) => Math.Round(double.Parse(rating, Inv) / 2, 1);
+        // An unrated item ("") scores 0.
+        static double FiveBased(string rating) => double.TryParse(rating, NumberStyles.Float, Inv, out double r) ? Math.Round(r / 2, 1) : 0;
 
         static string Duration(int seconds) => TimeSpan.FromSeconds(seconds).ToString(@"hh\:mm\:ss", Inv);
 
