@@ -484,7 +484,7 @@ public class Language : MonoBehaviour
             CatSearchBarPlaceholder.text = "Cerca categoria...";
 
 
-            MSearchBarPlaceholder.text = "Cerca canali...";
+            MSearchBarPlaceholder.text = "Cerca film...";
             MSearchBarCatPlaceholder.text = "Cerca categoria...";
 
 
@@ -498,8 +498,8 @@ public class Language : MonoBehaviour
             SSearchBarCatPlaceholder.text = "Cerca categoria";
 
 
-            ESearchBarPlaceholder.text = "Cerca Sessione...";
-            ESearchBarCatPlaceholder.text = "Cerca Episodio...";
+            ESearchBarPlaceholder.text = "Cerca Episodio...";
+            ESearchBarCatPlaceholder.text = "Cerca Sessione...";
 
 
             Headingtext.text = "DETTAGLI ACCOUNT";
@@ -523,7 +523,7 @@ public class Language : MonoBehaviour
             CatSeries.text = "SERIE";
             CatRefreshChannelsMoviesandSeries.text = "AGGIORNARE";
             CatEPG.text = "EPG";
-            CatAccount.text = "RAGGIUNGERE";
+            CatAccount.text = "ACCOUNT";
             CatSettings.text = "IMPOSTAZIONI";
             CatLogout.text = "DISCONNETTERSI";
 
@@ -724,7 +724,7 @@ public class Language : MonoBehaviour
             CatSeries.text = "SERIES";
             CatRefreshChannelsMoviesandSeries.text = "METTRE À JOUR";
             CatEPG.text = "EPG";
-            CatAccount.text = "RATTRAPER";
+            CatAccount.text = "COMPTE";
             CatSettings.text = "RÉGLAGES";
             CatLogout.text = "CONNECTEZ - OUT";
 
@@ -751,7 +751,7 @@ public class Language : MonoBehaviour
 
             EpgNoRecordFound.text = "AUCUN EPG TROUVÉ";
             EpgStartTime = "HEURE DE DÉBUT";
-            EpgEndTime = "FINE DEL TEMPO";
+            EpgEndTime = "HEURE DE FIN";
             EpgTitle = "TITRE";
             EpgDesc = "LA DESCRIPTION";
 
@@ -766,10 +766,10 @@ public class Language : MonoBehaviour
             LogoutPopup = "Êtes-vous certain de vouloir vous déconnecter?";
 
             DeletePopupHeader = "CONFIRMATION DE LA SUPPRESSION";
-            DeletePopup = "Are you sure you want to delete?";
+            DeletePopup = "Êtes-vous sûr de vouloir supprimer?";
 
 
-            RefreshPopupHeader = "CONFIRMER EFFACER";
+            RefreshPopupHeader = "CONFIRMER LA MISE À JOUR";
             RefreshPopup = "Êtes - vous sûr de vouloir mettre à jour TV EN Direct, Films &Series ?? ";
             RefreshLoaderPopupHeader = "TÉLÉCHARGEMENT";
             RefreshLoaderPopup = "Téléchargement TV EN Direct, Films & Series...";
@@ -1126,7 +1126,7 @@ public class Language : MonoBehaviour
 
 
             EpgNoRecordFound.text = "NENHUM EPG ENCONTRADO";
-            EpgStartTime = "START TIME";
+            EpgStartTime = "HORA DE INÍCIO";
             EpgEndTime = "FIM DO TEMPO";
             EpgTitle = "TÍTULO";
             EpgDesc = "DESCRIÇÃO";
@@ -1173,7 +1173,7 @@ public class Language : MonoBehaviour
             LoginUserAddedPopup = "Usuário adicionado com sucesso";
 
             FillNicknameToast = "Por favor digite qualquer nome!";
-            FillUsernameToast = "Por favor digite qualquer nome!";
+            FillUsernameToast = "Por favor insira o nome de usuário!";
             FillPasswordToast = "Por favor insira a senha!";
             FillLinkToast = "Por favor, insira URL!";
 
@@ -1192,8 +1192,8 @@ public class Language : MonoBehaviour
 
             CategoryNoRecordFound.text = "NENHUM CANAL ENCONTRADO";
             MoviesNoRecordFound.text = "NENHUM FILME ENCONTRADO";
-            SeriesNoRecordFound.text = "NO SERIES FOUND";
-            EpisodeNoRecordFound.text = "NO EPISODE ENCONTRADO";
+            SeriesNoRecordFound.text = "NENHUMA SÉRIE ENCONTRADA";
+            EpisodeNoRecordFound.text = "NENHUM EPISÓDIO ENCONTRADO";
             CatchupCatNoRecordFound.text = "NENHUM CANAL ENCONTRADO";
             CatchupNoRecordFound.text = "NÃO ENCONTRA ACHADO";
 
@@ -1273,7 +1273,7 @@ public class Language : MonoBehaviour
             CSearchBarCatPlaceholder.text = "Arama Kategorisi...";
 
 
-            SSearchBarPlaceholder.text = "Kanalları Ara...";
+            SSearchBarPlaceholder.text = "Dizilerde Ara...";
             SSearchBarCatPlaceholder.text = "Arama Kategorisi...";
 
 
@@ -1285,7 +1285,7 @@ public class Language : MonoBehaviour
             IbluserName.text = "Kullanıcı adı :";
             IblAccountStatus.text = "Hesap durumu :";
             IblExpiryDate.text = "Son kullanma tarihi :";
-            IblCreatedAt.text = "Son kullanma tarihi :";
+            IblCreatedAt.text = "Oluşturulma tarihi :";
             IsTrial.text = "Deneme mi :";
             IblActiveConnection.text = "Aktif bağlantı :";
             IblMaxConnection.text = "Maksimum bağlantı :";
@@ -1343,7 +1343,7 @@ public class Language : MonoBehaviour
 
 
             ExitPopupHeader = "ÇIKIŞ";
-            ExitPopup = "Are you sure you want to exit the application?";
+            ExitPopup = "Uygulamadan çıkmak istediğinize emin misiniz?";
 
 
 
