@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// The start: builds in code the scene the engine would load (PLAN §5), then hands over to the host.
+/// The start: builds in code the scene the engine would load, then hands over to the host.
 /// Options: --data FOLDER (the data folder) and --dns URL (the app-record address GameController.GetDns asks).
 /// </summary>
 public static class Startup

@@ -5,7 +5,7 @@ using MaterialUI;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1 panels, J2 sign in, J3 saved users, J4 sign out, J5 dashboard clock and account details.</summary>
+/// <summary>Panels, sign in, saved users, sign out, dashboard clock and account details.</summary>
 public class AccountTests
 {
     [Fact]

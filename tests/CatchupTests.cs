@@ -7,7 +7,7 @@ using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J10 catch-up: archived channels, days, programmes and timeshift playback.</summary>
+/// <summary>Catch-up: archived channels, days, programmes and timeshift playback.</summary>
 public class CatchupTests
 {
     static GameController Game { get { return GameController.Instance; } }

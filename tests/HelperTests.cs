@@ -7,7 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J19 UI helpers, each built in the engine stand-in as a small scene.</summary>
+/// <summary>UI helpers, each built in the engine stand-in as a small scene.</summary>
 public class HelperTests
 {
     readonly Host host;

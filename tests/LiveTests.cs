@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J6 live TV, J7 guide, J11 multi-screen, J13 live addresses, J14 refresh, J15 tracks.</summary>
+/// <summary>Live TV, guide, multi-screen, live addresses, refresh, tracks.</summary>
 public class LiveTests
 {
     static GameController Game { get { return GameController.Instance; } }

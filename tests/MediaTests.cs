@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J8 movies and J9 series: categories, grids, info screens, favourites, playback with resume.</summary>
+/// <summary>Movies and series: categories, grids, info screens, favourites, playback with resume.</summary>
 public class MediaTests
 {
     static GameController Game { get { return GameController.Instance; } }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J12 parental control, J13 settings, J16 Escape, J17 links, J18 M3U panel, J19 Tab and hover.</summary>
+/// <summary>Parental control, settings, Escape, links, M3U panel, Tab and hover.</summary>
 public class SettingsTests
 {
     /// <summary>Runs a command and returns what it printed after waiting a moment for lists to build.</summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J1 start-up and J16 the exit dialog.</summary>
+/// <summary>Start-up and the exit dialog.</summary>
 public class StartTests
 {
     [Fact]

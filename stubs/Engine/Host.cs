@@ -1,4 +1,4 @@
-// Stand-in for the engine's player: runs the frames and takes text commands in place of a screen, a mouse and a keyboard (PLAN §6).
+// Stand-in for the engine's player: runs the frames and takes text commands in place of a screen, a mouse and a keyboard.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;

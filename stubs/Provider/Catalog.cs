@@ -1,4 +1,4 @@
-// Stand-in for the IPTV provider's data (PLAN §7): the classes that catalog.json is read into.
+// Stand-in for the IPTV provider's data: the classes that catalog.json is read into.
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;

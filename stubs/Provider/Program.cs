@@ -1,4 +1,4 @@
-// Stand-in for the IPTV provider's web API and the app-record script (PLAN §7): runs the server from the command line.
+// Stand-in for the IPTV provider's web API and the app-record script: runs the server from the command line.
 using System;
 using System.IO;
 using System.Threading;

@@ -1,4 +1,4 @@
-// Stand-in for the IPTV provider's web API and the app-record script (PLAN §7): a small HttpListener server.
+// Stand-in for the IPTV provider's web API and the app-record script: a small HttpListener server.
 //
 // Times: a channel's daily schedule is in the machine's local time. Catch-up listings and the
 // timeshift address use local "yyyy-MM-dd HH:mm:ss" / "yyyy-MM-dd:HH-mm"; XMLTV and server_info use UTC.
