@@ -226,7 +226,7 @@ public class APIhandler : MonoBehaviour
 
     #region Movie and series info
     /// <summary>
-    /// Reads a movie's details into currentMovieInfo and raises MovieInfoGetSuccesFully.
+    /// Reads a movie's details into currentMovieInfo and raises MovieInfoGetSuccessfully.
     /// </summary>
     public async void Movie_Info(string vodId)
     {
@@ -259,7 +259,7 @@ public class APIhandler : MonoBehaviour
     /// <summary>
     /// Reads a series' seasons and episodes: one category per season ("Season N") in
     /// categories_Seasons, all episodes in available_episodes, the first season current. Then opens
-    /// the episode list (blnShowSeriesnfo) or raises SeiesInfoGetSuccessFully.
+    /// the episode list (blnShowSeriesnfo) or raises SeriesInfoGetSuccessfully.
     /// </summary>
     public async void CallSeriesInfo(string seriesId)
     {

@@ -63,8 +63,8 @@ public class GameController : MonoBehaviour
 
     //events
     public event GameHandler LoginSuccessful;
-    public event GameHandler MovieInfoGetSuccesFully;
-    public event GameHandler SeiesInfoGetSuccessFully;
+    public event GameHandler MovieInfoGetSuccessfully;
+    public event GameHandler SeriesInfoGetSuccessfully;
 
     //Categories
     [HideInInspector]
@@ -473,9 +473,7 @@ public class GameController : MonoBehaviour
         {
             string URL = "https://script.google.com/macros/s/YOUR_SCRIPT_ID/exec?action=GETDATA&appid=YOUR_APP_ID";
             if (!string.IsNullOrEmpty(Startup.DnsUrl)) URL = Startup.DnsUrl;
-            var httpnewClient = new System.Net.Http.HttpClient();
-
-            HttpResponseMessage response = await httpnewClient.GetAsync(URL);
+            HttpResponseMessage response = await new HttpClient().GetAsync(URL);
 
             var jsondata = await response.Content.ReadAsStringAsync();
 
@@ -561,14 +559,10 @@ public class GameController : MonoBehaviour
             splashScreenPanel.SetActive(true);
             return 0;
         }
-        catch (Exception e)
+        catch (Exception)
         {
             splashScreenPanel.SetActive(true);
             txtLoading.text = "INTERNAL ERROR...";
-
-            // The message is read but not shown or logged; the user only sees the text on the
-            // splash panel.
-            e.Message.ToString();
             return 0;
         }
     }
@@ -718,14 +712,14 @@ public class GameController : MonoBehaviour
 
     #region "CHANNEL PROCESS"
     /// <summary>
-    /// username is used as the user-store key, which callers build as username plus server url.
+    /// userKey is the user-store key, which callers build as username plus server url.
     /// isRefresh false uses the cached channel file when one exists; otherwise, or on refresh,
     /// cached data is deleted and the channels are downloaded again.
     /// </summary>
-    public void GetChannels(string username, string URL, bool isRefresh)
+    public void GetChannels(string userKey, string URL, bool isRefresh)
     {
         GetComponent<ScreenHandler>().ShowDashBoard();
-        DataHandler.GetUsersdata().TryGetValue(username, out CurrentUserData);
+        DataHandler.GetUsersdata().TryGetValue(userKey, out CurrentUserData);
         UIControllerInstance.SetExpDate(CurrentUserData.user_info.exp_date);
         // Favourites, channels and EPG are all keyed by username plus server url, so the same user
         // on two servers keeps separate data.
@@ -788,10 +782,7 @@ public class GameController : MonoBehaviour
         {
             File.Delete(BinPath + "/USERCHANNELDATABASE.bin");
 
-            var info = new DirectoryInfo(BinPath);
-            var fileInfo = info.GetFiles();
-
-            foreach (var file in fileInfo)
+            foreach (var file in new DirectoryInfo(BinPath).GetFiles())
             {
                 if (file.Extension.EndsWith(".png") || file.Extension.EndsWith(".jpg"))
                     file.Delete();
@@ -817,17 +808,17 @@ public class GameController : MonoBehaviour
 
     public void Call_MovieInfoGetSuccesFully()
     {
-        if (MovieInfoGetSuccesFully != null)
+        if (MovieInfoGetSuccessfully != null)
         {
-            MovieInfoGetSuccesFully.Invoke();
+            MovieInfoGetSuccessfully.Invoke();
         }
     }
 
     public void Call_SeriesInfoGetSuccesFully()
     {
-        if (SeiesInfoGetSuccessFully != null)
+        if (SeriesInfoGetSuccessfully != null)
         {
-            SeiesInfoGetSuccessFully.Invoke();
+            SeriesInfoGetSuccessfully.Invoke();
         }
     }
 
@@ -898,9 +889,9 @@ public class GameController : MonoBehaviour
     /// Player time is in milliseconds: true skips forward 30 s (30000), false goes back 10 s
     /// (10000).
     /// </summary>
-    public void ForwardBackwardPlayerPosition(bool blnBackwardForward)
+    public void ForwardBackwardPlayerPosition(bool forward)
     {
-        if (blnBackwardForward)
+        if (forward)
         {
             UMP_Other.Time = UMP_Other.Time + 30000;
         }
@@ -981,11 +972,11 @@ public class GameController : MonoBehaviour
     {
         if (GameObject.Find("MoviePanel"))
         {
-            SaveRecenltWatch("MOVIES", currentAvailableChannel.stream_id, dblPlayedTimeBack);
+            SaveRecentWatch("MOVIES", currentAvailableChannel.stream_id, dblPlayedTimeBack);
         }
         else
         {
-            SaveRecenltWatch("EPISODE", int.Parse(currentEpisodes.id), dblPlayedTimeBack);
+            SaveRecentWatch("EPISODE", int.Parse(currentEpisodes.id), dblPlayedTimeBack);
         }
     }
 
@@ -993,26 +984,26 @@ public class GameController : MonoBehaviour
     /// Only positive times are stored; an entry for the same stream id is updated, otherwise a new
     /// one is added. dblPlayedTime is always reset to 0, even when nothing is saved.
     /// </summary>
-    public void SaveRecenltWatch(string type, int StreamID, float playeTime)
+    public void SaveRecentWatch(string type, int StreamID, float playedTime)
     {
-        if (playeTime > 0)
+        if (playedTime > 0)
         {
             Dictionary<string, FAVDATA> Favdatas = DataHandler.GetFavInfo();
             // A user with no stored favourites entry gets CurrentFavData as that entry.
             if (!Favdatas.ContainsKey(CurrentUserData.user_info.username + CurrentUserData.server_info.url)) Favdatas[CurrentUserData.user_info.username + CurrentUserData.server_info.url] = CurrentFavData;
             if (type == "EPISODE")
             {
-                RecentWatchEpisode val = Favdatas[CurrentUserData.user_info.username + CurrentUserData.server_info.url].RecentWatchEpisode.Find(o => o.SeriesStreamid == StreamID);
+                RecentWatchEpisode savedEpisode = Favdatas[CurrentUserData.user_info.username + CurrentUserData.server_info.url].RecentWatchEpisode.Find(o => o.SeriesStreamid == StreamID);
 
-                if (val != null)
+                if (savedEpisode != null)
                 {
-                    val.Seriestime = playeTime;
+                    savedEpisode.Seriestime = playedTime;
                 }
                 else
                 {
                     RecentWatchEpisode recentWatchEpisode = new RecentWatchEpisode();
                     recentWatchEpisode.SeriesStreamid = StreamID;
-                    recentWatchEpisode.Seriestime = playeTime;
+                    recentWatchEpisode.Seriestime = playedTime;
                     // New entries go into CurrentFavData, which then replaces this user's record
                     // in Favdatas before the save.
                     CurrentFavData.RecentWatchEpisode.Add(recentWatchEpisode);
@@ -1021,17 +1012,17 @@ public class GameController : MonoBehaviour
             }
             else if (type == "MOVIES")
             {
-                RecentWatchMovies val2 = Favdatas[CurrentUserData.user_info.username + CurrentUserData.server_info.url].RecentWatchMovies.Find(o => o.MovieStreamid == StreamID);
+                RecentWatchMovies savedMovie = Favdatas[CurrentUserData.user_info.username + CurrentUserData.server_info.url].RecentWatchMovies.Find(o => o.MovieStreamid == StreamID);
 
                 if (Favdatas[CurrentUserData.user_info.username + CurrentUserData.server_info.url].RecentWatchMovies.Find(o => o.MovieStreamid == StreamID) != null)
                 {
-                    val2.Movietime = playeTime;
+                    savedMovie.Movietime = playedTime;
                 }
                 else
                 {
                     RecentWatchMovies recentWatchMovies = new RecentWatchMovies();
                     recentWatchMovies.MovieStreamid = StreamID;
-                    recentWatchMovies.Movietime = playeTime;
+                    recentWatchMovies.Movietime = playedTime;
                     CurrentFavData.RecentWatchMovies.Add(recentWatchMovies);
                     Favdatas[CurrentUserData.user_info.username + CurrentUserData.server_info.url] = CurrentFavData;
                 }
@@ -1286,7 +1277,7 @@ public class GameController : MonoBehaviour
     /// Entering full screen hides all four full-screen buttons, saves the window size for the way
     /// back, stretches the tile over the whole parent and puts it last so it draws on top.
     /// </summary>
-    public void PlayToFullScreenToggleMS( bool isFullScreen, RectTransform rectTrns, int type)
+    public void PlayToFullScreenToggleMS( bool isFullScreen, RectTransform rectTrns, int screenNo)
     {
         if (isFullScreen)
         {
@@ -1307,7 +1298,7 @@ public class GameController : MonoBehaviour
             MSShowPlayeTools();
             MSInvokeToolPnael();
             // "Screen" is set last; Update and the mute handler read it to find the active tile.
-            PlayerPrefs.SetInt("Screen", type);
+            PlayerPrefs.SetInt("Screen", screenNo);
         }
         else
         {
@@ -1333,7 +1324,7 @@ public class GameController : MonoBehaviour
             // Each tile returns to its fixed quadrant anchors, e.g. tile 1 covers about 0.089 to
             // 0.477 wide and 0.54 to 0.949 high. The other three players resume because entering
             // full screen paused them.
-            if (type == 1)
+            if (screenNo == 1)
             {
                 rectTrns.anchorMin = new Vector2(0.08879881f, 0.54000f);
                 rectTrns.anchorMax = new Vector2(0.477f, 0.9490001f);
@@ -1346,7 +1337,7 @@ public class GameController : MonoBehaviour
                 MSProgressBar1.SetActive(false);
                 return;
             }
-            if (type == 2)
+            if (screenNo == 2)
             {
                 rectTrns.anchorMin = new Vector2(0.5236133f, 0.54000f);
                 rectTrns.anchorMax = new Vector2(0.9110001f, 0.9490001f);
@@ -1359,7 +1350,7 @@ public class GameController : MonoBehaviour
                 MSProgressBar2.SetActive(false);
                 return;
             }
-            if (type == 3)
+            if (screenNo == 3)
             {
                 rectTrns.anchorMin = new Vector2(0.09f, 0.05f);
                 rectTrns.anchorMax = new Vector2(0.4763f, 0.459f);
@@ -1372,7 +1363,7 @@ public class GameController : MonoBehaviour
                 MSProgressBar3.SetActive(false);
                 return;
             }
-            if (type == 4)
+            if (screenNo == 4)
             {
                 rectTrns.anchorMin = new Vector2(0.5236133f, 0.05f);
                 rectTrns.anchorMax = new Vector2(0.9110001f, 0.459f);
@@ -1476,15 +1467,15 @@ public class GameController : MonoBehaviour
         CancelInvoke("MSDisblePlayerToolPanel");
         InvokeRepeating("MSDisblePlayerToolPanel", 5f, 1f);
         // The counter is reset so each call restarts the full countdown.
-        intC = 0;
+        toolPanelTicks = 0;
     }
 
     [HideInInspector]
-    private int intC;
+    private int toolPanelTicks;
     public void MSDisblePlayerToolPanel()
     {
-        intC += 1;
-        if (intC > 5)
+        toolPanelTicks += 1;
+        if (toolPanelTicks > 5)
         {
             CancelInvoke("MSDisblePlayerToolPanel");
             MSLowerPanel1.SetActive(false);

@@ -58,12 +58,12 @@ public class MovieInformation : MonoBehaviour
         gameController = FindObjectOfType<GameController>();
         // Init is driven by the controller's event, so this screen only refreshes after movie info
         // has been fetched. The handler is removed in OnDisable so a hidden screen does not react.
-        gameController.MovieInfoGetSuccesFully += Init;
+        gameController.MovieInfoGetSuccessfully += Init;
     }
 
     private void OnDisable()
     {
-        gameController.MovieInfoGetSuccesFully -= Init;
+        gameController.MovieInfoGetSuccessfully -= Init;
     }
 
     private void Init()
@@ -363,7 +363,7 @@ public class MovieInformation : MonoBehaviour
     }
     public void SetNextVideo()
     {
-        GameController.Instance.SaveRecenltWatch("MOVIES", GameController.Instance.currentAvailableChannel.stream_id, GameController.Instance.dblPlayedTimeBack);
+        GameController.Instance.SaveRecentWatch("MOVIES", GameController.Instance.currentAvailableChannel.stream_id, GameController.Instance.dblPlayedTimeBack);
         GameController.Instance.UIControllerInstance.PlayerProgressBar.SetActive(true);
         GameController.Instance.UIControllerInstance.PlayerErrorText.SetActive(false);
         StartCoroutine(PlayVideo());
@@ -393,7 +393,7 @@ public class MovieInformation : MonoBehaviour
             if (GameController.Instance.blnShowMovieInfo)
             {
                 // Info is fetched again only while blnShowMovieInfo is set, which triggers
-                // MovieInfoGetSuccesFully and refreshes this screen.
+                // MovieInfoGetSuccessfully and refreshes this screen.
                 GameController.Instance.APIhandlerInstance.Movie_Info(mChannel.stream_id.ToString());
             }
             GameController.Instance.UMP_Other.Path = CreateLiveVideoURL(mChannel.stream_id.ToString(), "movie", mChannel.container_extension);
@@ -408,7 +408,7 @@ public class MovieInformation : MonoBehaviour
 
     public void SetPreviousVideo()
     {
-        GameController.Instance.SaveRecenltWatch("MOVIES", GameController.Instance.currentAvailableChannel.stream_id, GameController.Instance.dblPlayedTimeBack);
+        GameController.Instance.SaveRecentWatch("MOVIES", GameController.Instance.currentAvailableChannel.stream_id, GameController.Instance.dblPlayedTimeBack);
         GameController.Instance.UIControllerInstance.PlayerProgressBar.SetActive(true);
         GameController.Instance.UIControllerInstance.PlayerErrorText.SetActive(false);
         StartCoroutine(PlayPreviousVideo());

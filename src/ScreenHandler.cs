@@ -153,15 +153,15 @@ public class ScreenHandler : MonoBehaviour
     {
         gameController = GetComponent<GameController>();
         gameController.LoginSuccessful += LoginSuccessful;
-        gameController.MovieInfoGetSuccesFully += OpenMovieInfoPanel;
-        gameController.SeiesInfoGetSuccessFully += OpenSeriesInfoPanel;
+        gameController.MovieInfoGetSuccessfully += OpenMovieInfoPanel;
+        gameController.SeriesInfoGetSuccessfully += OpenSeriesInfoPanel;
     }
     // Unsubscribe the events
     private void OnDisable()
     {
         gameController.LoginSuccessful -= LoginSuccessful;
-        gameController.MovieInfoGetSuccesFully -= OpenMovieInfoPanel;
-        gameController.SeiesInfoGetSuccessFully -= OpenSeriesInfoPanel;
+        gameController.MovieInfoGetSuccessfully -= OpenMovieInfoPanel;
+        gameController.SeriesInfoGetSuccessfully -= OpenSeriesInfoPanel;
     }
 
     #region Manage user

@@ -32,11 +32,11 @@ public class SeriesInformation : MonoBehaviour
         gameController = FindObjectOfType<GameController>();
         // Init runs only when GameController raises this event. The controller is looked up again
         // on every enable, and the handler is removed in OnDisable so handlers never stack.
-        gameController.SeiesInfoGetSuccessFully += Init;
+        gameController.SeriesInfoGetSuccessfully += Init;
     }
     private void OnDisable()
     {
-        gameController.SeiesInfoGetSuccessFully -= Init;
+        gameController.SeriesInfoGetSuccessfully -= Init;
     }
 
     private void Init()
@@ -256,7 +256,7 @@ public class SeriesInformation : MonoBehaviour
     /// </summary>
     public void SetNextVideo()
     {
-        GameController.Instance.SaveRecenltWatch("EPISODE", Convert.ToInt32(mEpisode.id), GameController.Instance.dblPlayedTimeBack);
+        GameController.Instance.SaveRecentWatch("EPISODE", Convert.ToInt32(mEpisode.id), GameController.Instance.dblPlayedTimeBack);
 
         GameController.Instance.UIControllerInstance.PlayerProgressBar.SetActive(true);
         GameController.Instance.UIControllerInstance.PlayerErrorText.SetActive(false);
@@ -299,7 +299,7 @@ public class SeriesInformation : MonoBehaviour
 
     public void SetPreviousVideo()
     {
-        GameController.Instance.SaveRecenltWatch("EPISODE", Convert.ToInt32(mEpisode.id), GameController.Instance.dblPlayedTimeBack);
+        GameController.Instance.SaveRecentWatch("EPISODE", Convert.ToInt32(mEpisode.id), GameController.Instance.dblPlayedTimeBack);
         GameController.Instance.UIControllerInstance.PlayerProgressBar.SetActive(true);
         GameController.Instance.UIControllerInstance.PlayerErrorText.SetActive(false);
         StopAllCoroutines();

@@ -227,7 +227,7 @@ public class UIController : MonoBehaviour
 		public GameObject ProgressBar;
 		#endregion
 		[HideInInspector]
-		private  int intC;
+		private  int toolPanelTicks;
 
 	#region LOGIN_PANEL
 	/// <summary>
@@ -351,8 +351,7 @@ public class UIController : MonoBehaviour
 			return;
 		}
 		// exp must be a Unix timestamp in seconds; double.Parse throws on any other text.
-		double date = double.Parse (exp);		
-		Dasboard_ExpDateTxt.text = GameController.Instance.Expiration + UnixTimeStampToDateTime (date).ToString ("MMMM dd,yyyy");
+		Dasboard_ExpDateTxt.text = GameController.Instance.Expiration + UnixTimeStampToDateTime (double.Parse (exp)).ToString ("MMMM dd,yyyy");
 		
 		}
 
@@ -384,9 +383,7 @@ public class UIController : MonoBehaviour
 		
 			// Counts seconds from the Unix epoch in UTC, then converts to local time; for example
 			// 86400 gives 2 January 1970 00:00 UTC, shown in the device's zone.
-			DateTime dateTime = new DateTime (1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc);
-			dateTime = dateTime.AddSeconds (unixTimeStamp).ToLocalTime ();
-			return dateTime;
+			return new DateTime (1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc).AddSeconds (unixTimeStamp).ToLocalTime ();
 		}
 
 		/// <summary>
@@ -456,7 +453,7 @@ public class UIController : MonoBehaviour
 		public void ShowPlayerTools ()
 		{
 			RectTransform playerRectTransform = GameController.Instance.umpPlayerObj_Live.GetComponent<RectTransform> ();
-			Vector2 showToolsTransform = new Vector2 (1f, 1f);
+			Vector2 fullScreenAnchor = new Vector2 (1f, 1f);
 
 			// If the upper panel is active the tools are showing, so this call hides every tool
 			// panel and stops the auto-hide timer instead.
@@ -474,7 +471,7 @@ public class UIController : MonoBehaviour
 			GameObject catchupPanel = GameObject.Find ("CatchupPanel");
 			// Live TV controls appear only when the live player fills the screen (anchorMax of
 			// 1,1) on the category list.
-			if (categoryList && playerRectTransform.anchorMax == showToolsTransform) {
+			if (categoryList && playerRectTransform.anchorMax == fullScreenAnchor) {
 					GameController.Instance.liveTvUpperPanel.SetActive (true);
 					GameController.Instance.liveTvLowerPanel.SetActive (true);
 			} else if (catchupPanel) {
@@ -493,10 +490,10 @@ public class UIController : MonoBehaviour
 		/// </summary>
 		public void InvokeToolPnael ()
 		{
-				// After 5 seconds, checks once per second; intC is reset so the count starts
+				// After 5 seconds, checks once per second; toolPanelTicks is reset so the count starts
 				// fresh.
 				InvokeRepeating ("DisblePlayerToolPanel", 5, 1);
-				intC = 0;
+				toolPanelTicks = 0;
 		}
 	
 		/// <summary>
@@ -504,9 +501,9 @@ public class UIController : MonoBehaviour
 		/// </summary>
 		public void DisblePlayerToolPanel ()
 		{
-				intC++;
+				toolPanelTicks++;
 				// Panels hide on the sixth tick, about 10 seconds after the tools were shown.
-				if (intC > 5) {
+				if (toolPanelTicks > 5) {
 						CancelInvoke ("DisblePlayerToolPanel");
 						playerToolsPanel.SetActive (false);
                         playerUpperPanel.SetActive(false);
@@ -611,16 +608,16 @@ public class UIController : MonoBehaviour
 		/// <summary>
 		/// Fulls the screen button.
 		/// </summary>
-		/// <param name="blnVisiblefalse">If set to <c>true</c> blanvisible.</param>
-		public void FullScreenButton (bool blnVisiblefalse)
+		/// <param name="visible">If set to <c>true</c> visible.</param>
+		public void FullScreenButton (bool visible)
 		{
 			RectTransform playerRectTransform = GameController.Instance.umpPlayerObj_Live.GetComponent<RectTransform> ();
-			Vector2 showToolsTransform = new Vector2 (1f, 1f);
+			Vector2 fullScreenAnchor = new Vector2 (1f, 1f);
 			// While the live player fills the screen the full-screen button is left as it is.
-			if (playerRectTransform.anchorMax == showToolsTransform) {
+			if (playerRectTransform.anchorMax == fullScreenAnchor) {
 				return;
 			}
-			btnFullScreenLive.SetActive (blnVisiblefalse);
+			btnFullScreenLive.SetActive (visible);
 		}
 	#endregion
 }
