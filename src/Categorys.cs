@@ -150,7 +150,7 @@ public class Categorys : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
             // The catch-up list sorts from CurrentCatchupCat, so it is set before opening.
             screenHandler.CurrentCatchupCat = mCatchupChannels;
             GameController.Instance.CatchupCatName = mName;
-            screenHandler.OpenCatchupCategryListPanel(mCatchupChannels);
+            screenHandler.OpenCatchupCategoryListPanel(mCatchupChannels);
         }
         else if (mType == "CATCHUPDATE")
         {

@@ -121,7 +121,7 @@ public class ScreenHandler : MonoBehaviour
     [HideInInspector]
     List<AvailableChannel_Stream> AvailableChannelSeries = new List<AvailableChannel_Stream>();
     [HideInInspector]
-    List<Episode> AavailableChannelEpisode = new List<Episode>();
+    List<Episode> AvailableChannelEpisode = new List<Episode>();
     [HideInInspector]
     public List<AvailableChannel> availablecatchupChannel = new List<AvailableChannel>();
     [HideInInspector]
@@ -190,7 +190,7 @@ public class ScreenHandler : MonoBehaviour
 
         // The rebuild runs as a coroutine, one row per frame, so the panel is already visible
         // while rows arrive.
-        StartCoroutine(Genrateuser());
+        StartCoroutine(GenerateUserList());
         ManageUserPanel.SetActive(true);
     }
 
@@ -207,22 +207,22 @@ public class ScreenHandler : MonoBehaviour
     /// </summary>
     public void Deleteuser()
     {
-        StartCoroutine(Genrateuser());
+        StartCoroutine(GenerateUserList());
     }
 
     /// <summary>
     /// Used to genrate the logined user list
     /// </summary>
     /// <returns></returns>
-    IEnumerator Genrateuser()
+    IEnumerator GenerateUserList()
     {
         Dictionary<string, USERDATA> userData = DataHandler.GetUsersdata();
 
         // Destroy is deferred to the end of the frame, so childCount and GetChild stay stable
         // while this loop walks the old rows by index.
-        for (int ijk = 0; ijk < ManageUserList_Parent.childCount; ijk++)
+        for (int i = 0; i < ManageUserList_Parent.childCount; i++)
         {
-            Destroy(ManageUserList_Parent.GetChild(ijk).gameObject);
+            Destroy(ManageUserList_Parent.GetChild(i).gameObject);
         }
         // With no stored accounts, the list is left empty after the clear.
         foreach (KeyValuePair<string, USERDATA> kvp in userData)
@@ -274,7 +274,7 @@ public class ScreenHandler : MonoBehaviour
         DashBoardPanel.SetActive(false);
         ClientLoginPanel.SetActive(false);
         loginPanel.SetActive(false);
-        StartCoroutine(Genrateuser());
+        StartCoroutine(GenerateUserList());
         ManageUserPanel.SetActive(true);
     }
 
@@ -348,9 +348,9 @@ public class ScreenHandler : MonoBehaviour
     /// Starts the channel refresh and/or the EPG refresh. When channels are not refreshed,
     /// IsUpdationCompleted is set to true at once. Without that, UpdateEpg would wait forever.
     /// </summary>
-    public void CheckUpdation(bool blnUpdateChanel, bool blnUpdateEpg)
+    public void CheckUpdation(bool blnUpdateChannel, bool blnUpdateEpg)
     {
-        if (blnUpdateChanel)
+        if (blnUpdateChannel)
         {
             StartCoroutine(UpdateLive());
         }
@@ -429,7 +429,7 @@ public class ScreenHandler : MonoBehaviour
             }
             // The category list is rebuilt for every type listed above. An unknown type still
             // starts the coroutine, which then matches no branch and does nothing.
-            StartCoroutine(CreateCatergotyList(type));
+            StartCoroutine(CreateCategoryList(type));
         }
     }
 
@@ -439,7 +439,7 @@ public class ScreenHandler : MonoBehaviour
     /// </summary>
     private void SearchCategory(string streamType)
     {
-        StartCoroutine(CreateCatergotyList(streamType));
+        StartCoroutine(CreateCategoryList(streamType));
     }
 
     /// <summary>
@@ -462,7 +462,7 @@ public class ScreenHandler : MonoBehaviour
         {
             // Days is the count of whole days, so 23 hours since the last update gives 0 and no
             // refresh, while 25 hours gives 1.
-            if (int.Parse((System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("ChannelAutoUpdate"))).Days.ToString()) / 1 >= 1)
+            if ((System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("ChannelAutoUpdate"))).Days >= 1)
             {
                 if (System.IO.File.Exists(Application.persistentDataPath + "/EPGDATABASE.bin"))
                 {
@@ -482,7 +482,7 @@ public class ScreenHandler : MonoBehaviour
         // daily schedule.
         if (PlayerPrefs.GetInt("PlayerAutoUpdateEpg") == 1 & PlayerPrefs.GetInt("PlayerChannelAutoUpdate") == 0)
         {
-            if (int.Parse((System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("ChannelAutoUpdate"))).Days.ToString()) / 1 >= 1)
+            if ((System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("ChannelAutoUpdate"))).Days >= 1)
             {
                 CheckUpdation(true, false);
                 return;
@@ -493,7 +493,7 @@ public class ScreenHandler : MonoBehaviour
         // if an EPG file already exists.
         if(File.Exists(Application.persistentDataPath + "/EPGDATABASE.bin") && PlayerPrefs.GetInt("PlayerAutoUpdateEpg") == 0 & PlayerPrefs.GetInt("PlayerChannelAutoUpdate") == 1)
         {
-            if (int.Parse((System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("ChannelAutoUpdate"))).Days.ToString()) / 1 >= 1)
+            if ((System.DateTime.Now - System.DateTime.Parse(PlayerPrefs.GetString("ChannelAutoUpdate"))).Days >= 1)
             {
                 CheckUpdation(false, true);
                 return;
@@ -532,7 +532,7 @@ public class ScreenHandler : MonoBehaviour
                 // is chosen.
                 GameController.Instance.Default_availableChannel = GameController.Instance.CurrentCategories.availableChannel;
 
-                StartCoroutine(CreateCatergotyList(streamType));
+                StartCoroutine(CreateCategoryList(streamType));
                 // From here on, dropdown changes are real user sorts and go through SortData.
                 blnReturnFirstTime = true;
             }
@@ -556,7 +556,7 @@ public class ScreenHandler : MonoBehaviour
                 GameController.Instance.CurrentCategories = GameController.Instance.CurrentUserChannels.categories_Movie[1];
                 GameController.Instance.Default_availableChannel = GameController.Instance.CurrentCategories.availableChannel;
 
-                StartCoroutine(CreateCatergotyList(streamType));
+                StartCoroutine(CreateCategoryList(streamType));
                 blnReturnFirstTime = true;
             }
             else
@@ -576,7 +576,7 @@ public class ScreenHandler : MonoBehaviour
                 AddListnerInputfield(streamType);
                 GameController.Instance.CurrentCategories = GameController.Instance.CurrentUserChannels.categories_SeriesStream[1];
                 GameController.Instance.Default_availableSeries = GameController.Instance.CurrentCategories.availableChannel_Stream;
-                StartCoroutine(CreateCatergotyList(streamType));
+                StartCoroutine(CreateCategoryList(streamType));
                 blnReturnFirstTime = true;
             }
             else
@@ -597,7 +597,7 @@ public class ScreenHandler : MonoBehaviour
                 GameController.Instance.CurrentCategories = GameController.Instance.CurrentUserChannels.categories_Seasons[0];
                 GameController.Instance.Default_availableEpisode = GameController.Instance.CurrentCategories.availableEpisode;
 
-                StartCoroutine(CreateCatergotyList(streamType));
+                StartCoroutine(CreateCategoryList(streamType));
                 blnReturnFirstTime = true;
             }
             else
@@ -612,12 +612,12 @@ public class ScreenHandler : MonoBehaviour
             // Only those archived channels are kept, and the category name is stored for the
             // heading.
             CurrentCatchupCat.Clear();
-            for (int jk = 0; jk < GameController.Instance.CurrentUserChannels.categories_LiveStream.Count; jk++)
+            for (int i = 0; i < GameController.Instance.CurrentUserChannels.categories_LiveStream.Count; i++)
             {
-                List<AvailableChannel> catchupHasArchieve = GameController.Instance.CurrentUserChannels.categories_LiveStream[jk].availableChannel.Where(o => o.tv_archive == 1).ToList();
-                if (catchupHasArchieve.Count > 0)
+                List<AvailableChannel> archivedChannels = GameController.Instance.CurrentUserChannels.categories_LiveStream[i].availableChannel.Where(o => o.tv_archive == 1).ToList();
+                if (archivedChannels.Count > 0)
                 {
-                    CurrentCatchupCat = catchupHasArchieve; GameController.Instance.CatchupCatName = GameController.Instance.CurrentUserChannels.categories_LiveStream[jk].category_name;
+                    CurrentCatchupCat = archivedChannels; GameController.Instance.CatchupCatName = GameController.Instance.CurrentUserChannels.categories_LiveStream[i].category_name;
                     break;
                 }
             }
@@ -631,7 +631,7 @@ public class ScreenHandler : MonoBehaviour
                 GameController.Instance.UIControllerInstance.SearchCatchupCatInputfield.onValueChanged.AddListener(delegate { SearchCategory(streamType); });
                 AddListnerInputfield(streamType);
 
-                StartCoroutine(CreateCatergotyList(streamType));
+                StartCoroutine(CreateCategoryList(streamType));
                 blnReturnFirstTime = true;
             }
             else
@@ -644,20 +644,20 @@ public class ScreenHandler : MonoBehaviour
 
 
     /// <summary>
-    /// This is a corotine used to create the catergory list depending on the streamType
+    /// This is a corotine used to create the category list depending on the streamType
     /// </summary>
     /// <param name="streamType">it takes a string</param>
     /// <returns></returns>
-    IEnumerator CreateCatergotyList(string streamType)
+    IEnumerator CreateCategoryList(string streamType)
     {
 
         if (streamType == "Live_Stream")
         {
             // Old rows are destroyed at the end of the frame, so the index loop over childCount
             // stays valid.
-            for (int ijk = 0; ijk < ChannelList_Parent.childCount; ijk++)
+            for (int i = 0; i < ChannelList_Parent.childCount; i++)
             {
-                Destroy(ChannelList_Parent.GetChild(ijk).gameObject);
+                Destroy(ChannelList_Parent.GetChild(i).gameObject);
             }
             // Disable the dashboard and enable the cat panel
             DashBoardPanel.SetActive(false);
@@ -691,18 +691,18 @@ public class ScreenHandler : MonoBehaviour
                                   where x.category_name.ToLower().Contains(GameController.Instance.UIControllerInstance.SearchCatInputfield.text.ToLower())
                                   select x;
                 FilterCategory = SelectedCat.ToList();
-                for (int ijk = 0; ijk < FilterCategory.Count; ijk++)
+                for (int i = 0; i < FilterCategory.Count; i++)
                 {
                     // Categories with no channels get no row, both with and without a search.
-                    if (FilterCategory[ijk].availableChannel.Count > 0)
+                    if (FilterCategory[i].availableChannel.Count > 0)
                     {
                         GameObject item = Instantiate(ChannelTemplate, ChannelList_Parent);
                         item.transform.localScale = Vector3.one;
-                        item.GetComponent<Categorys>().Init(FilterCategory[ijk].category_name, FilterCategory[ijk].availableChannel.Count.ToString(), FilterCategory[ijk], "LIVE");
+                        item.GetComponent<Categorys>().Init(FilterCategory[i].category_name, FilterCategory[i].availableChannel.Count.ToString(), FilterCategory[i], "LIVE");
 
                         // Only the row matching the current category_id is highlighted.
                         // CheckCurrentSelectedCat un-highlights the one before it.
-                        if (GameController.Instance.CurrentCategories.category_id == FilterCategory[ijk].category_id)
+                        if (GameController.Instance.CurrentCategories.category_id == FilterCategory[i].category_id)
                         {
                             StartCoroutine(CheckCurrentSelectedCat(item));
                         }
@@ -713,14 +713,14 @@ public class ScreenHandler : MonoBehaviour
             }
             else
             {
-                for (int ijk = 0; ijk < GameController.Instance.CurrentUserChannels.categories_LiveStream.Count; ijk++)
+                for (int i = 0; i < GameController.Instance.CurrentUserChannels.categories_LiveStream.Count; i++)
                 {
-                    if (GameController.Instance.CurrentUserChannels.categories_LiveStream[ijk].availableChannel.Count > 0)
+                    if (GameController.Instance.CurrentUserChannels.categories_LiveStream[i].availableChannel.Count > 0)
                     {
                         GameObject item = Instantiate(ChannelTemplate, ChannelList_Parent);
                         item.transform.localScale = Vector3.one;
-                        item.GetComponent<Categorys>().Init(GameController.Instance.CurrentUserChannels.categories_LiveStream[ijk].category_name, GameController.Instance.CurrentUserChannels.categories_LiveStream[ijk].availableChannel.Count.ToString(), GameController.Instance.CurrentUserChannels.categories_LiveStream[ijk], "LIVE");
-                        if (GameController.Instance.CurrentCategories.category_id == GameController.Instance.CurrentUserChannels.categories_LiveStream[ijk].category_id)
+                        item.GetComponent<Categorys>().Init(GameController.Instance.CurrentUserChannels.categories_LiveStream[i].category_name, GameController.Instance.CurrentUserChannels.categories_LiveStream[i].availableChannel.Count.ToString(), GameController.Instance.CurrentUserChannels.categories_LiveStream[i], "LIVE");
+                        if (GameController.Instance.CurrentCategories.category_id == GameController.Instance.CurrentUserChannels.categories_LiveStream[i].category_id)
                         {
                             StartCoroutine(CheckCurrentSelectedCat(item));
                         }
@@ -759,7 +759,7 @@ public class ScreenHandler : MonoBehaviour
                 // setting, then starts playing it.
                 GameController.Instance.UMP_Live.Path = CreateLiveVideoURL(availableChannel.stream_id.ToString(), "live");
                 GameController.Instance.UMP_Live.Play();
-                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgPrcess(availableChannel);
+                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(availableChannel);
                 // The player's counter is reset for the new stream.
                 GameController.Instance.UMP_Live.intCounter = 0;
                 
@@ -767,9 +767,9 @@ public class ScreenHandler : MonoBehaviour
         }
         else if (streamType == "Movie_Stream")
         {
-            for (int ijk = 0; ijk < MovieCategoryList_Parent.childCount; ijk++)
+            for (int i = 0; i < MovieCategoryList_Parent.childCount; i++)
             {
-                Destroy(MovieCategoryList_Parent.GetChild(ijk).gameObject);
+                Destroy(MovieCategoryList_Parent.GetChild(i).gameObject);
             }
 
             DashBoardPanel.SetActive(false);
@@ -801,15 +801,15 @@ public class ScreenHandler : MonoBehaviour
                                   where x.category_name.ToLower().Contains(GameController.Instance.UIControllerInstance.SearchMovCatInputfield.text.ToLower())
                                   select x;
                 FilterCategory = SelectedCat.ToList();
-                for (int ijk = 0; ijk < FilterCategory.Count; ijk++)
+                for (int i = 0; i < FilterCategory.Count; i++)
                 {
-                    if (FilterCategory[ijk].availableChannel.Count > 0)
+                    if (FilterCategory[i].availableChannel.Count > 0)
                     {
                         GameObject item = Instantiate(ChannelTemplate, MovieCategoryList_Parent);
                         item.transform.localScale = Vector3.one;
-                        item.GetComponent<Categorys>().Init(FilterCategory[ijk].category_name, FilterCategory[ijk].availableChannel.Count.ToString(), FilterCategory[ijk], "MOVIE");
+                        item.GetComponent<Categorys>().Init(FilterCategory[i].category_name, FilterCategory[i].availableChannel.Count.ToString(), FilterCategory[i], "MOVIE");
 
-                        if (GameController.Instance.CurrentCategories.category_id == FilterCategory[ijk].category_id)
+                        if (GameController.Instance.CurrentCategories.category_id == FilterCategory[i].category_id)
                         {
                             StartCoroutine(CheckCurrentSelectedCat(item));
                         }
@@ -819,13 +819,13 @@ public class ScreenHandler : MonoBehaviour
             }
             else
             {
-                for (int ijk = 0; ijk < GameController.Instance.CurrentUserChannels.categories_Movie.Count; ijk++)
+                for (int i = 0; i < GameController.Instance.CurrentUserChannels.categories_Movie.Count; i++)
                 {
-                    if (GameController.Instance.CurrentUserChannels.categories_Movie[ijk].availableChannel.Count > 0)
+                    if (GameController.Instance.CurrentUserChannels.categories_Movie[i].availableChannel.Count > 0)
                     {
                         GameObject item = Instantiate(ChannelTemplate, MovieCategoryList_Parent);
-                        item.transform.localScale = Vector3.one; item.GetComponent<Categorys>().Init(GameController.Instance.CurrentUserChannels.categories_Movie[ijk].category_name, GameController.Instance.CurrentUserChannels.categories_Movie[ijk].availableChannel.Count.ToString(), GameController.Instance.CurrentUserChannels.categories_Movie[ijk], "MOVIE");
-                        if (GameController.Instance.CurrentCategories.category_id == GameController.Instance.CurrentUserChannels.categories_Movie[ijk].category_id)
+                        item.transform.localScale = Vector3.one; item.GetComponent<Categorys>().Init(GameController.Instance.CurrentUserChannels.categories_Movie[i].category_name, GameController.Instance.CurrentUserChannels.categories_Movie[i].availableChannel.Count.ToString(), GameController.Instance.CurrentUserChannels.categories_Movie[i], "MOVIE");
+                        if (GameController.Instance.CurrentCategories.category_id == GameController.Instance.CurrentUserChannels.categories_Movie[i].category_id)
                         {
                             StartCoroutine(CheckCurrentSelectedCat(item));
                         }
@@ -846,9 +846,9 @@ public class ScreenHandler : MonoBehaviour
         }
         else if (streamType == "Series_Stream")
         {
-            for (int ijk = 0; ijk < SeriesCategoryList_Parent.childCount; ijk++)
+            for (int i = 0; i < SeriesCategoryList_Parent.childCount; i++)
             {
-                Destroy(SeriesCategoryList_Parent.GetChild(ijk).gameObject);
+                Destroy(SeriesCategoryList_Parent.GetChild(i).gameObject);
             }
 
             DashBoardPanel.SetActive(false);
@@ -881,16 +881,16 @@ public class ScreenHandler : MonoBehaviour
                                   where x.category_name.ToLower().Contains(GameController.Instance.UIControllerInstance.SearchSeriesCatInputfield.text.ToLower())
                                   select x;
                 FilterCategory = SelectedCat.ToList();
-                for (int ijk = 0; ijk < FilterCategory.Count; ijk++)
+                for (int i = 0; i < FilterCategory.Count; i++)
                 {
                     // Series categories are counted by availableChannel_Stream, not
                     // availableChannel.
-                    if (FilterCategory[ijk].availableChannel_Stream.Count > 0)
+                    if (FilterCategory[i].availableChannel_Stream.Count > 0)
                     {
                         GameObject item = Instantiate(ChannelTemplate, SeriesCategoryList_Parent);
-                        item.transform.localScale = Vector3.one; item.GetComponent<Categorys>().Init(FilterCategory[ijk].category_name, FilterCategory[ijk].availableChannel_Stream.Count.ToString(), FilterCategory[ijk], "SERIES");
+                        item.transform.localScale = Vector3.one; item.GetComponent<Categorys>().Init(FilterCategory[i].category_name, FilterCategory[i].availableChannel_Stream.Count.ToString(), FilterCategory[i], "SERIES");
 
-                        if (GameController.Instance.CurrentCategories.category_id == FilterCategory[ijk].category_id)
+                        if (GameController.Instance.CurrentCategories.category_id == FilterCategory[i].category_id)
                         {
                             StartCoroutine(CheckCurrentSelectedCat(item));
                         }
@@ -901,13 +901,13 @@ public class ScreenHandler : MonoBehaviour
             }
             else
             {
-                for (int ijk = 0; ijk < GameController.Instance.CurrentUserChannels.categories_SeriesStream.Count; ijk++)
+                for (int i = 0; i < GameController.Instance.CurrentUserChannels.categories_SeriesStream.Count; i++)
                 {
-                    if (GameController.Instance.CurrentUserChannels.categories_SeriesStream[ijk].availableChannel_Stream.Count > 0)
+                    if (GameController.Instance.CurrentUserChannels.categories_SeriesStream[i].availableChannel_Stream.Count > 0)
                     {
                         GameObject item = Instantiate(ChannelTemplate, SeriesCategoryList_Parent);
-                        item.transform.localScale = Vector3.one; item.GetComponent<Categorys>().Init(GameController.Instance.CurrentUserChannels.categories_SeriesStream[ijk].category_name, GameController.Instance.CurrentUserChannels.categories_SeriesStream[ijk].availableChannel_Stream.Count.ToString(), GameController.Instance.CurrentUserChannels.categories_SeriesStream[ijk], "SERIES");
-                        if (GameController.Instance.CurrentCategories.category_id == GameController.Instance.CurrentUserChannels.categories_SeriesStream[ijk].category_id)
+                        item.transform.localScale = Vector3.one; item.GetComponent<Categorys>().Init(GameController.Instance.CurrentUserChannels.categories_SeriesStream[i].category_name, GameController.Instance.CurrentUserChannels.categories_SeriesStream[i].availableChannel_Stream.Count.ToString(), GameController.Instance.CurrentUserChannels.categories_SeriesStream[i], "SERIES");
+                        if (GameController.Instance.CurrentCategories.category_id == GameController.Instance.CurrentUserChannels.categories_SeriesStream[i].category_id)
                         {
                             StartCoroutine(CheckCurrentSelectedCat(item));
                         }
@@ -928,9 +928,9 @@ public class ScreenHandler : MonoBehaviour
         }
         else if (streamType == "Episode")
         {
-            for (int ijk = 0; ijk < EpisodeCategoryList_Parent.childCount; ijk++)
+            for (int i = 0; i < EpisodeCategoryList_Parent.childCount; i++)
             {
-                Destroy(EpisodeCategoryList_Parent.GetChild(ijk).gameObject);
+                Destroy(EpisodeCategoryList_Parent.GetChild(i).gameObject);
             }
             // Episodes replace the series list panel rather than the dashboard.
             SeriesListPanel.SetActive(false);
@@ -962,16 +962,16 @@ public class ScreenHandler : MonoBehaviour
                                   where x.category_name.ToLower().Contains(GameController.Instance.UIControllerInstance.SearchEpisodeCatInputfield.text.ToLower())
                                   select x;
                 FilterCategory = SelectedCat.ToList();
-                for (int ijk = 0; ijk < FilterCategory.Count; ijk++)
+                for (int i = 0; i < FilterCategory.Count; i++)
                 {
                     // Seasons are counted by availableEpisode, and seasons without episodes get no
                     // row.
-                    if (FilterCategory[ijk].availableEpisode.Count > 0)
+                    if (FilterCategory[i].availableEpisode.Count > 0)
                     {
                         GameObject item = Instantiate(ChannelTemplate, EpisodeCategoryList_Parent);
-                        item.transform.localScale = Vector3.one; item.GetComponent<Categorys>().Init(FilterCategory[ijk].category_name, FilterCategory[ijk].availableEpisode.Count.ToString(), FilterCategory[ijk], "EPISODE");
+                        item.transform.localScale = Vector3.one; item.GetComponent<Categorys>().Init(FilterCategory[i].category_name, FilterCategory[i].availableEpisode.Count.ToString(), FilterCategory[i], "EPISODE");
 
-                        if (GameController.Instance.CurrentCategories.category_id == FilterCategory[ijk].category_id)
+                        if (GameController.Instance.CurrentCategories.category_id == FilterCategory[i].category_id)
                         {
                             StartCoroutine(CheckCurrentSelectedCat(item));
                         }
@@ -981,13 +981,13 @@ public class ScreenHandler : MonoBehaviour
             }
             else
             {
-                for (int ijk = 0; ijk < GameController.Instance.CurrentUserChannels.categories_Seasons.Count; ijk++)
+                for (int i = 0; i < GameController.Instance.CurrentUserChannels.categories_Seasons.Count; i++)
                 {
-                    if (GameController.Instance.CurrentUserChannels.categories_Seasons[ijk].availableEpisode.Count > 0)
+                    if (GameController.Instance.CurrentUserChannels.categories_Seasons[i].availableEpisode.Count > 0)
                     {
                         GameObject item = Instantiate(ChannelTemplate, EpisodeCategoryList_Parent);
-                        item.transform.localScale = Vector3.one; item.GetComponent<Categorys>().Init(GameController.Instance.CurrentUserChannels.categories_Seasons[ijk].category_name, GameController.Instance.CurrentUserChannels.categories_Seasons[ijk].availableEpisode.Count.ToString(), GameController.Instance.CurrentUserChannels.categories_Seasons[ijk], "EPISODE");
-                        if (GameController.Instance.CurrentCategories.category_id == GameController.Instance.CurrentUserChannels.categories_Seasons[ijk].category_id)
+                        item.transform.localScale = Vector3.one; item.GetComponent<Categorys>().Init(GameController.Instance.CurrentUserChannels.categories_Seasons[i].category_name, GameController.Instance.CurrentUserChannels.categories_Seasons[i].availableEpisode.Count.ToString(), GameController.Instance.CurrentUserChannels.categories_Seasons[i], "EPISODE");
+                        if (GameController.Instance.CurrentCategories.category_id == GameController.Instance.CurrentUserChannels.categories_Seasons[i].category_id)
                         {
                             StartCoroutine(CheckCurrentSelectedCat(item));
                         }
@@ -1007,9 +1007,9 @@ public class ScreenHandler : MonoBehaviour
         }
         else if (streamType == "CatchupCategory")
         {
-            for (int ijk = 0; ijk < CatchupChannelList_Parent.childCount; ijk++)
+            for (int i = 0; i < CatchupChannelList_Parent.childCount; i++)
             {
-                Destroy(CatchupChannelList_Parent.GetChild(ijk).gameObject);
+                Destroy(CatchupChannelList_Parent.GetChild(i).gameObject);
             }
             DashBoardPanel.SetActive(false);
             CatchupCatergoryListPanel.SetActive(true);
@@ -1021,17 +1021,16 @@ public class ScreenHandler : MonoBehaviour
                                   where x.category_name.ToLower().Contains(GameController.Instance.UIControllerInstance.SearchCatchupCatInputfield.text.ToLower())
                                   select x;
                 FilterCategory = SelectedCat.ToList();
-                for (int ijk = 0; ijk < FilterCategory.Count; ijk++)
+                for (int i = 0; i < FilterCategory.Count; i++)
                 {
-                    IEnumerable<AvailableChannel> selectcatch = FilterCategory[ijk].availableChannel.Where(o => o.tv_archive == 1);
                     // availablecatchupChannel is overwritten for every category, so after the loop
                     // it holds the last listed category's archived channels.
-                    availablecatchupChannel = selectcatch.ToList();
+                    availablecatchupChannel = FilterCategory[i].availableChannel.Where(o => o.tv_archive == 1).ToList();
                     if (availablecatchupChannel.Count > 0)
                     {
                         GameObject item = Instantiate(ChannelTemplate, CatchupChannelList_Parent);
                         item.transform.localScale = Vector3.one;
-                        item.GetComponent<Categorys>().InitCatchup(FilterCategory[ijk].category_name, availablecatchupChannel.Count.ToString(), availablecatchupChannel);
+                        item.GetComponent<Categorys>().InitCatchup(FilterCategory[i].category_name, availablecatchupChannel.Count.ToString(), availablecatchupChannel);
 
                         // The selected row is found by comparing the category_id of the first
                         // archived channel in each row with that of CurrentCatchupCat.
@@ -1044,14 +1043,13 @@ public class ScreenHandler : MonoBehaviour
             }
             else
             {
-                for (int ijk = 0; ijk < GameController.Instance.CurrentUserChannels.categories_LiveStream.Count; ijk++)
+                for (int i = 0; i < GameController.Instance.CurrentUserChannels.categories_LiveStream.Count; i++)
                 {
-                    IEnumerable<AvailableChannel> selectcatch = GameController.Instance.CurrentUserChannels.categories_LiveStream[ijk].availableChannel.Where(o => o.tv_archive == 1);
-                    availablecatchupChannel = selectcatch.ToList();
+                    availablecatchupChannel = GameController.Instance.CurrentUserChannels.categories_LiveStream[i].availableChannel.Where(o => o.tv_archive == 1).ToList();
                     if (availablecatchupChannel.Count > 0)
                     {
                         GameObject item = Instantiate(ChannelTemplate, CatchupChannelList_Parent);
-                        item.transform.localScale = Vector3.one; item.GetComponent<Categorys>().InitCatchup(GameController.Instance.CurrentUserChannels.categories_LiveStream[ijk].category_name, availablecatchupChannel.Count.ToString(), availablecatchupChannel);
+                        item.transform.localScale = Vector3.one; item.GetComponent<Categorys>().InitCatchup(GameController.Instance.CurrentUserChannels.categories_LiveStream[i].category_name, availablecatchupChannel.Count.ToString(), availablecatchupChannel);
                         if (CurrentCatchupCat[0].category_id == availablecatchupChannel[0].category_id)
                         {
                             StartCoroutine(CheckCurrentSelectedCat(item));
@@ -1066,7 +1064,7 @@ public class ScreenHandler : MonoBehaviour
                 blnFirstCatLoad = false;
                 yield return new WaitForSeconds(0.5f);
                 // Opens the catchup category chosen in OpenCatergotyListPanel.
-                OpenCatchupCategryListPanel(CurrentCatchupCat);
+                OpenCatchupCategoryListPanel(CurrentCatchupCat);
             }
             yield return true;
         }
@@ -1148,25 +1146,25 @@ public class ScreenHandler : MonoBehaviour
         }
         else if (strType == "CatchupCategory")
         {
-            OpenCatchupCategryListPanel(CurrentCatchupCat);
+            OpenCatchupCategoryListPanel(CurrentCatchupCat);
         }
     }
     /// <summary>
     /// This is a function to open the channel list panel and close the others
     /// </summary>
-    /// <param name="catergory">the category whose channels are listed</param>
-    public void OpenChannelListPanel(Categories catergory)
+    /// <param name="category">the category whose channels are listed</param>
+    public void OpenChannelListPanel(Categories category)
     {
         if (PlayerPrefs.HasKey("ParentalPin"))
         {
-            if ((catergory.category_name.ToUpper().Contains("ADULT")) || (catergory.category_name.ToUpper().Contains("ADULTS")) || (catergory.category_name.ToUpper().Contains("XXX")) || (catergory.category_name.ToUpper().Contains("PORN"))  || (catergory.category_name.ToUpper().Contains("FOR ADULTS")) || (catergory.category_name.ToUpper().Contains("ADULTE")) || (catergory.category_name.ToUpper().Contains("ADUL")))
+            if ((category.category_name.ToUpper().Contains("ADULT")) || (category.category_name.ToUpper().Contains("ADULTS")) || (category.category_name.ToUpper().Contains("XXX")) || (category.category_name.ToUpper().Contains("PORN"))  || (category.category_name.ToUpper().Contains("FOR ADULTS")) || (category.category_name.ToUpper().Contains("ADULTE")) || (category.category_name.ToUpper().Contains("ADUL")))
             {
                 GetComponent<UIController>().ProgressBar.SetActive(false);
 
                 DialogManager.ShowPrompt(GetComponent<Language>().parentalPassword, (string firstInputFieldValue) =>
                 {
 
-                    CheckParentalCategory(catergory, firstInputFieldValue, false, "Live_Stream");
+                    CheckParentalCategory(category, firstInputFieldValue, false, "Live_Stream");
                 }, "OK", GetComponent<Language>().parentalControlHeading, MaterialIconHelper.GetIcon(MaterialIconEnum.SETTINGS), null, GetComponent<Language>().parentalCancel);
 
                 return;
@@ -1174,14 +1172,14 @@ public class ScreenHandler : MonoBehaviour
 
         }
         GetComponent<UIController>().ProgressBar.SetActive(true);
-        StartCoroutine(CreateChannelList(catergory));
+        StartCoroutine(CreateChannelList(category));
     }
     /// <summary>
     /// Sorts and filters the channels of a category and hands them to the recycling list view. The
     /// yield sits outside the try because C# does not allow yield return inside a try that has a
     /// catch.
     /// </summary>
-    IEnumerator CreateChannelList(Categories catergory)
+    IEnumerator CreateChannelList(Categories category)
     {
         try
         {
@@ -1204,19 +1202,19 @@ public class ScreenHandler : MonoBehaviour
                 // The sort result is written back into the category object, so later reads of its
                 // availableChannel see this order. Index 0 restores the unsorted copy saved when
                 // the screen was opened.
-                catergory.availableChannel = GameController.Instance.Default_availableChannel;
+                category.availableChannel = GameController.Instance.Default_availableChannel;
             }
             else if (GameController.Instance.UIControllerInstance.SortLiveCategoryDropdown.value == 1)
             {
-                catergory.availableChannel = GameController.Instance.CurrentCategories.availableChannel.OrderByDescending(o => o.added).ToList();
+                category.availableChannel = GameController.Instance.CurrentCategories.availableChannel.OrderByDescending(o => o.added).ToList();
             }
             else if (GameController.Instance.UIControllerInstance.SortLiveCategoryDropdown.value == 2)
             {
-                catergory.availableChannel = GameController.Instance.CurrentCategories.availableChannel.OrderBy(o => o.name).ToList();
+                category.availableChannel = GameController.Instance.CurrentCategories.availableChannel.OrderBy(o => o.name).ToList();
             }
             else if (GameController.Instance.UIControllerInstance.SortLiveCategoryDropdown.value == 3)
             {
-                catergory.availableChannel = GameController.Instance.CurrentCategories.availableChannel.OrderByDescending(o => o.name).ToList();
+                category.availableChannel = GameController.Instance.CurrentCategories.availableChannel.OrderByDescending(o => o.name).ToList();
             }
             // The search is a case-insensitive substring match on the channel name. An empty
             // result shows the "no records" text.
@@ -1224,7 +1222,7 @@ public class ScreenHandler : MonoBehaviour
             {
                 
 
-                var selectchannelLive = from x in catergory.availableChannel
+                var selectchannelLive = from x in category.availableChannel
                                         where x.name.ToLower().Contains(GameController.Instance.UIControllerInstance.SearchChannel_Text.text.ToLower())
                                         select x;
                 AvailableChannelLive= selectchannelLive.ToList();
@@ -1244,9 +1242,9 @@ public class ScreenHandler : MonoBehaviour
             }
             else
             {
-                IPTVInfinityLive.instance.TLive = catergory.availableChannel;
+                IPTVInfinityLive.instance.TLive = category.availableChannel;
                 IPTVInfinityLive.instance.Reload();
-                if(catergory.availableChannel.Count == 0)
+                if(category.availableChannel.Count == 0)
                 {
                     channelList_Text.SetActive(true);
                 }
@@ -1270,19 +1268,19 @@ public class ScreenHandler : MonoBehaviour
     /// This function used to search items from the list if find then
     /// it will instantiate the item into the channelListview
     /// </summary>
-    /// <param name="catergory">the category whose movies are listed</param>
-    public void CallMovieList(Categories catergory)
+    /// <param name="category">the category whose movies are listed</param>
+    public void CallMovieList(Categories category)
     {
         if (PlayerPrefs.HasKey("ParentalPin"))
         {
-            if ((catergory.category_name.ToUpper().Contains("ADULT")) || (catergory.category_name.ToUpper().Contains("ADULTS")) || (catergory.category_name.ToUpper().Contains("XXX")) || (catergory.category_name.ToUpper().Contains("PORN")) || (catergory.category_name.ToUpper().Contains("FOR ADULTS")) || (catergory.category_name.ToUpper().Contains("ADULTE")) || (catergory.category_name.ToUpper().Contains("ADUL")))
+            if ((category.category_name.ToUpper().Contains("ADULT")) || (category.category_name.ToUpper().Contains("ADULTS")) || (category.category_name.ToUpper().Contains("XXX")) || (category.category_name.ToUpper().Contains("PORN")) || (category.category_name.ToUpper().Contains("FOR ADULTS")) || (category.category_name.ToUpper().Contains("ADULTE")) || (category.category_name.ToUpper().Contains("ADUL")))
             {
                 GetComponent<UIController>().ProgressBar.SetActive(false);
 
                 DialogManager.ShowPrompt(GetComponent<Language>().parentalPassword, (string firstInputFieldValue) =>
                 {
 
-                    CheckParentalCategory(catergory, firstInputFieldValue, false, "Movie_Stream");
+                    CheckParentalCategory(category, firstInputFieldValue, false, "Movie_Stream");
                 }, "OK", GetComponent<Language>().parentalControlHeading, MaterialIconHelper.GetIcon(MaterialIconEnum.SETTINGS), null, GetComponent<Language>().parentalCancel);
 
                 return;
@@ -1290,14 +1288,14 @@ public class ScreenHandler : MonoBehaviour
 
         }
         GetComponent<UIController>().ProgressBar.SetActive(true);
-        StartCoroutine(CreateMovieList(catergory));
+        StartCoroutine(CreateMovieList(category));
     }
 
     /// <summary>
     /// Movies use the same flow as live channels, with IPTVInfinityMovie as the view and
     /// SortMoviesDropdown for the order.
     /// </summary>
-    IEnumerator CreateMovieList(Categories catergory)
+    IEnumerator CreateMovieList(Categories category)
     {
         try
         {
@@ -1315,23 +1313,23 @@ public class ScreenHandler : MonoBehaviour
             {
                 // Index 0 restores Default_availableChannel, which was captured from the movie
                 // category when the screen opened.
-                catergory.availableChannel = GameController.Instance.Default_availableChannel;
+                category.availableChannel = GameController.Instance.Default_availableChannel;
             }
             else if (GameController.Instance.UIControllerInstance.SortMoviesDropdown.value == 1)
             {
-                catergory.availableChannel = GameController.Instance.CurrentCategories.availableChannel.OrderByDescending(o => o.added).ToList();
+                category.availableChannel = GameController.Instance.CurrentCategories.availableChannel.OrderByDescending(o => o.added).ToList();
             }
             else if (GameController.Instance.UIControllerInstance.SortMoviesDropdown.value == 2)
             {
-                catergory.availableChannel = GameController.Instance.CurrentCategories.availableChannel.OrderBy(o => o.name).ToList();
+                category.availableChannel = GameController.Instance.CurrentCategories.availableChannel.OrderBy(o => o.name).ToList();
             }
             else if (GameController.Instance.UIControllerInstance.SortMoviesDropdown.value == 3)
             {
-                catergory.availableChannel = GameController.Instance.CurrentCategories.availableChannel.OrderByDescending(o => o.name).ToList();
+                category.availableChannel = GameController.Instance.CurrentCategories.availableChannel.OrderByDescending(o => o.name).ToList();
             }
             if (!string.IsNullOrEmpty(GameController.Instance.UIControllerInstance.SearchMovInputField.text))
             {
-                var selectchannelMovie = from x in catergory.availableChannel
+                var selectchannelMovie = from x in category.availableChannel
                                          where x.name.ToLower().Contains(GameController.Instance.UIControllerInstance.SearchMovInputField.text.ToLower())
                                          select x;
                 AvailableChannelMovie = selectchannelMovie.ToList();
@@ -1348,9 +1346,9 @@ public class ScreenHandler : MonoBehaviour
             }
             else
             {
-                GetComponent<IPTVInfinityMovie>().MoviesChannel = catergory.availableChannel;
+                GetComponent<IPTVInfinityMovie>().MoviesChannel = category.availableChannel;
                 GetComponent<IPTVInfinityMovie>().Reload();
-                if (catergory.availableChannel.Count == 0)
+                if (category.availableChannel.Count == 0)
                 {
                     MovieList_Text.SetActive(true);
                 }
@@ -1375,32 +1373,32 @@ public class ScreenHandler : MonoBehaviour
     /// This function used to search items from the list if find then
     /// it will instantiate the item into the channelListview
     /// </summary>
-    /// <param name="catergory">the category whose series are listed</param>
-    public void CallSeriesList(Categories catergory)
+    /// <param name="category">the category whose series are listed</param>
+    public void CallSeriesList(Categories category)
     {
         if (PlayerPrefs.HasKey("ParentalPin"))
         {
-            if ((catergory.category_name.ToUpper().Contains("ADULT")) || (catergory.category_name.ToUpper().Contains("ADULTS")) || (catergory.category_name.ToUpper().Contains("XXX")) || (catergory.category_name.ToUpper().Contains("PORN")) || (catergory.category_name.ToUpper().Contains("FOR ADULTS")) || (catergory.category_name.ToUpper().Contains("ADULTE")) || (catergory.category_name.ToUpper().Contains("ADUL")))
+            if ((category.category_name.ToUpper().Contains("ADULT")) || (category.category_name.ToUpper().Contains("ADULTS")) || (category.category_name.ToUpper().Contains("XXX")) || (category.category_name.ToUpper().Contains("PORN")) || (category.category_name.ToUpper().Contains("FOR ADULTS")) || (category.category_name.ToUpper().Contains("ADULTE")) || (category.category_name.ToUpper().Contains("ADUL")))
             {
                 GetComponent<UIController>().ProgressBar.SetActive(false);
 
                 DialogManager.ShowPrompt(GetComponent<Language>().parentalPassword, (string firstInputFieldValue) =>
                 {
 
-                    CheckParentalCategory(catergory, firstInputFieldValue, false, "Series_Stream");
+                    CheckParentalCategory(category, firstInputFieldValue, false, "Series_Stream");
                 }, "OK", GetComponent<Language>().parentalControlHeading, MaterialIconHelper.GetIcon(MaterialIconEnum.SETTINGS), null, GetComponent<Language>().parentalCancel);
 
                 return;
             }
         }
         GetComponent<UIController>().ProgressBar.SetActive(true);
-        StartCoroutine(CreateSeriesList(catergory));
+        StartCoroutine(CreateSeriesList(category));
     }
     /// <summary>
     /// Series use availableChannel_Stream and IPTVInfinitySeries. Sort index 1 orders by series_id
     /// descending.
     /// </summary>
-    IEnumerator CreateSeriesList(Categories catergory)
+    IEnumerator CreateSeriesList(Categories category)
     {
         try
         {
@@ -1417,26 +1415,26 @@ public class ScreenHandler : MonoBehaviour
             //Sorting
             if (GameController.Instance.UIControllerInstance.SortSeriesDropdown.value == 0)
             {
-                catergory.availableChannel_Stream = GameController.Instance.Default_availableSeries;
+                category.availableChannel_Stream = GameController.Instance.Default_availableSeries;
             }
             else if (GameController.Instance.UIControllerInstance.SortSeriesDropdown.value == 1)
             {
-                catergory.availableChannel_Stream = GameController.Instance.CurrentCategories.availableChannel_Stream.OrderByDescending(o => o.series_id).ToList();
+                category.availableChannel_Stream = GameController.Instance.CurrentCategories.availableChannel_Stream.OrderByDescending(o => o.series_id).ToList();
             }
             else if (GameController.Instance.UIControllerInstance.SortSeriesDropdown.value == 2)
             {
-                catergory.availableChannel_Stream = GameController.Instance.CurrentCategories.availableChannel_Stream.OrderBy(o => o.name).ToList();
+                category.availableChannel_Stream = GameController.Instance.CurrentCategories.availableChannel_Stream.OrderBy(o => o.name).ToList();
             }
             else if (GameController.Instance.UIControllerInstance.SortSeriesDropdown.value == 3)
             {
-                catergory.availableChannel_Stream = GameController.Instance.CurrentCategories.availableChannel_Stream.OrderByDescending(o => o.name).ToList();
+                category.availableChannel_Stream = GameController.Instance.CurrentCategories.availableChannel_Stream.OrderByDescending(o => o.name).ToList();
             }
             if (!string.IsNullOrEmpty(GameController.Instance.UIControllerInstance.SearchSeriesInputField.text))
             {
-                var selectchannelMovie = from x in catergory.availableChannel_Stream
+                var selectchannelSeries = from x in category.availableChannel_Stream
                                          where x.name.ToLower().Contains(GameController.Instance.UIControllerInstance.SearchSeriesInputField.text.ToLower())
                                          select x;
-                AvailableChannelSeries = selectchannelMovie.ToList();
+                AvailableChannelSeries = selectchannelSeries.ToList();
                 GetComponent<IPTVInfinitySeries>().TSeries = AvailableChannelSeries;
                 GetComponent<IPTVInfinitySeries>().Reload();
                 if (AvailableChannelSeries.Count == 0)
@@ -1450,9 +1448,9 @@ public class ScreenHandler : MonoBehaviour
             }
             else
             {
-                GetComponent<IPTVInfinitySeries>().TSeries = catergory.availableChannel_Stream;
+                GetComponent<IPTVInfinitySeries>().TSeries = category.availableChannel_Stream;
                 GetComponent<IPTVInfinitySeries>().Reload();
-                if (catergory.availableChannel_Stream.Count == 0)
+                if (category.availableChannel_Stream.Count == 0)
                 {
                     SeriesList_Text.SetActive(true);
                 }
@@ -1475,59 +1473,59 @@ public class ScreenHandler : MonoBehaviour
     /// This function used to search items from the list if find then
     /// it will instantiate the item into the channelListview
     /// </summary>
-    /// <param name="catergory">the season whose episodes are listed</param>
-    public void CallEpisodeList(Categories catergory)
+    /// <param name="category">the season whose episodes are listed</param>
+    public void CallEpisodeList(Categories category)
     {
         GetComponent<UIController>().ProgressBar.SetActive(true);
-        StartCoroutine(CreateEpisodeList(catergory));
+        StartCoroutine(CreateEpisodeList(category));
     }
     /// <summary>
     /// The heading joins the season name with the name of the currently selected series, so
     /// currentAvailableChannel_Stream must be set before this runs.
     /// </summary>
-    IEnumerator CreateEpisodeList(Categories catergory)
+    IEnumerator CreateEpisodeList(Categories category)
     {
         try
         {
             if (GameController.Instance.isArabic)
             {
-                GetComponent<UIController>().EpisodeChannelheading.text = "<size=50>" + ArabicSupport.ArabicFixer.Fix(catergory.category_name) + " |</size> " + ArabicFixer.Fix(GameController.Instance.currentAvailableChannel_Stream.name);
+                GetComponent<UIController>().EpisodeChannelheading.text = "<size=50>" + ArabicSupport.ArabicFixer.Fix(category.category_name) + " |</size> " + ArabicFixer.Fix(GameController.Instance.currentAvailableChannel_Stream.name);
             }
             else
             {
-                GetComponent<UIController>().EpisodeChannelheading.text = "<size=50>" + catergory.category_name + " |</size> " + GameController.Instance.currentAvailableChannel_Stream.name;
+                GetComponent<UIController>().EpisodeChannelheading.text = "<size=50>" + category.category_name + " |</size> " + GameController.Instance.currentAvailableChannel_Stream.name;
             }
 
             
             //Sorting
             if (GameController.Instance.UIControllerInstance.SortEpisodeDropdown.value == 0)
             {
-                catergory.availableEpisode = GameController.Instance.Default_availableEpisode;
+                category.availableEpisode = GameController.Instance.Default_availableEpisode;
             }
             else if (GameController.Instance.UIControllerInstance.SortEpisodeDropdown.value == 1)
             {
                 // Episode sort index 1 orders by id descending. Indexes 2 and 3 order by title.
-                catergory.availableEpisode = GameController.Instance.CurrentCategories.availableEpisode.OrderByDescending(o => o.id).ToList();
+                category.availableEpisode = GameController.Instance.CurrentCategories.availableEpisode.OrderByDescending(o => o.id).ToList();
             }
             else if (GameController.Instance.UIControllerInstance.SortEpisodeDropdown.value == 2)
             {
-                catergory.availableEpisode = GameController.Instance.CurrentCategories.availableEpisode.OrderBy(o => o.title).ToList();
+                category.availableEpisode = GameController.Instance.CurrentCategories.availableEpisode.OrderBy(o => o.title).ToList();
             }
             else if (GameController.Instance.UIControllerInstance.SortEpisodeDropdown.value == 3)
             {
-                catergory.availableEpisode = GameController.Instance.CurrentCategories.availableEpisode.OrderByDescending(o => o.title).ToList();
+                category.availableEpisode = GameController.Instance.CurrentCategories.availableEpisode.OrderByDescending(o => o.title).ToList();
             }
             if (!string.IsNullOrEmpty(GameController.Instance.UIControllerInstance.SearchEpisodeInputField.text))
             {
-                var selectchannelMovie = from x in catergory.availableEpisode
+                var selectchannelEpisode = from x in category.availableEpisode
                                          where x.title.ToLower().Contains(GameController.Instance.UIControllerInstance.SearchEpisodeInputField.text.ToLower())
                                          select x;
-                AavailableChannelEpisode = selectchannelMovie.ToList();
+                AvailableChannelEpisode = selectchannelEpisode.ToList();
 
 
-                GetComponent<IPTVInfinityEpisode>().Episode = AavailableChannelEpisode;
+                GetComponent<IPTVInfinityEpisode>().Episode = AvailableChannelEpisode;
                 GetComponent<IPTVInfinityEpisode>().Reload();
-                if (AavailableChannelEpisode.Count == 0)
+                if (AvailableChannelEpisode.Count == 0)
                 {
                     EpisodeList_Text.SetActive(true);
                 }
@@ -1538,9 +1536,9 @@ public class ScreenHandler : MonoBehaviour
             }
             else
             {
-                GetComponent<IPTVInfinityEpisode>().Episode = catergory.availableEpisode;
+                GetComponent<IPTVInfinityEpisode>().Episode = category.availableEpisode;
                 GetComponent<IPTVInfinityEpisode>().Reload();
-                if (catergory.availableEpisode.Count == 0)
+                if (category.availableEpisode.Count == 0)
                 {
                     EpisodeList_Text.SetActive(true);
                 }
@@ -1568,7 +1566,7 @@ public class ScreenHandler : MonoBehaviour
     /// <summary>
     /// Shows the archived channels of one catchup category in IPTVInfinityCatchupCat.
     /// </summary>
-    public void OpenCatchupCategryListPanel(List<AvailableChannel> CatchupChannel)
+    public void OpenCatchupCategoryListPanel(List<AvailableChannel> CatchupChannel)
     {
         GetComponent<UIController>().ProgressBar.SetActive(true);
         StartCoroutine(CreateCatchupChannelList(CatchupChannel));
@@ -1658,22 +1656,22 @@ public class ScreenHandler : MonoBehaviour
         GameController.Instance.currentCatchupData = JsonMapper.ToObject<CATCHUPDATA>(jsonString);
         // now_playing == 0 drops the programme on air now. has_archive == 1 keeps only recorded
         // ones. Ordering by end fixes which listing is first in each day group.
-        List<Catchup> catchupHasArchieve = GameController.Instance.currentCatchupData.epg_listings.FindAll(x => x.now_playing == 0 && x.has_archive == 1).OrderBy(o => o.end).ToList();
+        List<Catchup> archivedListings = GameController.Instance.currentCatchupData.epg_listings.FindAll(x => x.now_playing == 0 && x.has_archive == 1).OrderBy(o => o.end).ToList();
         // Grouping by the "dd-MMM-yyyy" form of start keeps one representative per calendar day.
         // Ordering those by the start string gives the newest day first.
-        List<Catchup> dtCatchup = catchupHasArchieve.GroupBy(c => (Convert.ToDateTime(c.start).ToString("dd-MMM-yyyy"))).Select(g => g.First()).OrderByDescending(x => x.start).ToList();
-        for (int jk = 0; jk < dtCatchup.Count; jk++)
+        List<Catchup> dtCatchup = archivedListings.GroupBy(c => (Convert.ToDateTime(c.start).ToString("dd-MMM-yyyy"))).Select(g => g.First()).OrderByDescending(x => x.start).ToList();
+        for (int i = 0; i < dtCatchup.Count; i++)
         {
             // Collects a day's listings by looking for its "yyyy-MM-dd" form inside the start
             // string, so start must contain the date in that form.
-            List<Catchup> catchup = catchupHasArchieve.FindAll(x => x.start.Contains(Convert.ToDateTime(dtCatchup[jk].start).ToString("yyyy-MM-dd")));
+            List<Catchup> catchup = archivedListings.FindAll(x => x.start.Contains(Convert.ToDateTime(dtCatchup[i].start).ToString("yyyy-MM-dd")));
 
             GameObject item = Instantiate(ChannelTemplate, CatchupDateListing_Parent);
             item.transform.localScale = Vector3.one;
-            item.GetComponent<Categorys>().InitCatchupDate(Convert.ToDateTime(dtCatchup[jk].start).ToString("dd-MMM-yyyy"), catchup.Count.ToString(), catchup, streamid, name);
+            item.GetComponent<Categorys>().InitCatchupDate(Convert.ToDateTime(dtCatchup[i].start).ToString("dd-MMM-yyyy"), catchup.Count.ToString(), catchup, streamid, name);
 
             // The newest day is highlighted and remembered for the auto-open below.
-            if (jk==0)
+            if (i==0)
             {
                 FirstDtCatchup = catchup;
                 StartCoroutine(CheckCurrentSelectedCat(item));
@@ -1694,12 +1692,12 @@ public class ScreenHandler : MonoBehaviour
     /// <summary>
     /// Shows the listings of one catchup day for the given stream.
     /// </summary>
-    public void OpenCatchupList(List<Catchup> CatchupChannel, string strName, int Streamid)
+    public void OpenCatchupList(List<Catchup> catchupListings, string strName, int Streamid)
     {
-        StartCoroutine(CreateCatchupList(CatchupChannel, strName, Streamid));
+        StartCoroutine(CreateCatchupList(catchupListings, strName, Streamid));
 
     }
-    IEnumerator CreateCatchupList(List<Catchup> CatchupChannel, string strName,int Streamid)
+    IEnumerator CreateCatchupList(List<Catchup> catchupListings, string strName,int Streamid)
     {
        
 
@@ -1717,9 +1715,9 @@ public class ScreenHandler : MonoBehaviour
 
         // streamid is set before the listings so that rows built by Reload refer to this stream.
         IPTVInfinityCatchup.instance.streamid = Streamid;
-        IPTVInfinityCatchup.instance.TCatchupCat = CatchupChannel;
+        IPTVInfinityCatchup.instance.TCatchupCat = catchupListings;
         IPTVInfinityCatchup.instance.Reload();
-        if (CatchupChannel.Count == 0)
+        if (catchupListings.Count == 0)
         {
             CatchupDateList_Text.SetActive(true);
         }
@@ -1802,10 +1800,9 @@ public class ScreenHandler : MonoBehaviour
     /// Checks whether a channel icon was already saved under the name ResolvePath builds from its
     /// URL.
     /// </summary>
-    bool GetImagesFromResources(string fileName)
+    bool IsImageCached(string fileName)
     {
-        string imageName = fileName;
-        if (!File.Exists(ResolvePath(imageName)))
+        if (!File.Exists(ResolvePath(fileName)))
         {
             return false;
         }
@@ -1823,8 +1820,7 @@ public class ScreenHandler : MonoBehaviour
         fileName = fileName.Replace(":", "");
         fileName = fileName.Replace("=", "");
         fileName = fileName.Replace("?", "");
-        string fullPath = Application.persistentDataPath + "/" + fileName + ".png";
-        return fullPath;
+        return Application.persistentDataPath + "/" + fileName + ".png";
     }
 
 
@@ -1872,7 +1868,7 @@ public class ScreenHandler : MonoBehaviour
         EpgChannelName.text = GameController.Instance.currentAvailableChannel.name;
         if (!string.IsNullOrEmpty(GameController.Instance.currentAvailableChannel.stream_icon))
         {
-            if (GetImagesFromResources(GameController.Instance.currentAvailableChannel.stream_icon))
+            if (IsImageCached(GameController.Instance.currentAvailableChannel.stream_icon))
             {
                 string fileName = GameController.Instance.currentAvailableChannel.stream_icon.Replace("/", "");
                 fileName = fileName.Replace(".", "");
@@ -1900,29 +1896,29 @@ public class ScreenHandler : MonoBehaviour
             EpgChannelImage.sprite = EpgChannelImageBlank;
         }
 
-        for (int ijk = 0; ijk < Epg_Parent.childCount; ijk++)
+        for (int i = 0; i < Epg_Parent.childCount; i++)
         {
-            Destroy(Epg_Parent.GetChild(ijk).gameObject);
+            Destroy(Epg_Parent.GetChild(i).gameObject);
         }
 
 
 
         // Headers use fonts[1] and rows use fonts[0], so at least two fonts must be assigned.
-        GameObject item = Instantiate(EpgStartTemplate, Epg_Parent);
-        item.transform.localScale = Vector3.one;
-        item.GetComponent<EpgTemplate>().Init(GetComponent<Language>().EpgStartTime, fonts[1]);
+        GameObject startHeader = Instantiate(EpgStartTemplate, Epg_Parent);
+        startHeader.transform.localScale = Vector3.one;
+        startHeader.GetComponent<EpgTemplate>().Init(GetComponent<Language>().EpgStartTime, fonts[1]);
 
-        GameObject item1 = Instantiate(EpgStartTemplate, Epg_Parent);
-        item1.transform.localScale = Vector3.one;
-        item1.GetComponent<EpgTemplate>().Init(GetComponent<Language>().EpgEndTime, fonts[1]);
+        GameObject endHeader = Instantiate(EpgStartTemplate, Epg_Parent);
+        endHeader.transform.localScale = Vector3.one;
+        endHeader.GetComponent<EpgTemplate>().Init(GetComponent<Language>().EpgEndTime, fonts[1]);
 
-        GameObject item2 = Instantiate(EpgStartTemplate, Epg_Parent);
-        item2.transform.localScale = Vector3.one;
-        item2.GetComponent<EpgTemplate>().Init(GetComponent<Language>().EpgTitle, fonts[1]);
+        GameObject titleHeader = Instantiate(EpgStartTemplate, Epg_Parent);
+        titleHeader.transform.localScale = Vector3.one;
+        titleHeader.GetComponent<EpgTemplate>().Init(GetComponent<Language>().EpgTitle, fonts[1]);
 
-        GameObject item3 = Instantiate(EpgStartTemplate, Epg_Parent);
-        item3.transform.localScale = Vector3.one;
-        item3.GetComponent<EpgTemplate>().Init(GetComponent<Language>().EpgDesc, fonts[1]);
+        GameObject descHeader = Instantiate(EpgStartTemplate, Epg_Parent);
+        descHeader.transform.localScale = Vector3.one;
+        descHeader.GetComponent<EpgTemplate>().Init(GetComponent<Language>().EpgDesc, fonts[1]);
 
         if (GameController.Instance.EpgPrograme.Count > 0)
         {
@@ -1931,47 +1927,47 @@ public class ScreenHandler : MonoBehaviour
             // The offset is taken from the first programme's start, for example "+0100" in
             // "yyyyMMddHHmmss +0100". The first three characters give hours (+01) and the next two
             // give minutes (00).
-            TimeSpan systemOffset = new TimeSpan(int.Parse(GameController.Instance.EpgPrograme[0].start.Split(' ')[1].Substring(0, 3)), int.Parse(GameController.Instance.EpgPrograme[0].start.Split(' ')[1].Substring(3, 2)), 0);
+            TimeSpan guideOffset = new TimeSpan(int.Parse(GameController.Instance.EpgPrograme[0].start.Split(' ')[1].Substring(0, 3)), int.Parse(GameController.Instance.EpgPrograme[0].start.Split(' ')[1].Substring(3, 2)), 0);
 
-            foreach (programme lll in GameController.Instance.EpgPrograme)
+            foreach (programme prog in GameController.Instance.EpgPrograme)
             {
                 // Turns "yyyyMMddHHmmss" into "yyyy/MM/dd HH:mm:ss" so Convert.ToDateTime can
                 // parse it.
-                string strstart = lll.start.Split(' ')[0].Substring(0, 4) + "/" + lll.start.Split(' ')[0].Substring(4, 2) + "/" + lll.start.Split(' ')[0].Substring(6, 2) + " " + lll.start.Split(' ')[0].Substring(8, 2) + ":" + lll.start.Split(' ')[0].Substring(10, 2) + ":" + lll.start.Split(' ')[0].Substring(12, 2);
-                string strStop = lll.stop.Split(' ')[0].Substring(0, 4) + "/" + lll.stop.Split(' ')[0].Substring(4, 2) + "/" + lll.stop.Split(' ')[0].Substring(6, 2) + " " + lll.stop.Split(' ')[0].Substring(8, 2) + ":" + lll.stop.Split(' ')[0].Substring(10, 2) + ":" + lll.stop.Split(' ')[0].Substring(12, 2);
+                string strstart = prog.start.Split(' ')[0].Substring(0, 4) + "/" + prog.start.Split(' ')[0].Substring(4, 2) + "/" + prog.start.Split(' ')[0].Substring(6, 2) + " " + prog.start.Split(' ')[0].Substring(8, 2) + ":" + prog.start.Split(' ')[0].Substring(10, 2) + ":" + prog.start.Split(' ')[0].Substring(12, 2);
+                string strStop = prog.stop.Split(' ')[0].Substring(0, 4) + "/" + prog.stop.Split(' ')[0].Substring(4, 2) + "/" + prog.stop.Split(' ')[0].Substring(6, 2) + " " + prog.stop.Split(' ')[0].Substring(8, 2) + ":" + prog.stop.Split(' ')[0].Substring(10, 2) + ":" + prog.stop.Split(' ')[0].Substring(12, 2);
 
                 // Adds the device offset minus the guide offset. With a guide at +0100 and a
                 // device at UTC+3, every time moves forward two hours.
-                DateTime dtstart = Convert.ToDateTime(strstart).Add(TimeZoneInfo.Local.GetUtcOffset(DateTime.Now) - systemOffset);
-                DateTime dtStop = Convert.ToDateTime(strStop).Add(TimeZoneInfo.Local.GetUtcOffset(DateTime.Now) - systemOffset);
+                DateTime dtstart = Convert.ToDateTime(strstart).Add(TimeZoneInfo.Local.GetUtcOffset(DateTime.Now) - guideOffset);
+                DateTime dtStop = Convert.ToDateTime(strStop).Add(TimeZoneInfo.Local.GetUtcOffset(DateTime.Now) - guideOffset);
 
-                GameObject item3_1 = Instantiate(EpgStartTemplate, Epg_Parent);
-                item3_1.transform.localScale = Vector3.one;
-                item3_1.GetComponent<EpgTemplate>().Init(dtstart.ToString("dd-MMM-yyyy HH:mm"), fonts[0]);
+                GameObject startCell = Instantiate(EpgStartTemplate, Epg_Parent);
+                startCell.transform.localScale = Vector3.one;
+                startCell.GetComponent<EpgTemplate>().Init(dtstart.ToString("dd-MMM-yyyy HH:mm"), fonts[0]);
 
-                GameObject item3_3 = Instantiate(EpgEndTimeTemplate, Epg_Parent);
-                item3_3.transform.localScale = Vector3.one;
-                item3_3.GetComponent<EpgTemplate>().Init(dtStop.ToString("dd-MMM-yyyy HH:mm"), fonts[0]);
+                GameObject endCell = Instantiate(EpgEndTimeTemplate, Epg_Parent);
+                endCell.transform.localScale = Vector3.one;
+                endCell.GetComponent<EpgTemplate>().Init(dtStop.ToString("dd-MMM-yyyy HH:mm"), fonts[0]);
 
 
-                GameObject item3_2 = Instantiate(EpgTitleTemplate, Epg_Parent);
-                item3_2.transform.localScale = Vector3.one;
-                item3_2.GetComponent<EpgTemplate>().Init(lll.title, fonts[0]);
+                GameObject titleCell = Instantiate(EpgTitleTemplate, Epg_Parent);
+                titleCell.transform.localScale = Vector3.one;
+                titleCell.GetComponent<EpgTemplate>().Init(prog.title, fonts[0]);
 
                 // Descriptions over 150 characters are cut to their first 149 and end with "...".
                 // A 200-character text shows as 152 characters.
-                if (lll.desc.Length > 150)
+                if (prog.desc.Length > 150)
                 {
-                    desc = lll.desc.Substring(0, 149) + "...";
+                    desc = prog.desc.Substring(0, 149) + "...";
                 }
                 else
                 {
-                    desc = lll.desc;
+                    desc = prog.desc;
                 }
 
-                GameObject item3_4 = Instantiate(EpgDescTemplate, Epg_Parent);
-                item3_4.transform.localScale = Vector3.one;
-                item3_4.GetComponent<EpgTemplate>().Init(desc, fonts[0]);
+                GameObject descCell = Instantiate(EpgDescTemplate, Epg_Parent);
+                descCell.transform.localScale = Vector3.one;
+                descCell.GetComponent<EpgTemplate>().Init(desc, fonts[0]);
                 // One programme per frame, so long guides fill in progressively.
                 yield return true;
             }
@@ -2092,11 +2088,11 @@ public class ScreenHandler : MonoBehaviour
 
     }
 
-    private void CheckParental(string firstField, string secondField, string thirdField)
+    private void CheckParental(string oldPin, string newPin, string confirmPin)
     {
         if (PlayerPrefs.HasKey("ParentalPin"))
         {
-            if (firstField != PlayerPrefs.GetString("ParentalPin"))
+            if (oldPin != PlayerPrefs.GetString("ParentalPin"))
             {
                 ToastManager.Show(GetComponent<Language>().parentalInvalidPassword, 2.0f, Color.white, Color.black, 36, null);
                 return;
@@ -2105,14 +2101,14 @@ public class ScreenHandler : MonoBehaviour
 
         // The PIN is saved only when both new entries match, and a mismatch leaves the stored PIN
         // unchanged.
-        if (secondField != thirdField)
+        if (newPin != confirmPin)
         {
             ToastManager.Show(GetComponent<Language>().parentalPasswordMismatch, 2.0f, Color.white, Color.black, 36, null);
             return;
         }
         else
         {
-            PlayerPrefs.SetString("ParentalPin", secondField);
+            PlayerPrefs.SetString("ParentalPin", newPin);
             ToastManager.Show(GetComponent<Language>().parentalPasswordSuccess, 2.0f, Color.white, Color.black, 36, null);
         }
     }
@@ -2120,11 +2116,11 @@ public class ScreenHandler : MonoBehaviour
     /// Builds the list only when the entered value equals the stored PIN. When no PIN is stored,
     /// any value passes. blnSearch false shows the progress bar while the list builds.
     /// </summary>
-    public void CheckParentalCategory(Categories catergory, string firstField, bool blnSearch, string strType)
+    public void CheckParentalCategory(Categories category, string enteredPin, bool blnSearch, string strType)
     {
         if (PlayerPrefs.HasKey("ParentalPin"))
         {
-            if (firstField != PlayerPrefs.GetString("ParentalPin"))
+            if (enteredPin != PlayerPrefs.GetString("ParentalPin"))
             {
                 ToastManager.Show(GetComponent<Language>().parentalInvalidPassword, 2.0f, Color.white, Color.black, 36, null);
                 GetComponent<UIController>().ProgressBar.SetActive(false);
@@ -2141,15 +2137,15 @@ public class ScreenHandler : MonoBehaviour
         // nothing after the PIN.
         if (strType == "Live_Stream")
         {
-            StartCoroutine(CreateChannelList(catergory));
+            StartCoroutine(CreateChannelList(category));
         }
         else if (strType == "Movie_Stream")
         {
-            StartCoroutine(CreateMovieList(catergory));
+            StartCoroutine(CreateMovieList(category));
         }
         else if (strType == "Series_Stream")
         {
-            StartCoroutine(CreateSeriesList(catergory));
+            StartCoroutine(CreateSeriesList(category));
         }
     }
     #endregion
@@ -2171,7 +2167,7 @@ public class ScreenHandler : MonoBehaviour
             GameController.Instance.UIControllerInstance.SearchCatInputfield.onValueChanged.AddListener(delegate { SearchCategory("M3U"); });
             AddListnerInputfield("M3U");
 
-            StartCoroutine(CreateM3UCatergotyList("M3U"));
+            StartCoroutine(CreateM3UCategoryList("M3U"));
             blnReturnFirstTime = true;
         }
         else
@@ -2184,12 +2180,12 @@ public class ScreenHandler : MonoBehaviour
     /// Clears the live category rows and waits a frame. On the first load it opens
     /// CurrentCategories after half a second.
     /// </summary>
-    IEnumerator CreateM3UCatergotyList(string streamType)
+    IEnumerator CreateM3UCategoryList(string streamType)
     {
 
-        for (int ijk = 0; ijk < ChannelList_Parent.childCount; ijk++)
+        for (int i = 0; i < ChannelList_Parent.childCount; i++)
         {
-            Destroy(ChannelList_Parent.GetChild(ijk).gameObject);
+            Destroy(ChannelList_Parent.GetChild(i).gameObject);
         }
 
         if (!string.IsNullOrEmpty(GameController.Instance.UIControllerInstance.SearchM3UCatInputfield.text))
