@@ -459,8 +459,7 @@ public class APIhandler : MonoBehaviour
 
     static void ShowPopup(string text)
     {
-        Language lang = GameController.Instance.GetComponent<Language>();
-        DialogManager.ShowAlert(text, null, "OK", lang.LoginDetails.text, MaterialIconHelper.GetIcon(MaterialIconEnum.QUESTION_ANSWER), null, null);
+        DialogManager.ShowAlert(text, null, "OK", GameController.Instance.GetComponent<Language>().LoginDetails.text, MaterialIconHelper.GetIcon(MaterialIconEnum.QUESTION_ANSWER), null, null);
     }
 
     static async Task<string> GetText(string url)
@@ -477,8 +476,7 @@ public class APIhandler : MonoBehaviour
 
     static async Task<JsonData> GetJson(string url)
     {
-        string text = await GetText(url);
-        return JsonMapper.ToObject(text);
+        return JsonMapper.ToObject(await GetText(url));
     }
 
     // The elements of a JSON list.

@@ -145,7 +145,7 @@ public class IPTVCatchupCatItems : InfinityBaseItem
         // The sprite and texture made for this image's previous load are released first.
         if (movieimg.sprite != null && movieimg.sprite != spriteDefault) { Destroy(movieimg.sprite.texture); Destroy(movieimg.sprite); }
         movieimg.sprite = spriteDefault;
-        if (!GetImagesFromResources(url))
+        if (!IsImageCached(url))
         {
             WWW www = new WWW(url);
             yield return www;
@@ -158,7 +158,7 @@ public class IPTVCatchupCatItems : InfinityBaseItem
                 movieimg.gameObject.SetActive(true);
                 // Saving runs as its own coroutine, so a later Reload's StopAllCoroutines can
                 // cancel it.
-                StartCoroutine(SaveImageInResources(tex, url));
+                StartCoroutine(SaveImageToCache(tex, url));
                 yield return new WaitForSeconds(0);
             }
             www.Dispose();
@@ -187,7 +187,7 @@ public class IPTVCatchupCatItems : InfinityBaseItem
     /// Returns true only if a cached file exists for this URL; it does not check that the file
     /// decodes.
     /// </summary>
-    bool GetImagesFromResources(string fileName)
+    bool IsImageCached(string fileName)
     {
         string filepath = ResolvePath(fileName);
         if (!File.Exists(filepath))
@@ -197,7 +197,7 @@ public class IPTVCatchupCatItems : InfinityBaseItem
         return true;
     }
 
-    IEnumerator SaveImageInResources(Texture2D tex, string fileName)
+    IEnumerator SaveImageToCache(Texture2D tex, string fileName)
     {
         byte[] pngByteArray = tex.EncodeToPNG();
         string filepath = ResolvePath(fileName);

@@ -88,7 +88,7 @@ public class IPTVCatchupItems : InfinityBaseItem
         // The start time uses the "yyyy-MM-dd:HH-mm" form, for example 2020-01-31:18-30; the
         // request becomes duration/start/streamid.
         string catchupTime = Convert.ToDateTime(SingletonMono<IPTVInfinityCatchup>.Instance.TCatchupCat[Index * 2 + itemNo].start).ToString("yyyy-MM-dd:HH-mm");
-        GameController.Instance.UMP_Other.Path = CreateLiveVideoURL(catch_timing.ToString(System.Globalization.CultureInfo.InvariantCulture) + "/" + catchupTime + "/" + SingletonMono<IPTVInfinityCatchup>.Instance.streamid.ToString(), "timeshift");//Passing FULL STREAM_ID
+        GameController.Instance.UMP_Other.Path = CreateVideoURL(catch_timing.ToString(System.Globalization.CultureInfo.InvariantCulture) + "/" + catchupTime + "/" + SingletonMono<IPTVInfinityCatchup>.Instance.streamid.ToString(), "timeshift");//Passing FULL STREAM_ID
         GameController.Instance.UMP_Other.Play();
         // Keeps the screen awake during playback.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
@@ -99,7 +99,7 @@ public class IPTVCatchupItems : InfinityBaseItem
     /// Builds serverurl/[api/]username/password/streamID plus an extension. The log lines mask the
     /// password as ****.
     /// </summary>
-    string CreateLiveVideoURL(string streamID, string api)//Creating Live Stream URL.
+    string CreateVideoURL(string streamID, string api)//Creating Live Stream URL.
     {
         // With no saved PlayerSteamFormat, "live" gets no api segment or extension, and any other
         // api gets ".ts". Otherwise the saved format string is appended as given.

@@ -119,7 +119,7 @@ public class IPTVEpisodeItems : InfinityBaseItem
         // The sprite and texture made for this image's previous load are released first.
         if (movieimg.sprite != null && movieimg.sprite != spriteDefault) { Destroy(movieimg.sprite.texture); Destroy(movieimg.sprite); }
         movieimg.sprite = spriteDefault;
-        if (!GetImagesFromResources(url))
+        if (!IsImageCached(url))
         {
             WWW www = new WWW(url);
             yield return www;
@@ -128,7 +128,7 @@ public class IPTVEpisodeItems : InfinityBaseItem
                 Texture2D tex = www.texture;
                 movieimg.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
                 movieimg.gameObject.SetActive(true);
-                StartCoroutine(SaveImageInResources(tex, url));
+                StartCoroutine(SaveImageToCache(tex, url));
                 yield return new WaitForSeconds(0);
             }
             www.Dispose();
@@ -153,7 +153,7 @@ public class IPTVEpisodeItems : InfinityBaseItem
         }
     }
 
-    bool GetImagesFromResources(string fileName)
+    bool IsImageCached(string fileName)
     {
         string filepath = ResolvePath(fileName);
         if (!File.Exists(filepath))
@@ -166,7 +166,7 @@ public class IPTVEpisodeItems : InfinityBaseItem
     /// <summary>
     /// Writes the PNG only when no file exists yet, so the first cached image for a URL wins.
     /// </summary>
-    IEnumerator SaveImageInResources(Texture2D tex, string fileName)
+    IEnumerator SaveImageToCache(Texture2D tex, string fileName)
     {
         byte[] pngByteArray = tex.EncodeToPNG();
         string filepath = ResolvePath(fileName);

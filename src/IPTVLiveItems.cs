@@ -90,7 +90,7 @@ public class IPTVLiveItems : InfinityBaseItem
         // Shows the default sprite straight away, so a reused row never keeps the previous item's
         // poster while this one loads.
         movieimg.sprite = spriteDefault;
-        if (!GetImagesFromResources(url))
+        if (!IsImageCached(url))
         {
 
             WWW www = new WWW(url);
@@ -105,7 +105,7 @@ public class IPTVLiveItems : InfinityBaseItem
 
                 // Downloaded posters are written to the cache so the next load of the same url
                 // reads from disk.
-                StartCoroutine(SaveImageInResources(tex, url));
+                StartCoroutine(SaveImageToCache(tex, url));
                 yield return new WaitForSeconds(0.0f);
             }
             www.Dispose();
@@ -134,7 +134,7 @@ public class IPTVLiveItems : InfinityBaseItem
     /// <summary>
     /// True when a cached file for this url exists.
     /// </summary>
-    private bool GetImagesFromResources(string fileName)
+    private bool IsImageCached(string fileName)
     {
         if (!File.Exists(ResolvePath(fileName)))
         {
@@ -142,7 +142,7 @@ public class IPTVLiveItems : InfinityBaseItem
         }
         return true;
     }
-    IEnumerator SaveImageInResources(Texture2D tex, string fileName)
+    IEnumerator SaveImageToCache(Texture2D tex, string fileName)
     {
         var bytes = tex.EncodeToPNG();
         // The PNG is written only if no file exists yet, so an existing cached image is never
@@ -211,7 +211,7 @@ public class IPTVLiveItems : InfinityBaseItem
                     GameController.Instance.UMP_Live.Path = CreateLiveVideoURL(availableChannels.stream_id + "", "live");
                     GameController.Instance.UMP_Live.Play();
 
-                    GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgPrcess(availableChannels);
+                    GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(availableChannels);
                     // Resets the live player's counter for the new stream.
                     GameController.Instance.UMP_Live.intCounter = 0;
             }
@@ -257,7 +257,7 @@ public class IPTVLiveItems : InfinityBaseItem
                 }
                 GameController.Instance.UMP_MultiScreen1.Path = CreateLiveVideoURL(availableChannelsT.stream_id + "", "live");
                 GameController.Instance.UMP_MultiScreen1.Play();
-                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgPrcess(availableChannelsT);
+                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(availableChannelsT);
 
                 GameController.Instance.UMP_MultiScreen1.MS1intCounter = 0;
                 GameController.Instance.MSFullScreen1.SetActive(true);
@@ -287,7 +287,7 @@ public class IPTVLiveItems : InfinityBaseItem
 
                 GameController.Instance.UMP_MultiScreen2.Path = CreateLiveVideoURL(availableChannelsT.stream_id + "", "live");
                 GameController.Instance.UMP_MultiScreen2.Play();
-                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgPrcess(availableChannelsT);
+                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(availableChannelsT);
                 GameController.Instance.UMP_MultiScreen2.MS2intCounter = 0;
                 GameController.Instance.MSFullScreen2.SetActive(true);
             }
@@ -313,7 +313,7 @@ public class IPTVLiveItems : InfinityBaseItem
 
                 GameController.Instance.UMP_MultiScreen3.Path = CreateLiveVideoURL(availableChannelsT.stream_id + "", "live");
                 GameController.Instance.UMP_MultiScreen3.Play();
-                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgPrcess(availableChannelsT);
+                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(availableChannelsT);
                 GameController.Instance.UMP_MultiScreen3.MS3intCounter = 0;
                 GameController.Instance.MSFullScreen3.SetActive(true);
             }
@@ -339,7 +339,7 @@ public class IPTVLiveItems : InfinityBaseItem
 
                 GameController.Instance.UMP_MultiScreen4.Path = CreateLiveVideoURL(availableChannelsT.stream_id + "", "live");
                 GameController.Instance.UMP_MultiScreen4.Play();
-                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgPrcess(availableChannelsT);
+                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(availableChannelsT);
                 GameController.Instance.UMP_MultiScreen4.MS4intCounter = 0;
                 GameController.Instance.MSFullScreen4.SetActive(true);
             }

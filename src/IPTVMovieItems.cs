@@ -199,7 +199,7 @@ public class IPTVMovieItems : InfinityBaseItem
         // The sprite and texture made for this image's previous load are released first.
         if (movieimg.sprite != null && movieimg.sprite != spriteDefault) { Destroy(movieimg.sprite.texture); Destroy(movieimg.sprite); }
         movieimg.sprite = spriteDefault;
-        if (!GetImagesFromResources(url))
+        if (!IsImageCached(url))
         {
 
             WWW www = new WWW(url);
@@ -210,7 +210,7 @@ public class IPTVMovieItems : InfinityBaseItem
                 movieimg.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
                 movieimg.gameObject.SetActive(true);
 
-                StartCoroutine(SaveImageInResources(tex, url));
+                StartCoroutine(SaveImageToCache(tex, url));
                 yield return new WaitForSeconds(0.0f);
             }
             www.Dispose();
@@ -235,7 +235,7 @@ public class IPTVMovieItems : InfinityBaseItem
 
     }
 
-    private bool GetImagesFromResources(string fileName)
+    private bool IsImageCached(string fileName)
     {
         if (!File.Exists(ResolvePath(fileName)))
         {
@@ -243,7 +243,7 @@ public class IPTVMovieItems : InfinityBaseItem
         }
         return true;
     }
-    IEnumerator SaveImageInResources(Texture2D tex, string fileName)
+    IEnumerator SaveImageToCache(Texture2D tex, string fileName)
     {
         var bytes = tex.EncodeToPNG();
         // An existing cached file is kept and never rewritten.

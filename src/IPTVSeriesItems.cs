@@ -110,7 +110,7 @@ public class IPTVSeriesItems : InfinityBaseItem
         if (movieimg.sprite != null && movieimg.sprite != this.spriteDefault) { Destroy(movieimg.sprite.texture); Destroy(movieimg.sprite); }
         // The default sprite shows while the cover loads and stays if the download fails.
         movieimg.sprite = this.spriteDefault;
-        if (!this.GetImagesFromResources(url))
+        if (!this.IsImageCached(url))
         {
             WWW www = new WWW(url);
             yield return www;
@@ -123,7 +123,7 @@ public class IPTVSeriesItems : InfinityBaseItem
                 movieimg.gameObject.SetActive(true);
                 // Caches the downloaded texture as PNG so later reloads of the same URL read from
                 // disk instead of the network.
-                base.StartCoroutine(this.SaveImageInResources(tex, url));
+                base.StartCoroutine(this.SaveImageToCache(tex, url));
                 yield return new WaitForSeconds(0f);
             }
             www.Dispose();
@@ -132,7 +132,7 @@ public class IPTVSeriesItems : InfinityBaseItem
         else
         {
             // Same character stripping as ResolvePath, so this rebuilds the path
-            // GetImagesFromResources just found; the two must stay identical or cached covers are
+            // IsImageCached just found; the two must stay identical or cached covers are
             // never read back.
             string fileName = url.Replace("/", "");
             fileName = fileName.Replace(".", "");
@@ -151,12 +151,12 @@ public class IPTVSeriesItems : InfinityBaseItem
         }
     }
 
-    private bool GetImagesFromResources(string fileName)
+    private bool IsImageCached(string fileName)
     {
         return File.Exists(this.ResolvePath(fileName));
     }
 
-    private IEnumerator SaveImageInResources(Texture2D tex, string fileName)
+    private IEnumerator SaveImageToCache(Texture2D tex, string fileName)
     {
         byte[] texBytes = tex.EncodeToPNG();
         // Writes only when no file exists yet, so an existing cached cover is never overwritten.

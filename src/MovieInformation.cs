@@ -334,7 +334,7 @@ public class MovieInformation : MonoBehaviour
         }
 
         GameController.Instance.umpPlayerObj_Other.SetActive(true);
-        GameController.Instance.UMP_Other.Path = CreateLiveVideoURL(GameController.Instance.currentAvailableChannel.stream_id.ToString(), "movie", GameController.Instance.currentAvailableChannel.container_extension);
+        GameController.Instance.UMP_Other.Path = CreateVideoURL(GameController.Instance.currentAvailableChannel.stream_id.ToString(), "movie", GameController.Instance.currentAvailableChannel.container_extension);
         GameController.Instance.UMP_Other.Play();
     }
     public IEnumerator SetVideoMovie()
@@ -357,7 +357,7 @@ public class MovieInformation : MonoBehaviour
         }
 
         GameController.Instance.umpPlayerObj_Other.SetActive(true);
-        GameController.Instance.UMP_Other.Path = CreateLiveVideoURL(GameController.Instance.currentAvailableChannel.stream_id.ToString(), "movie", GameController.Instance.currentAvailableChannel.container_extension);
+        GameController.Instance.UMP_Other.Path = CreateVideoURL(GameController.Instance.currentAvailableChannel.stream_id.ToString(), "movie", GameController.Instance.currentAvailableChannel.container_extension);
         GameController.Instance.UMP_Other.Play();
         GameController.Instance.blnShowMovieInfo = false;
     }
@@ -396,7 +396,7 @@ public class MovieInformation : MonoBehaviour
                 // MovieInfoGetSuccessfully and refreshes this screen.
                 GameController.Instance.APIhandlerInstance.Movie_Info(mChannel.stream_id.ToString());
             }
-            GameController.Instance.UMP_Other.Path = CreateLiveVideoURL(mChannel.stream_id.ToString(), "movie", mChannel.container_extension);
+            GameController.Instance.UMP_Other.Path = CreateVideoURL(mChannel.stream_id.ToString(), "movie", mChannel.container_extension);
             GameController.Instance.UMP_Other.Play();
 
         }
@@ -444,20 +444,19 @@ public class MovieInformation : MonoBehaviour
             GameController.Instance.UIControllerInstance.OnPlayerMovieName.text = mChannel.name;
         }
 
-        GameController.Instance.UMP_Other.Path = CreateLiveVideoURL(mChannel.stream_id.ToString(), "movie", mChannel.container_extension);
+        GameController.Instance.UMP_Other.Path = CreateVideoURL(mChannel.stream_id.ToString(), "movie", mChannel.container_extension);
         GameController.Instance.UMP_Other.Play();
 
     }
 
-    private string CreateLiveVideoURL(string streamID, string api, string extension)
+    private string CreateVideoURL(string streamID, string api, string extension)
     {
 
         // The log line is built the same way as the returned url, but with the password masked.
         Debug.Log(GameController.Instance.CurrentUserData.server_info.serverurl + "/" + api + "/" + GameController.Instance.CurrentUserData.user_info.username + "/****/" + streamID + "." + extension);
 
         // The format is serverurl/api/username/password/streamID.extension.
-        string url = GameController.Instance.CurrentUserData.server_info.serverurl + "/" + api + "/" + GameController.Instance.CurrentUserData.user_info.username + "/" + GameController.Instance.CurrentUserData.user_info.password + "/" + streamID + "." + extension;
-        return url;
+        return GameController.Instance.CurrentUserData.server_info.serverurl + "/" + api + "/" + GameController.Instance.CurrentUserData.user_info.username + "/" + GameController.Instance.CurrentUserData.user_info.password + "/" + streamID + "." + extension;
     }
 
     //Getting PNG and JPG
@@ -470,7 +469,7 @@ public class MovieInformation : MonoBehaviour
 
         // The cache is keyed by the image url with '/', '.' and ':' removed, plus ".jpg". Urls
         // that differ only in those characters share one file.
-        if (GetImagesFromResources(ResolvePath(url)) == false)
+        if (IsImageCached(ResolvePath(url)) == false)
         {
             WWW www = new WWW(url);
 
@@ -487,7 +486,7 @@ public class MovieInformation : MonoBehaviour
                 yield return new WaitForSeconds(0);
 
                 // Save Image in Phone
-                StartCoroutine(SaveImageInResources(tex, url));
+                StartCoroutine(SaveImageToCache(tex, url));
             }
 
         }
@@ -496,12 +495,12 @@ public class MovieInformation : MonoBehaviour
 
             // Load Image in Phone
 
-            string fileName1 = url.Replace("/", "");
-            fileName1 = fileName1.Replace(".", "");
-            fileName1 = fileName1.Replace(":", "");
-            fileName1 += ".jpg";
+            string fileName = url.Replace("/", "");
+            fileName = fileName.Replace(".", "");
+            fileName = fileName.Replace(":", "");
+            fileName += ".jpg";
 
-            byte[] bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + fileName1);
+            byte[] bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + fileName);
 
             // The 50x50 size is only a starting point, because LoadImage resizes the texture to
             // the decoded image.
@@ -517,23 +516,12 @@ public class MovieInformation : MonoBehaviour
         }
     }
 
-    private bool GetImagesFromResources(String fileName)
+    private bool IsImageCached(String fileName)
     {
-        bool isAvailableFile;
-
-        if (File.Exists(fileName))
-        {
-            isAvailableFile = true;
-        }
-        else
-        {
-            isAvailableFile = false;
-        }
-
-        return isAvailableFile;
+        return File.Exists(fileName);
     }
 
-    private IEnumerator SaveImageInResources(Texture2D tex, String fileName)
+    private IEnumerator SaveImageToCache(Texture2D tex, String fileName)
     {
 
         // The bytes are PNG even though the file is named .jpg. LoadImage detects the format from

@@ -45,9 +45,9 @@ public class SeriesInformation : MonoBehaviour
         // first series category list.
         AddToFavBtn.gameObject.SetActive(true);
         RemoveToFavBtn.gameObject.SetActive(false);
-        foreach (AvailableChannel_Stream List in gameController.CurrentUserChannels.categories_SeriesStream[0].availableChannel_Stream)
+        foreach (AvailableChannel_Stream series in gameController.CurrentUserChannels.categories_SeriesStream[0].availableChannel_Stream)
         {
-            if (List == gameController.currentAvailableChannel_Stream)
+            if (series == gameController.currentAvailableChannel_Stream)
             {
                 AddToFavBtn.gameObject.SetActive(false);
                 RemoveToFavBtn.gameObject.SetActive(true);
@@ -244,7 +244,7 @@ public class SeriesInformation : MonoBehaviour
         }
 
         // The stream id is turned into a string with +"".
-        GameController.Instance.UMP_Other.Path = CreateLiveVideoURL(GameController.Instance.currentEpisodes.id+"", "series", GameController.Instance.currentEpisodes.container_extension);
+        GameController.Instance.UMP_Other.Path = CreateVideoURL(GameController.Instance.currentEpisodes.id+"", "series", GameController.Instance.currentEpisodes.container_extension);
         GameController.Instance.UMP_Other.Play();
         mEpisode = GameController.Instance.currentEpisodes;
     }
@@ -286,7 +286,7 @@ public class SeriesInformation : MonoBehaviour
                 GameController.Instance.UIControllerInstance.OnPlayerMovieName.text = GameController.Instance.currentEpisodes.title;
             }
             GameController.Instance.umpPlayerObj_Other.SetActive(true);
-            GameController.Instance.UMP_Other.Path = CreateLiveVideoURL(GameController.Instance.currentEpisodes.id + "", "series", GameController.Instance.currentEpisodes.container_extension);
+            GameController.Instance.UMP_Other.Path = CreateVideoURL(GameController.Instance.currentEpisodes.id + "", "series", GameController.Instance.currentEpisodes.container_extension);
             GameController.Instance.UMP_Other.Play();
         }
         else
@@ -332,7 +332,7 @@ public class SeriesInformation : MonoBehaviour
             GameController.Instance.UIControllerInstance.OnPlayerMovieName.text = GameController.Instance.currentEpisodes.title;
         }
         GameController.Instance.umpPlayerObj_Other.SetActive(true);
-        GameController.Instance.UMP_Other.Path = CreateLiveVideoURL(GameController.Instance.currentEpisodes.id + "", "series", GameController.Instance.currentEpisodes.container_extension);
+        GameController.Instance.UMP_Other.Path = CreateVideoURL(GameController.Instance.currentEpisodes.id + "", "series", GameController.Instance.currentEpisodes.container_extension);
         GameController.Instance.UMP_Other.Play();
     }
 
@@ -341,7 +341,7 @@ public class SeriesInformation : MonoBehaviour
     /// ".../series/&lt;user&gt;/&lt;pass&gt;/42.mp4". The log line shows *** in place of the
     /// password.
     /// </summary>
-    string CreateLiveVideoURL(string streamID, string api, string extension)
+    string CreateVideoURL(string streamID, string api, string extension)
     {
         Debug.Log(GameController.Instance.CurrentUserData.server_info.serverurl + "/" + api + "/" + GameController.Instance.CurrentUserData.user_info.username + "/***/" + streamID + "." + extension);
         return GameController.Instance.CurrentUserData.server_info.serverurl + "/" + api + "/" + GameController.Instance.CurrentUserData.user_info.username + "/" + GameController.Instance.CurrentUserData.user_info.password + "/" + streamID + "." + extension;
@@ -352,7 +352,7 @@ public class SeriesInformation : MonoBehaviour
         if (string.IsNullOrEmpty(url))
             yield break;
 
-        if (!GetImagesFromResources(ResolvePath(url)))
+        if (!IsImageCached(ResolvePath(url)))
         {
             WWW www = new WWW(url);
             yield return www;
@@ -369,17 +369,17 @@ public class SeriesInformation : MonoBehaviour
                 yield return new WaitForSeconds(0);
                 // The cache file holds PNG bytes despite the .jpg name. LoadImage reads either
                 // format.
-                StartCoroutine(SaveImageInResources(texture, url));
+                StartCoroutine(SaveImageToCache(texture, url));
             }
         }
         else
         {
             // This repeats ResolvePath's naming and must stay in step with it.
-            string temp = url.Replace("/", "");
-            temp = temp.Replace(".", "");
-            temp = temp.Replace(":", "");
-            temp += ".jpg";
-            byte[] txByte = File.ReadAllBytes(Application.persistentDataPath + "/" + temp);
+            string fileName = url.Replace("/", "");
+            fileName = fileName.Replace(".", "");
+            fileName = fileName.Replace(":", "");
+            fileName += ".jpg";
+            byte[] txByte = File.ReadAllBytes(Application.persistentDataPath + "/" + fileName);
             // The 50x50 size is a placeholder. LoadImage resizes the texture to the file's
             // dimensions.
             Texture2D _texture = new Texture2D(50, 50);
@@ -391,7 +391,7 @@ public class SeriesInformation : MonoBehaviour
         }
     }
 
-    bool GetImagesFromResources(string fileName)
+    bool IsImageCached(string fileName)
     {
         if (!File.Exists(fileName))
         {
@@ -400,7 +400,7 @@ public class SeriesInformation : MonoBehaviour
         return true;
     }
 
-    IEnumerator SaveImageInResources(Texture2D tex, string fileName)
+    IEnumerator SaveImageToCache(Texture2D tex, string fileName)
     {
         byte[] bytes = tex.EncodeToPNG();
         // The file is written only if missing, so the first cached copy is kept.

@@ -155,9 +155,9 @@ public static class Startup
     {
         foreach (var field in row.GetType().GetFields())
         {
-            var number = Regex.Match(field.Name, @"^item(\d+)$");
-            if (!number.Success || !(field.GetValue(row) is GameObject item)) continue;
-            foreach (var other in row.GetType().GetFields().Where(f => f.Name != field.Name && f.Name.EndsWith(number.Groups[1].Value) && !char.IsDigit(f.Name[f.Name.Length - number.Groups[1].Value.Length - 1])))
+            var match = Regex.Match(field.Name, @"^item(\d+)$");
+            if (!match.Success || !(field.GetValue(row) is GameObject item)) continue;
+            foreach (var other in row.GetType().GetFields().Where(f => f.Name != field.Name && f.Name.EndsWith(match.Groups[1].Value) && !char.IsDigit(f.Name[f.Name.Length - match.Groups[1].Value.Length - 1])))
                 if (other.GetValue(row) is Component part && part.transform.parent == row.transform) part.transform.SetParent(item.transform);
         }
     }

@@ -45,7 +45,7 @@ public class VideoPanelChannel : MonoBehaviour
     /// Shows the now and next programme of the channel on the screen stored in "ScreenNo" and keeps
     /// that screen's slider moving once a second.
     /// </summary>
-    public void StartEpgPrcess(AvailableChannel channel)
+    public void StartEpgProcess(AvailableChannel channel)
     {
         int screenNo = PlayerPrefs.GetInt("ScreenNo");
         CancelInvoke(SeekMethod(screenNo));
@@ -194,9 +194,7 @@ public class VideoPanelChannel : MonoBehaviour
             }
             return;
         }
-        Slider slider;
-        Text t1, t2, t3, t4;
-        GetEpgFields(screenNo, out t1, out t2, out t3, out t4, out slider);
+        GetEpgFields(screenNo, out _, out _, out _, out _, out Slider slider);
         slider.value = Elapsed(screenNo);
     }
 
@@ -363,26 +361,26 @@ public class VideoPanelChannel : MonoBehaviour
         bool isLive = screenHandler.CatergoryListPanel.activeInHierarchy && !gc.umpPlayerObj_Other.activeInHierarchy;
         UniversalMediaPlayer player = isLive ? gc.UMP_Live : gc.UMP_Other;
 
-        for (int ijk = 0; ijk < screenHandler.SubtitleList_Parent.childCount; ijk++)
+        for (int i = 0; i < screenHandler.SubtitleList_Parent.childCount; i++)
         {
-            Destroy(screenHandler.SubtitleList_Parent.GetChild(ijk).gameObject);
+            Destroy(screenHandler.SubtitleList_Parent.GetChild(i).gameObject);
         }
-        for (int ijk = 0; ijk < screenHandler.AudioList_Parent.childCount; ijk++)
+        for (int i = 0; i < screenHandler.AudioList_Parent.childCount; i++)
         {
-            Destroy(screenHandler.AudioList_Parent.GetChild(ijk).gameObject);
+            Destroy(screenHandler.AudioList_Parent.GetChild(i).gameObject);
         }
 
-        for (int ijk = 0; ijk < player.SpuTracks.Length; ijk++)
+        for (int i = 0; i < player.SpuTracks.Length; i++)
         {
             GameObject item = Instantiate(screenHandler.SubtitleTemplate, screenHandler.SubtitleList_Parent);
             item.transform.localScale = Vector3.one;
-            item.GetComponent<SubtitleAudioTrackTemplate>().Init(player.SpuTracks[ijk].Name, ijk, "SUB", isLive);
+            item.GetComponent<SubtitleAudioTrackTemplate>().Init(player.SpuTracks[i].Name, i, "SUB", isLive);
         }
-        for (int ijk = 0; ijk < player.AudioTracks.Length; ijk++)
+        for (int i = 0; i < player.AudioTracks.Length; i++)
         {
             GameObject item = Instantiate(screenHandler.AudioTemplate, screenHandler.AudioList_Parent);
             item.transform.localScale = Vector3.one;
-            item.GetComponent<SubtitleAudioTrackTemplate>().Init(player.AudioTracks[ijk].Name, ijk, "AUDIO", isLive);
+            item.GetComponent<SubtitleAudioTrackTemplate>().Init(player.AudioTracks[i].Name, i, "AUDIO", isLive);
         }
         screenHandler.PlayerSettingsPanel.SetActive(true);
     }
