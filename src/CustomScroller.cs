@@ -6,19 +6,19 @@ using UnityEngine.EventSystems;
 public class CustomScroller : ScrollRect
 {
 
-    ScrollRect scrollrect;
+    ScrollRect parentScrollRect;
 
     protected override void Start()
     {
         // Needs an object tagged ParentScroller with a ScrollRect when Start runs.
-        scrollrect = GameObject.FindGameObjectWithTag("ParentScroller").GetComponent<ScrollRect>();
+        parentScrollRect = GameObject.FindGameObjectWithTag("ParentScroller").GetComponent<ScrollRect>();
     }
 
     //for childitems
     public override void OnScroll(PointerEventData eventData)
     {
         // Wheel input goes to the outer list and never scrolls this one.
-        scrollrect.OnScroll(eventData);
+        parentScrollRect.OnScroll(eventData);
     }
 
 }

@@ -50,7 +50,7 @@ public class IPTVCatchupCatItems : InfinityBaseItem
             text1.text = SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5].name.ToUpper();
             if (!string.IsNullOrEmpty(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5].stream_icon))
             {
-                StartCoroutine(GetSprite_MoviePoster(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5].stream_icon, avatar1));
+                StartCoroutine(GetSprite(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5].stream_icon, avatar1));
             }
             else
             {
@@ -68,7 +68,7 @@ public class IPTVCatchupCatItems : InfinityBaseItem
             text2.text = SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 1].name.ToUpper();
             if (!string.IsNullOrEmpty(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 1].stream_icon))
             {
-                StartCoroutine(GetSprite_MoviePoster(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 1].stream_icon, avatar2));
+                StartCoroutine(GetSprite(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 1].stream_icon, avatar2));
             }
             else
             {
@@ -86,7 +86,7 @@ public class IPTVCatchupCatItems : InfinityBaseItem
             text3.text = SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 2].name.ToUpper();
             if (!string.IsNullOrEmpty(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 2].stream_icon))
             {
-                StartCoroutine(GetSprite_MoviePoster(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 2].stream_icon, avatar3));
+                StartCoroutine(GetSprite(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 2].stream_icon, avatar3));
             }
             else
             {
@@ -104,7 +104,7 @@ public class IPTVCatchupCatItems : InfinityBaseItem
             text4.text = SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 3].name.ToUpper();
             if (!string.IsNullOrEmpty(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 3].stream_icon))
             {
-                StartCoroutine(GetSprite_MoviePoster(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 3].stream_icon, avatar4));
+                StartCoroutine(GetSprite(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 3].stream_icon, avatar4));
             }
             else
             {
@@ -122,7 +122,7 @@ public class IPTVCatchupCatItems : InfinityBaseItem
             text5.text = SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 4].name.ToUpper();
             if (!string.IsNullOrEmpty(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 4].stream_icon))
             {
-                StartCoroutine(GetSprite_MoviePoster(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 4].stream_icon, avatar5));
+                StartCoroutine(GetSprite(SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + 4].stream_icon, avatar5));
             }
             else
             {
@@ -140,11 +140,11 @@ public class IPTVCatchupCatItems : InfinityBaseItem
     /// Shows the default sprite at once, then loads the poster from the on-disk cache if present,
     /// otherwise downloads it and caches it as PNG.
     /// </summary>
-    IEnumerator GetSprite_MoviePoster(string url, Image movieimg)//Getting Sprite from server for Series and Movies Posters.
+    IEnumerator GetSprite(string url, Image img)//Getting Sprite from server for Series and Movies Posters.
     {
         // The sprite and texture made for this image's previous load are released first.
-        if (movieimg.sprite != null && movieimg.sprite != spriteDefault) { Destroy(movieimg.sprite.texture); Destroy(movieimg.sprite); }
-        movieimg.sprite = spriteDefault;
+        if (img.sprite != null && img.sprite != spriteDefault) { Destroy(img.sprite.texture); Destroy(img.sprite); }
+        img.sprite = spriteDefault;
         if (!IsImageCached(url))
         {
             WWW www = new WWW(url);
@@ -154,8 +154,8 @@ public class IPTVCatchupCatItems : InfinityBaseItem
             if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
             {
                 Texture2D tex = www.texture;
-                movieimg.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-                movieimg.gameObject.SetActive(true);
+                img.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+                img.gameObject.SetActive(true);
                 // Saving runs as its own coroutine, so a later Reload's StopAllCoroutines can
                 // cancel it.
                 StartCoroutine(SaveImageToCache(tex, url));
@@ -168,18 +168,18 @@ public class IPTVCatchupCatItems : InfinityBaseItem
         {
             // This is the same name mangling as ResolvePath and must stay in step with it, or
             // cached files are never found again.
-            string filename1 = url.Replace("/", "");
-            filename1 = filename1.Replace(".", "");
-            filename1 = filename1.Replace(":", "");
-            filename1 = filename1.Replace("=", "");
-            filename1 = filename1.Replace("?", "");
-            filename1 = filename1 + ".png";
-            byte[] bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + filename1);
+            string fileName = url.Replace("/", "");
+            fileName = fileName.Replace(".", "");
+            fileName = fileName.Replace(":", "");
+            fileName = fileName.Replace("=", "");
+            fileName = fileName.Replace("?", "");
+            fileName = fileName + ".png";
+            byte[] bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + fileName);
             Texture2D texture = new Texture2D(50, 50);
             texture.LoadImage(bytes);
             texture.Apply();
-            movieimg.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            movieimg.gameObject.SetActive(true);
+            img.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            img.gameObject.SetActive(true);
         }
     }
 
@@ -189,8 +189,7 @@ public class IPTVCatchupCatItems : InfinityBaseItem
     /// </summary>
     bool IsImageCached(string fileName)
     {
-        string filepath = ResolvePath(fileName);
-        if (!File.Exists(filepath))
+        if (!File.Exists(ResolvePath(fileName)))
         {
             return false;
         }
@@ -230,48 +229,48 @@ public class IPTVCatchupCatItems : InfinityBaseItem
 
     public void OnPlayButtonClick1()
     {
-        StartCoroutine(SetVid(0));
+        StartCoroutine(OpenCatchupDates(0));
     }
 
     public void OnPlayButtonClick2()
     {
-        StartCoroutine(SetVid(1));
+        StartCoroutine(OpenCatchupDates(1));
     }
 
     public void OnPlayButtonClick3()
     {
-        StartCoroutine(SetVid(2));
+        StartCoroutine(OpenCatchupDates(2));
     }
 
     public void OnPlayButtonClick4()
     {
-        StartCoroutine(SetVid(3));
+        StartCoroutine(OpenCatchupDates(3));
     }
 
     public void OnPlayButtonClick5()
     {
-        StartCoroutine(SetVid(4));
+        StartCoroutine(OpenCatchupDates(4));
     }
 
     /// <summary>
     /// Opens the catch-up date listing for the tapped channel. itemNo is the slot in this row, 0 to
     /// 4.
     /// </summary>
-    IEnumerator SetVid(int itemNo)
+    IEnumerator OpenCatchupDates(int itemNo)
     {
         yield return new WaitForSeconds(0.0f);
         GameController.Instance.ScreenHandlerInstance.blnFirstCatLoad = true;
-        AvailableChannel Ci = SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + itemNo];
-        GameController.Instance.currentAvailableChannel = Ci;
+        AvailableChannel channel = SingletonMono<IPTVInfinityCatchupCat>.Instance.TCatchupCat[Index * 5 + itemNo];
+        GameController.Instance.currentAvailableChannel = channel;
         // Clears the previous channel's date entries before InstallCatchup fills the list for this
         // channel.
-        for(int delChild = 0;  delChild < GameController.Instance.ScreenHandlerInstance.CatchupDateListing_Parent.childCount; delChild++)
+        for(int i = 0;  i < GameController.Instance.ScreenHandlerInstance.CatchupDateListing_Parent.childCount; i++)
         {
-            Destroy(GameController.Instance.ScreenHandlerInstance.CatchupDateListing_Parent.GetChild(delChild).gameObject);
+            Destroy(GameController.Instance.ScreenHandlerInstance.CatchupDateListing_Parent.GetChild(i).gameObject);
         }
         GameController.Instance.ScreenHandlerInstance.CatchupChannelListPanel.SetActive(true);
         // Sets the heading with rich-text markup that shows the prefix at size 50.
-        GameController.Instance.UIControllerInstance.CatchupChannelHeading.text = "<size=50>CATCH UP | </size> " + Ci.name;
-        GameController.Instance.APIhandlerInstance.InstallCatchup(Ci.stream_id, Ci.name);
+        GameController.Instance.UIControllerInstance.CatchupChannelHeading.text = "<size=50>CATCH UP | </size> " + channel.name;
+        GameController.Instance.APIhandlerInstance.InstallCatchup(channel.stream_id, channel.name);
     }
 }

@@ -32,8 +32,7 @@ public class IPTVCatchupItems : InfinityBaseItem
             // Titles arrive Base64-encoded UTF-8. Text that is not valid Base64 makes
             // FromBase64String throw, and the rest of the row is not filled.
             byte[] data = System.Convert.FromBase64String(SingletonMono<IPTVInfinityCatchup>.Instance.TCatchupCat[Index * 2].title);
-            string plainText = System.Text.Encoding.UTF8.GetString(data);
-            title1.text = plainText.ToUpper();
+            title1.text = System.Text.Encoding.UTF8.GetString(data).ToUpper();
             // start and end are parsed with the device culture, and only the clock time is shown,
             // as "HH:mm - HH:mm".
             time1.text = System.Convert.ToDateTime(SingletonMono<IPTVInfinityCatchup>.Instance.TCatchupCat[Index * 2].start).ToString("HH:mm") + " - " + System.Convert.ToDateTime(SingletonMono<IPTVInfinityCatchup>.Instance.TCatchupCat[Index * 2].end).ToString("HH:mm");
@@ -47,8 +46,7 @@ public class IPTVCatchupItems : InfinityBaseItem
         if (_index * 2 + 1 < total && SingletonMono<IPTVInfinityCatchup>.Instance.TCatchupCat.Count > 0)
         {
             byte[] data = System.Convert.FromBase64String(SingletonMono<IPTVInfinityCatchup>.Instance.TCatchupCat[Index * 2 + 1].title);
-            string plainText = System.Text.Encoding.UTF8.GetString(data);
-            title2.text = plainText.ToUpper();
+            title2.text = System.Text.Encoding.UTF8.GetString(data).ToUpper();
             time2.text = System.Convert.ToDateTime(SingletonMono<IPTVInfinityCatchup>.Instance.TCatchupCat[Index * 2 + 1].start).ToString("HH:mm") + " - " + System.Convert.ToDateTime(SingletonMono<IPTVInfinityCatchup>.Instance.TCatchupCat[Index * 2 + 1].end).ToString("HH:mm");
             item2.SetActive(true);
         }
@@ -81,14 +79,13 @@ public class IPTVCatchupItems : InfinityBaseItem
         TimeSpan span = Convert.ToDateTime(SingletonMono<IPTVInfinityCatchup>.Instance.TCatchupCat[Index * 2 + itemNo].end) - Convert.ToDateTime(SingletonMono<IPTVInfinityCatchup>.Instance.TCatchupCat[Index * 2 + itemNo].start);
         // The programme length in minutes goes into the URL. Fractional minutes print with a
         // decimal point, for example 90.5.
-        double catch_timing = span.TotalMinutes;
-        TimeSpan t = TimeSpan.FromMilliseconds((Convert.ToDateTime(SingletonMono<IPTVInfinityCatchup>.Instance.TCatchupCat[Index * 2 + itemNo].end) - Convert.ToDateTime(SingletonMono<IPTVInfinityCatchup>.Instance.TCatchupCat[Index * 2 + itemNo].start)).TotalMilliseconds);
+        double durationMinutes = span.TotalMinutes;
         // Only Hours, Minutes and Seconds are shown, so a span of 24 hours or more drops the days.
-        GameController.Instance.UIControllerInstance.MediaTotalTimeCat.text = string.Format("{0:D2}:{1:D2}:{2:D2}", t.Hours, t.Minutes, t.Seconds);
+        GameController.Instance.UIControllerInstance.MediaTotalTimeCat.text = string.Format("{0:D2}:{1:D2}:{2:D2}", span.Hours, span.Minutes, span.Seconds);
         // The start time uses the "yyyy-MM-dd:HH-mm" form, for example 2020-01-31:18-30; the
         // request becomes duration/start/streamid.
         string catchupTime = Convert.ToDateTime(SingletonMono<IPTVInfinityCatchup>.Instance.TCatchupCat[Index * 2 + itemNo].start).ToString("yyyy-MM-dd:HH-mm");
-        GameController.Instance.UMP_Other.Path = CreateVideoURL(catch_timing.ToString(System.Globalization.CultureInfo.InvariantCulture) + "/" + catchupTime + "/" + SingletonMono<IPTVInfinityCatchup>.Instance.streamid.ToString(), "timeshift");//Passing FULL STREAM_ID
+        GameController.Instance.UMP_Other.Path = CreateVideoURL(durationMinutes.ToString(System.Globalization.CultureInfo.InvariantCulture) + "/" + catchupTime + "/" + SingletonMono<IPTVInfinityCatchup>.Instance.streamid.ToString(), "timeshift");//Passing FULL STREAM_ID
         GameController.Instance.UMP_Other.Play();
         // Keeps the screen awake during playback.
         Screen.sleepTimeout = SleepTimeout.NeverSleep;

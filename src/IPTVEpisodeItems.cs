@@ -42,11 +42,11 @@ public class IPTVEpisodeItems : InfinityBaseItem
             // cover is then cached under its own URL like any other poster.
             if (SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4].info != null && !string.IsNullOrEmpty(SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4].info.movie_image))
             {
-                StartCoroutine(GetSprite_MoviePoster(SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4].info.movie_image, avatar1));
+                StartCoroutine(GetSprite(SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4].info.movie_image, avatar1));
             }
             else
             {
-                StartCoroutine(GetSprite_MoviePoster(GameController.Instance.currentAvailableChannel_Stream.cover, avatar1));
+                StartCoroutine(GetSprite(GameController.Instance.currentAvailableChannel_Stream.cover, avatar1));
             }
             item1.SetActive(true);
         }
@@ -60,11 +60,11 @@ public class IPTVEpisodeItems : InfinityBaseItem
             text2.text = SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 1].title.ToUpper();
             if (SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 1].info != null && !string.IsNullOrEmpty(SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 1].info.movie_image))
             {
-                StartCoroutine(GetSprite_MoviePoster(SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 1].info.movie_image, avatar2));
+                StartCoroutine(GetSprite(SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 1].info.movie_image, avatar2));
             }
             else
             {
-                StartCoroutine(GetSprite_MoviePoster(GameController.Instance.currentAvailableChannel_Stream.cover, avatar2));
+                StartCoroutine(GetSprite(GameController.Instance.currentAvailableChannel_Stream.cover, avatar2));
             }
             item2.SetActive(true);
         }
@@ -78,11 +78,11 @@ public class IPTVEpisodeItems : InfinityBaseItem
             text3.text = SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 2].title.ToUpper();
             if (SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 2].info != null && !string.IsNullOrEmpty(SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 2].info.movie_image))
             {
-                StartCoroutine(GetSprite_MoviePoster(SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 2].info.movie_image, avatar3));
+                StartCoroutine(GetSprite(SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 2].info.movie_image, avatar3));
             }
             else
             {
-                StartCoroutine(GetSprite_MoviePoster(GameController.Instance.currentAvailableChannel_Stream.cover, avatar3));
+                StartCoroutine(GetSprite(GameController.Instance.currentAvailableChannel_Stream.cover, avatar3));
             }
             item3.SetActive(true);
         }
@@ -96,11 +96,11 @@ public class IPTVEpisodeItems : InfinityBaseItem
             text4.text = SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 3].title.ToUpper();
             if (SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 3].info != null && !string.IsNullOrEmpty(SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 3].info.movie_image))
             {
-                StartCoroutine(GetSprite_MoviePoster(SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 3].info.movie_image, avatar4));
+                StartCoroutine(GetSprite(SingletonMono<IPTVInfinityEpisode>.Instance.Episode[Index * 4 + 3].info.movie_image, avatar4));
             }
             else
             {
-                StartCoroutine(GetSprite_MoviePoster(GameController.Instance.currentAvailableChannel_Stream.cover, avatar4));
+                StartCoroutine(GetSprite(GameController.Instance.currentAvailableChannel_Stream.cover, avatar4));
             }
             item4.SetActive(true);
         }
@@ -114,11 +114,11 @@ public class IPTVEpisodeItems : InfinityBaseItem
     /// Shows the default sprite at once, then loads from the disk cache or downloads and caches.
     /// The code matches the catch-up channel row.
     /// </summary>
-    IEnumerator GetSprite_MoviePoster(string url, Image movieimg)//Getting Sprite from server for Movies Posters.
+    IEnumerator GetSprite(string url, Image img)//Getting Sprite from server for Movies Posters.
     {
         // The sprite and texture made for this image's previous load are released first.
-        if (movieimg.sprite != null && movieimg.sprite != spriteDefault) { Destroy(movieimg.sprite.texture); Destroy(movieimg.sprite); }
-        movieimg.sprite = spriteDefault;
+        if (img.sprite != null && img.sprite != spriteDefault) { Destroy(img.sprite.texture); Destroy(img.sprite); }
+        img.sprite = spriteDefault;
         if (!IsImageCached(url))
         {
             WWW www = new WWW(url);
@@ -126,8 +126,8 @@ public class IPTVEpisodeItems : InfinityBaseItem
             if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
             {
                 Texture2D tex = www.texture;
-                movieimg.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-                movieimg.gameObject.SetActive(true);
+                img.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+                img.gameObject.SetActive(true);
                 StartCoroutine(SaveImageToCache(tex, url));
                 yield return new WaitForSeconds(0);
             }
@@ -138,25 +138,24 @@ public class IPTVEpisodeItems : InfinityBaseItem
         {
             // This must match ResolvePath, or the file checked for existence and the file read
             // will differ.
-            string filename1 = url.Replace("/", "");
-            filename1 = filename1.Replace(".", "");
-            filename1 = filename1.Replace(":", "");
-            filename1 = filename1.Replace("=", "");
-            filename1 = filename1.Replace("?", "");
-            filename1 = filename1 + ".png";
-            byte[] bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + filename1);
+            string fileName = url.Replace("/", "");
+            fileName = fileName.Replace(".", "");
+            fileName = fileName.Replace(":", "");
+            fileName = fileName.Replace("=", "");
+            fileName = fileName.Replace("?", "");
+            fileName = fileName + ".png";
+            byte[] bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + fileName);
             Texture2D texture = new Texture2D(50, 50);
             texture.LoadImage(bytes);
             texture.Apply();
-            movieimg.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            movieimg.gameObject.SetActive(true);
+            img.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            img.gameObject.SetActive(true);
         }
     }
 
     bool IsImageCached(string fileName)
     {
-        string filepath = ResolvePath(fileName);
-        if (!File.Exists(filepath))
+        if (!File.Exists(ResolvePath(fileName)))
         {
             return false;
         }

@@ -24,18 +24,12 @@ public class IPTVInfinityCatchup : SingletonMono<IPTVInfinityCatchup>
     }
 
     /// <summary>
-    /// Recomputes the row count from the list. The TryParse of Count cannot fail, so the fallback
-    /// of 100 is never reached.
+    /// Recomputes the row count from the list. Count is never negative, so the fallback of 100 is
+    /// never reached.
     /// </summary>
     public void Reload()
     {
-        string number = this.TCatchupCat.Count.ToString();
-        int num = 0;
-        bool result = int.TryParse(number, out num);
-        if (result == false)
-        {
-            num = 100;
-        }
+        int num = this.TCatchupCat.Count;
         if (num < 0)
         {
             num = 100;
@@ -50,9 +44,9 @@ public class IPTVInfinityCatchup : SingletonMono<IPTVInfinityCatchup>
             scroll.value = 1;
         // Always one row more than num/2. For example, 5 items give 3 rows, and 4 items give 3
         // rows with the last one empty.
-        int count = num / 2; // Items per row
-        count++;
-        verticleScroll.Setup(count);
+        int rows = num / 2; // Items per row
+        rows++;
+        verticleScroll.Setup(rows);
         // InternalReload is skipped when fewer than two items exist, even when there is one.
         if (num / 2 > 0)
         { // 2 items per a row.

@@ -24,13 +24,7 @@ public class IPTVInfinityCatchupCat : SingletonMono<IPTVInfinityCatchupCat>
 
     public void Reload()
     {
-        string number = this.TCatchupCat.Count.ToString();
-        int num = 0;
-        bool result = int.TryParse(number, out num);
-        if (result == false)
-        {
-            num = 100;
-        }
+        int num = this.TCatchupCat.Count;
         if (num < 0)
         {
             num = 100;
@@ -45,9 +39,9 @@ public class IPTVInfinityCatchupCat : SingletonMono<IPTVInfinityCatchupCat>
             scroll.value = 1;
         // Rows are num/5+1. For example, 12 channels give 3 rows, and 10 give 3 rows with the last
         // one empty.
-        int count = num / 5; // Items per row
-        count++;
-        verticleScroll.Setup(count);
+        int rows = num / 5; // Items per row
+        rows++;
+        verticleScroll.Setup(rows);
         // InternalReload runs only when at least five channels exist, so one to four channels skip
         // it.
         if (num / 5 > 0)

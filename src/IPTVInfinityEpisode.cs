@@ -24,13 +24,7 @@ public class IPTVInfinityEpisode : SingletonMono<IPTVInfinityEpisode>
 
     public void Reload()
     {
-        string number = this.Episode.Count.ToString();
-        int num = 0;
-        bool result = int.TryParse(number, out num);
-        if (result == false)
-        {
-            num = 100;
-        }
+        int num = this.Episode.Count;
         if (num < 0)
         {
             num = 100;
@@ -45,9 +39,9 @@ public class IPTVInfinityEpisode : SingletonMono<IPTVInfinityEpisode>
             scroll.value = 1;
         // Rows are num/4+1. For example, 9 episodes give 3 rows, and 8 give 3 rows with the last
         // one empty.
-        int count = num / 4; // Items per row
-        count++;
-        verticleScroll.Setup(count);
+        int rows = num / 4; // Items per row
+        rows++;
+        verticleScroll.Setup(rows);
         // InternalReload runs only when there are at least four episodes.
         if (num / 4 > 0)
         { // 4 items per a row.

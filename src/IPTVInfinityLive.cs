@@ -24,13 +24,7 @@ public class IPTVInfinityLive : SingletonMono<IPTVInfinityLive>
 
     public void Reload()
     {
-        string number = this.TLive.Count.ToString();
-        int num = 0;
-        bool result = int.TryParse(number, out num);
-        if (result == false)
-        {
-            num = 100;
-        }
+        int num = this.TLive.Count;
         if (num < 0)
         {
             num = 100;
@@ -45,9 +39,9 @@ public class IPTVInfinityLive : SingletonMono<IPTVInfinityLive>
             scroll.value = 1;
 
         // There is always one row more than channels. For example, 7 channels give 8 rows.
-        int count = num;
-        count++;
-        verticleScroll.Setup(count);
+        int rows = num;
+        rows++;
+        verticleScroll.Setup(rows);
         // Zero channels still give one row, but InternalReload is skipped.
         if (num > 0)
         {

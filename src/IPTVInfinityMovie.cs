@@ -31,13 +31,8 @@ public class IPTVInfinityMovie : SingletonMono<IPTVInfinityMovie>
     /// </summary>
     public void Reload()
     {
-        // The count goes through a string and back. Parsing its own ToString always succeeds and a
-        // Count is never negative, so the 100 fallbacks below are not reached.
-        string total = MoviesChannel.Count.ToString();
-        int count = 0;
-        bool parsed = int.TryParse(total, out count);
-        if (!parsed)
-            count = 100;
+        // Count is never negative, so the 100 fallback below is not reached.
+        int count = MoviesChannel.Count;
         if (count < 0)
             count = 100;
         totalItem = count;
@@ -57,9 +52,9 @@ public class IPTVInfinityMovie : SingletonMono<IPTVInfinityMovie>
 
         // One extra row is added for a partial last row. For example, 10 movies give 10/4+1 = 3
         // rows, and 8 movies also give 3, the last one empty.
-        int m = count / 4;
-        m++;
-        verticleScroll.Setup(m);
+        int rows = count / 4;
+        rows++;
+        verticleScroll.Setup(rows);
         // InternalReload runs only when there are at least four items. A list of fewer than four
         // gets Setup alone.
         if (count / 4 > 0)

@@ -31,13 +31,8 @@ public class IPTVInfinitySeries : SingletonMono<IPTVInfinitySeries>
     /// </summary>
     public void Reload()
     {
-        // Parsing the count's own string always succeeds and Count is never negative. The fallback
-        // value of 100 is therefore not reached.
-        string total = TSeries.Count.ToString();
-        int count = 0;
-        bool parsed = int.TryParse(total, out count);
-        if (!parsed)
-            count = 100;
+        // Count is never negative, so the 100 fallback below is not reached.
+        int count = TSeries.Count;
         if (count < 0)
             count = 100;
         totalItem = count;
@@ -56,9 +51,9 @@ public class IPTVInfinitySeries : SingletonMono<IPTVInfinitySeries>
         }
 
         // Rows are count/4 plus one. For example, 5 series give 2 rows and 4 series also give 2.
-        int m = count / 4;
-        m++;
-        verticleScroll.Setup(m);
+        int rows = count / 4;
+        rows++;
+        verticleScroll.Setup(rows);
         if (count / 4 > 0)
         {
             verticleScroll.InternalReload();

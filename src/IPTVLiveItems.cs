@@ -56,7 +56,7 @@ public class IPTVLiveItems : InfinityBaseItem
                 if (!string.IsNullOrEmpty(IPTVInfinityLive.Instance.TLive[Index].stream_icon))
                 {
 
-                    StartCoroutine(GetSprite_MoviePoster(IPTVInfinityLive.Instance.TLive[Index].stream_icon, avatar1));
+                    StartCoroutine(GetSprite(IPTVInfinityLive.Instance.TLive[Index].stream_icon, avatar1));
                 }
                 else
                 {
@@ -80,16 +80,16 @@ public class IPTVLiveItems : InfinityBaseItem
 
 
     /// <summary>
-    /// Loads a poster into movieimg, using the file cache under persistentDataPath when a file for
+    /// Loads a poster into img, using the file cache under persistentDataPath when a file for
     /// this url exists, and the network otherwise.
     /// </summary>
-    IEnumerator GetSprite_MoviePoster(string url, Image movieimg)
+    IEnumerator GetSprite(string url, Image img)
     {
         // The sprite and texture made for this image's previous load are released first.
-        if (movieimg.sprite != null && movieimg.sprite != spriteDefault) { Destroy(movieimg.sprite.texture); Destroy(movieimg.sprite); }
+        if (img.sprite != null && img.sprite != spriteDefault) { Destroy(img.sprite.texture); Destroy(img.sprite); }
         // Shows the default sprite straight away, so a reused row never keeps the previous item's
         // poster while this one loads.
-        movieimg.sprite = spriteDefault;
+        img.sprite = spriteDefault;
         if (!IsImageCached(url))
         {
 
@@ -100,8 +100,8 @@ public class IPTVLiveItems : InfinityBaseItem
             if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
             {
                 Texture2D tex = www.texture;
-                movieimg.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-                movieimg.gameObject.SetActive(true);
+                img.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+                img.gameObject.SetActive(true);
 
                 // Downloaded posters are written to the cache so the next load of the same url
                 // reads from disk.
@@ -113,20 +113,20 @@ public class IPTVLiveItems : InfinityBaseItem
         }
         else
         {
-            string regulaName = url.Replace("/", "");
-            regulaName = regulaName.Replace(".", "");
-            regulaName = regulaName.Replace(":", "");
-            regulaName = regulaName.Replace("=", "");
-            regulaName = regulaName.Replace("?", "");
-            regulaName += ".png";
-            var bytes = File.ReadAllBytes(Application.persistentDataPath+"/"+ regulaName);
+            string fileName = url.Replace("/", "");
+            fileName = fileName.Replace(".", "");
+            fileName = fileName.Replace(":", "");
+            fileName = fileName.Replace("=", "");
+            fileName = fileName.Replace("?", "");
+            fileName += ".png";
+            var bytes = File.ReadAllBytes(Application.persistentDataPath+"/"+ fileName);
             // The 50x50 size is only a starting size. LoadImage resizes the texture to the decoded
             // image.
             var texture = new Texture2D(50, 50);
             texture.LoadImage(bytes);
             texture.Apply();
-            movieimg.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            movieimg.gameObject.SetActive(true);
+            img.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            img.gameObject.SetActive(true);
         }
 
     }
@@ -186,32 +186,32 @@ public class IPTVLiveItems : InfinityBaseItem
     /// </summary>
     IEnumerator SetVid(int itemNo)
     {
-            AvailableChannel availableChannels = IPTVInfinityLive.Instance.TLive[Index + itemNo];
-            GameController.Instance.currentAvailableChannel = availableChannels;
+            AvailableChannel channel = IPTVInfinityLive.Instance.TLive[Index + itemNo];
+            GameController.Instance.currentAvailableChannel = channel;
             // channelIndex is the position in the current category's list, which can differ from
             // this grid's index.
-            GameController.Instance.channelIndex = GameController.Instance.CurrentCategories.availableChannel.IndexOf(availableChannels);        
+            GameController.Instance.channelIndex = GameController.Instance.CurrentCategories.availableChannel.IndexOf(channel);        
                 if (GameController.Instance.intMultiScreen == 0)
                 {
-                    GameController.Instance.CheckFavLive(availableChannels.stream_id);
+                    GameController.Instance.CheckFavLive(channel.stream_id);
                     PlayerPrefs.SetInt("ScreenNo", 0);
 
                     GameController.Instance.liveTvLoader.SetActive(true);
                     GameController.Instance.liveTvError.gameObject.SetActive(false);
                     if (GameController.Instance.isArabic)
                     {
-                        GameController.Instance.liveTvChannelName.text = ArabicFixer.Fix(availableChannels.name,false,false);
-                        GameController.Instance.ChannelNamePanel.text = ArabicFixer.Fix(availableChannels.name, false, false);
+                        GameController.Instance.liveTvChannelName.text = ArabicFixer.Fix(channel.name,false,false);
+                        GameController.Instance.ChannelNamePanel.text = ArabicFixer.Fix(channel.name, false, false);
                     }
                     else
                     {
-                        GameController.Instance.liveTvChannelName.text = availableChannels.name;
-                        GameController.Instance.ChannelNamePanel.text = availableChannels.name;
+                        GameController.Instance.liveTvChannelName.text = channel.name;
+                        GameController.Instance.ChannelNamePanel.text = channel.name;
                     }
-                    GameController.Instance.UMP_Live.Path = CreateLiveVideoURL(availableChannels.stream_id + "", "live");
+                    GameController.Instance.UMP_Live.Path = CreateLiveVideoURL(channel.stream_id + "", "live");
                     GameController.Instance.UMP_Live.Play();
 
-                    GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(availableChannels);
+                    GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(channel);
                     // Resets the live player's counter for the new stream.
                     GameController.Instance.UMP_Live.intCounter = 0;
             }
@@ -228,20 +228,20 @@ public class IPTVLiveItems : InfinityBaseItem
             // one digit for each pane handled.
             PlayerPrefs.SetInt("ScreenNo", 1);
             GameController.Instance.strScreenNo = GameController.Instance.strScreenNo + "1" ;
-            AvailableChannel availableChannelsT;
+            AvailableChannel paneChannel;
 
             // An empty pane takes the picked channel. Its index in available_channels_LiveStream
             // is stored as a string in PlayerPrefs.
             if (string.IsNullOrEmpty(PlayerPrefs.GetString("MSPath1")))
                 {
-                    availableChannelsT = availableChannels;
-                    PlayerPrefs.SetString("MSPath1", GameController.Instance.CurrentUserChannels.available_channels_LiveStream.IndexOf(availableChannels) + "");
+                    paneChannel = channel;
+                    PlayerPrefs.SetString("MSPath1", GameController.Instance.CurrentUserChannels.available_channels_LiveStream.IndexOf(channel) + "");
                 }
                 else
                 {
                     // A filled pane replays the channel it already holds, looked up by the stored
                     // index, not the channel that was just picked.
-                    availableChannelsT = GameController.Instance.CurrentUserChannels.available_channels_LiveStream[int.Parse(PlayerPrefs.GetString("MSPath1"))]; ;
+                    paneChannel = GameController.Instance.CurrentUserChannels.available_channels_LiveStream[int.Parse(PlayerPrefs.GetString("MSPath1"))];
                 }
 
 
@@ -249,15 +249,15 @@ public class IPTVLiveItems : InfinityBaseItem
                 GameController.Instance.MSErrorText1.SetActive(false);
                 if (GameController.Instance.isArabic)
                 {
-                    GameController.Instance.MSChannelName1.text = ArabicFixer.Fix(availableChannelsT.name,false,false);
+                    GameController.Instance.MSChannelName1.text = ArabicFixer.Fix(paneChannel.name,false,false);
                 }
                 else
                 {
-                    GameController.Instance.MSChannelName1.text = availableChannelsT.name;
+                    GameController.Instance.MSChannelName1.text = paneChannel.name;
                 }
-                GameController.Instance.UMP_MultiScreen1.Path = CreateLiveVideoURL(availableChannelsT.stream_id + "", "live");
+                GameController.Instance.UMP_MultiScreen1.Path = CreateLiveVideoURL(paneChannel.stream_id + "", "live");
                 GameController.Instance.UMP_MultiScreen1.Play();
-                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(availableChannelsT);
+                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(paneChannel);
 
                 GameController.Instance.UMP_MultiScreen1.MS1intCounter = 0;
                 GameController.Instance.MSFullScreen1.SetActive(true);
@@ -266,28 +266,28 @@ public class IPTVLiveItems : InfinityBaseItem
             {
             PlayerPrefs.SetInt("ScreenNo", 2);
             GameController.Instance.strScreenNo = GameController.Instance.strScreenNo + "2";
-            AvailableChannel availableChannelsT;
+            AvailableChannel paneChannel;
             // Pane 2 follows the same rule: store the pick if the pane is empty, otherwise replay
             // the stored channel.
             if (string.IsNullOrEmpty(PlayerPrefs.GetString("MSPath2")))
                 {
-                    availableChannelsT = availableChannels;
-                    PlayerPrefs.SetString("MSPath2", GameController.Instance.CurrentUserChannels.available_channels_LiveStream.IndexOf(availableChannels) + "");
+                    paneChannel = channel;
+                    PlayerPrefs.SetString("MSPath2", GameController.Instance.CurrentUserChannels.available_channels_LiveStream.IndexOf(channel) + "");
                 }
                 else
                 {
-                    availableChannelsT = GameController.Instance.CurrentUserChannels.available_channels_LiveStream[int.Parse(PlayerPrefs.GetString("MSPath2"))]; ;
+                    paneChannel = GameController.Instance.CurrentUserChannels.available_channels_LiveStream[int.Parse(PlayerPrefs.GetString("MSPath2"))];
                 }
 
 
 
                 GameController.Instance.MSProgressBar2.SetActive(true);
                 GameController.Instance.MSErrorText2.SetActive(false);
-                GameController.Instance.MSChannelName2.text = GameController.Instance.isArabic ? ArabicFixer.Fix(availableChannelsT.name, false, false) : availableChannelsT.name;
+                GameController.Instance.MSChannelName2.text = GameController.Instance.isArabic ? ArabicFixer.Fix(paneChannel.name, false, false) : paneChannel.name;
 
-                GameController.Instance.UMP_MultiScreen2.Path = CreateLiveVideoURL(availableChannelsT.stream_id + "", "live");
+                GameController.Instance.UMP_MultiScreen2.Path = CreateLiveVideoURL(paneChannel.stream_id + "", "live");
                 GameController.Instance.UMP_MultiScreen2.Play();
-                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(availableChannelsT);
+                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(paneChannel);
                 GameController.Instance.UMP_MultiScreen2.MS2intCounter = 0;
                 GameController.Instance.MSFullScreen2.SetActive(true);
             }
@@ -295,25 +295,25 @@ public class IPTVLiveItems : InfinityBaseItem
             {
             PlayerPrefs.SetInt("ScreenNo", 3);
             GameController.Instance.strScreenNo = GameController.Instance.strScreenNo + "3";
-            AvailableChannel availableChannelsT;
+            AvailableChannel paneChannel;
                 // Pane 3 uses the same store-or-replay rule with MSPath3.
                 if (string.IsNullOrEmpty(PlayerPrefs.GetString("MSPath3")))
                 {
-                    availableChannelsT = availableChannels;
-                    PlayerPrefs.SetString("MSPath3", GameController.Instance.CurrentUserChannels.available_channels_LiveStream.IndexOf(availableChannels) + "");
+                    paneChannel = channel;
+                    PlayerPrefs.SetString("MSPath3", GameController.Instance.CurrentUserChannels.available_channels_LiveStream.IndexOf(channel) + "");
                 }
                 else
                 {
-                    availableChannelsT = GameController.Instance.CurrentUserChannels.available_channels_LiveStream[int.Parse(PlayerPrefs.GetString("MSPath3"))]; ;
+                    paneChannel = GameController.Instance.CurrentUserChannels.available_channels_LiveStream[int.Parse(PlayerPrefs.GetString("MSPath3"))];
                 }
 
                 GameController.Instance.MSProgressBar3.SetActive(true);
                 GameController.Instance.MSErrorText3.SetActive(false);
-                GameController.Instance.MSChannelName3.text = GameController.Instance.isArabic ? ArabicFixer.Fix(availableChannelsT.name, false, false) : availableChannelsT.name;
+                GameController.Instance.MSChannelName3.text = GameController.Instance.isArabic ? ArabicFixer.Fix(paneChannel.name, false, false) : paneChannel.name;
 
-                GameController.Instance.UMP_MultiScreen3.Path = CreateLiveVideoURL(availableChannelsT.stream_id + "", "live");
+                GameController.Instance.UMP_MultiScreen3.Path = CreateLiveVideoURL(paneChannel.stream_id + "", "live");
                 GameController.Instance.UMP_MultiScreen3.Play();
-                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(availableChannelsT);
+                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(paneChannel);
                 GameController.Instance.UMP_MultiScreen3.MS3intCounter = 0;
                 GameController.Instance.MSFullScreen3.SetActive(true);
             }
@@ -321,25 +321,25 @@ public class IPTVLiveItems : InfinityBaseItem
             {
             PlayerPrefs.SetInt("ScreenNo", 4);
             GameController.Instance.strScreenNo = GameController.Instance.strScreenNo + "4";
-            AvailableChannel availableChannelsT;
+            AvailableChannel paneChannel;
             // Pane 4 uses the same store-or-replay rule with MSPath4.
             if (string.IsNullOrEmpty(PlayerPrefs.GetString("MSPath4")))
                 {
-                    availableChannelsT = availableChannels;
-                    PlayerPrefs.SetString("MSPath4", GameController.Instance.CurrentUserChannels.available_channels_LiveStream.IndexOf(availableChannels) + "");
+                    paneChannel = channel;
+                    PlayerPrefs.SetString("MSPath4", GameController.Instance.CurrentUserChannels.available_channels_LiveStream.IndexOf(channel) + "");
                 }
                 else
                 {
-                    availableChannelsT = GameController.Instance.CurrentUserChannels.available_channels_LiveStream[int.Parse(PlayerPrefs.GetString("MSPath4"))]; ;
+                    paneChannel = GameController.Instance.CurrentUserChannels.available_channels_LiveStream[int.Parse(PlayerPrefs.GetString("MSPath4"))];
                 }
 
                 GameController.Instance.MSProgressBar4.SetActive(true);
                 GameController.Instance.MSErrorText4.SetActive(false);
-                GameController.Instance.MSChannelName4.text = GameController.Instance.isArabic ? ArabicFixer.Fix(availableChannelsT.name, false, false) : availableChannelsT.name;
+                GameController.Instance.MSChannelName4.text = GameController.Instance.isArabic ? ArabicFixer.Fix(paneChannel.name, false, false) : paneChannel.name;
 
-                GameController.Instance.UMP_MultiScreen4.Path = CreateLiveVideoURL(availableChannelsT.stream_id + "", "live");
+                GameController.Instance.UMP_MultiScreen4.Path = CreateLiveVideoURL(paneChannel.stream_id + "", "live");
                 GameController.Instance.UMP_MultiScreen4.Play();
-                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(availableChannelsT);
+                GameController.Instance.GetComponent<VideoPanelChannel>().StartEpgProcess(paneChannel);
                 GameController.Instance.UMP_MultiScreen4.MS4intCounter = 0;
                 GameController.Instance.MSFullScreen4.SetActive(true);
             }

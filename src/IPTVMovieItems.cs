@@ -63,7 +63,7 @@ public class IPTVMovieItems : InfinityBaseItem
                 if (!string.IsNullOrEmpty(IPTVInfinityMovie.Instance.MoviesChannel[Index * 4].stream_icon))
                 {
 
-                    StartCoroutine(GetSprite_MoviePoster(IPTVInfinityMovie.Instance.MoviesChannel[Index * 4].stream_icon, avatar1));
+                    StartCoroutine(GetSprite(IPTVInfinityMovie.Instance.MoviesChannel[Index * 4].stream_icon, avatar1));
                 }
                 else
                 {
@@ -99,7 +99,7 @@ public class IPTVMovieItems : InfinityBaseItem
                 if (!string.IsNullOrEmpty(IPTVInfinityMovie.Instance.MoviesChannel[(Index * 4) + 1].stream_icon))
                 {
 
-                    StartCoroutine(GetSprite_MoviePoster(IPTVInfinityMovie.Instance.MoviesChannel[(Index * 4) + 1].stream_icon, avatar2));
+                    StartCoroutine(GetSprite(IPTVInfinityMovie.Instance.MoviesChannel[(Index * 4) + 1].stream_icon, avatar2));
                 }
                 else
                 {
@@ -135,7 +135,7 @@ public class IPTVMovieItems : InfinityBaseItem
                 if (!string.IsNullOrEmpty(IPTVInfinityMovie.Instance.MoviesChannel[(Index * 4) + 2].stream_icon))
                 {
 
-                    StartCoroutine(GetSprite_MoviePoster(IPTVInfinityMovie.Instance.MoviesChannel[(Index * 4) + 2].stream_icon, avatar3));
+                    StartCoroutine(GetSprite(IPTVInfinityMovie.Instance.MoviesChannel[(Index * 4) + 2].stream_icon, avatar3));
                 }
                 else
                 {
@@ -171,7 +171,7 @@ public class IPTVMovieItems : InfinityBaseItem
                 if (!string.IsNullOrEmpty(IPTVInfinityMovie.Instance.MoviesChannel[(Index * 4) + 3].stream_icon))
                 {
 
-                    StartCoroutine(GetSprite_MoviePoster(IPTVInfinityMovie.Instance.MoviesChannel[(Index * 4) + 3].stream_icon, avatar4));
+                    StartCoroutine(GetSprite(IPTVInfinityMovie.Instance.MoviesChannel[(Index * 4) + 3].stream_icon, avatar4));
                 }
                 else
                 {
@@ -194,11 +194,11 @@ public class IPTVMovieItems : InfinityBaseItem
     /// Uses the disk cache when a file for this url exists, and downloads otherwise. The default
     /// sprite is shown first.
     /// </summary>
-    IEnumerator GetSprite_MoviePoster(string url, Image movieimg)
+    IEnumerator GetSprite(string url, Image img)
     {
         // The sprite and texture made for this image's previous load are released first.
-        if (movieimg.sprite != null && movieimg.sprite != spriteDefault) { Destroy(movieimg.sprite.texture); Destroy(movieimg.sprite); }
-        movieimg.sprite = spriteDefault;
+        if (img.sprite != null && img.sprite != spriteDefault) { Destroy(img.sprite.texture); Destroy(img.sprite); }
+        img.sprite = spriteDefault;
         if (!IsImageCached(url))
         {
 
@@ -207,8 +207,8 @@ public class IPTVMovieItems : InfinityBaseItem
             if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
             {
                 Texture2D tex = www.texture;
-                movieimg.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
-                movieimg.gameObject.SetActive(true);
+                img.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0));
+                img.gameObject.SetActive(true);
 
                 StartCoroutine(SaveImageToCache(tex, url));
                 yield return new WaitForSeconds(0.0f);
@@ -219,18 +219,18 @@ public class IPTVMovieItems : InfinityBaseItem
         else
         {
             // This name must match ResolvePath's, or cached posters would not be read back.
-            string regulaName = url.Replace("/", "");
-            regulaName = regulaName.Replace(".", "");
-            regulaName = regulaName.Replace(":", "");
-            regulaName = regulaName.Replace("=", "");
-            regulaName = regulaName.Replace("?", "");
-            regulaName += ".png";
-            var bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + regulaName);
+            string fileName = url.Replace("/", "");
+            fileName = fileName.Replace(".", "");
+            fileName = fileName.Replace(":", "");
+            fileName = fileName.Replace("=", "");
+            fileName = fileName.Replace("?", "");
+            fileName += ".png";
+            var bytes = File.ReadAllBytes(Application.persistentDataPath + "/" + fileName);
             var texture = new Texture2D(50, 50);
             texture.LoadImage(bytes);
             texture.Apply();
-            movieimg.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
-            movieimg.gameObject.SetActive(true);
+            img.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0));
+            img.gameObject.SetActive(true);
         }
 
     }
@@ -337,11 +337,11 @@ public class IPTVMovieItems : InfinityBaseItem
         // does not stop this coroutine itself.
         StopAllCoroutines();
         GameController.Instance.blnShowMovieInfo = true;
-        AvailableChannel availableChannels = IPTVInfinityMovie.Instance.MoviesChannel[(Index * 4)+ itemNo];
+        AvailableChannel channel = IPTVInfinityMovie.Instance.MoviesChannel[(Index * 4)+ itemNo];
         // MovieIndex is the position in the current category's list, not in this grid.
-        GameController.Instance.MovieIndex = GameController.Instance.CurrentCategories.availableChannel.IndexOf(availableChannels);
-        GameController.Instance.currentAvailableChannel = availableChannels;
-        GameController.Instance.APIhandlerInstance.Movie_Info(availableChannels.stream_id + "");
+        GameController.Instance.MovieIndex = GameController.Instance.CurrentCategories.availableChannel.IndexOf(channel);
+        GameController.Instance.currentAvailableChannel = channel;
+        GameController.Instance.APIhandlerInstance.Movie_Info(channel.stream_id + "");
         yield return new WaitForSeconds(0.0f);
 
     }

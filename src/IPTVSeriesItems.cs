@@ -46,7 +46,7 @@ public class IPTVSeriesItems : InfinityBaseItem
                 this.text1.text = SingletonMono<IPTVInfinitySeries>.Instance.TSeries[base.Index * 4].name.ToUpper();
 
             if (!string.IsNullOrEmpty(SingletonMono<IPTVInfinitySeries>.Instance.TSeries[base.Index * 4].cover))
-                base.StartCoroutine(this.GetSprite_MoviePoster(SingletonMono<IPTVInfinitySeries>.Instance.TSeries[base.Index * 4].cover, this.avatar1));
+                base.StartCoroutine(this.GetSprite(SingletonMono<IPTVInfinitySeries>.Instance.TSeries[base.Index * 4].cover, this.avatar1));
             else
                 this.avatar1.sprite = this.spriteDefault;
 
@@ -63,7 +63,7 @@ public class IPTVSeriesItems : InfinityBaseItem
                 this.text2.text = SingletonMono<IPTVInfinitySeries>.Instance.TSeries[(base.Index * 4) + 1].name.ToUpper();
 
             if (!string.IsNullOrEmpty(SingletonMono<IPTVInfinitySeries>.Instance.TSeries[(base.Index * 4) + 1].cover))
-                base.StartCoroutine(this.GetSprite_MoviePoster(SingletonMono<IPTVInfinitySeries>.Instance.TSeries[(base.Index * 4) + 1].cover, this.avatar2));
+                base.StartCoroutine(this.GetSprite(SingletonMono<IPTVInfinitySeries>.Instance.TSeries[(base.Index * 4) + 1].cover, this.avatar2));
             else
                 this.avatar2.sprite = this.spriteDefault;
 
@@ -80,7 +80,7 @@ public class IPTVSeriesItems : InfinityBaseItem
                 this.text3.text = SingletonMono<IPTVInfinitySeries>.Instance.TSeries[(base.Index * 4) + 2].name.ToUpper();
 
             if (!string.IsNullOrEmpty(SingletonMono<IPTVInfinitySeries>.Instance.TSeries[(base.Index * 4) + 2].cover))
-                base.StartCoroutine(this.GetSprite_MoviePoster(SingletonMono<IPTVInfinitySeries>.Instance.TSeries[(base.Index * 4) + 2].cover, this.avatar3));
+                base.StartCoroutine(this.GetSprite(SingletonMono<IPTVInfinitySeries>.Instance.TSeries[(base.Index * 4) + 2].cover, this.avatar3));
             else
                 this.avatar3.sprite = this.spriteDefault;
             this.item3.SetActive(true);
@@ -95,7 +95,7 @@ public class IPTVSeriesItems : InfinityBaseItem
             else
                 this.text4.text = SingletonMono<IPTVInfinitySeries>.Instance.TSeries[(base.Index * 4) + 3].name.ToUpper();
             if (!string.IsNullOrEmpty(SingletonMono<IPTVInfinitySeries>.Instance.TSeries[(base.Index * 4) + 3].cover))
-                base.StartCoroutine(this.GetSprite_MoviePoster(SingletonMono<IPTVInfinitySeries>.Instance.TSeries[(base.Index * 4) + 3].cover, this.avatar4));
+                base.StartCoroutine(this.GetSprite(SingletonMono<IPTVInfinitySeries>.Instance.TSeries[(base.Index * 4) + 3].cover, this.avatar4));
             else
                 this.avatar4.sprite = this.spriteDefault;
             this.item4.SetActive(true);
@@ -104,12 +104,12 @@ public class IPTVSeriesItems : InfinityBaseItem
             this.item4.SetActive(false);
     }
 
-    private IEnumerator GetSprite_MoviePoster(string url, Image movieimg)
+    private IEnumerator GetSprite(string url, Image img)
     {
         // The sprite and texture made for this image's previous load are released first.
-        if (movieimg.sprite != null && movieimg.sprite != this.spriteDefault) { Destroy(movieimg.sprite.texture); Destroy(movieimg.sprite); }
+        if (img.sprite != null && img.sprite != this.spriteDefault) { Destroy(img.sprite.texture); Destroy(img.sprite); }
         // The default sprite shows while the cover loads and stays if the download fails.
-        movieimg.sprite = this.spriteDefault;
+        img.sprite = this.spriteDefault;
         if (!this.IsImageCached(url))
         {
             WWW www = new WWW(url);
@@ -119,8 +119,8 @@ public class IPTVSeriesItems : InfinityBaseItem
             if (string.IsNullOrEmpty(www.error) && !string.IsNullOrEmpty(www.text))
             {
                 Texture2D tex = www.texture;
-                movieimg.sprite = Sprite.Create(tex, new Rect(0f, 0f, (float) tex.width, (float) tex.height), new Vector2(0f, 0f));
-                movieimg.gameObject.SetActive(true);
+                img.sprite = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0f, 0f));
+                img.gameObject.SetActive(true);
                 // Caches the downloaded texture as PNG so later reloads of the same URL read from
                 // disk instead of the network.
                 base.StartCoroutine(this.SaveImageToCache(tex, url));
@@ -146,8 +146,8 @@ public class IPTVSeriesItems : InfinityBaseItem
             Texture2D texture = new Texture2D(50, 50);
             texture.LoadImage(image);
             texture.Apply();
-            movieimg.sprite = Sprite.Create(texture, new Rect(0f, 0f, (float) texture.width, (float) texture.height), new Vector2(0f, 0f));
-            movieimg.gameObject.SetActive(true);
+            img.sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0f, 0f));
+            img.gameObject.SetActive(true);
         }
     }
 

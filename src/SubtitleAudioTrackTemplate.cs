@@ -16,34 +16,34 @@ public class SubtitleAudioTrackTemplate : MonoBehaviour
 		/// <param name="strValue">String value.</param>
 		/// <param name="intId">Int identifier.</param>
 		/// <param name="strType">String type.</param>
-		public void Init (string strValue, int intId, string strType, bool islive)
+		public void Init (string strValue, int intId, string strType, bool isLive)
 		{
 				TrackName.text = strValue;
 				// A listener is added on every Init call, so a reused row would fire once per
 				// call; switching the toggle off sets no track.
 				GetComponent<Toggle> ().onValueChanged.AddListener (delegate (bool isOn) {
-						if (isOn) SetSubtitle (intId, strType, islive);
+						if (isOn) SetTrack (intId, strType, isLive);
 				});
 
 		}
 
 		/// <summary>
-		/// Sets the subtitle.
+		/// Sets the subtitle or audio track.
 		/// </summary>
 		/// <param name="intId">Int identifier.</param>
 		/// <param name="strType">String type.</param>
-		private void SetSubtitle (int intId, string strType, bool islive)
+		private void SetTrack (int intId, string strType, bool isLive)
 		{
 				// Any type other than "SUB" is treated as an audio track. intId must be a valid
 				// index into the chosen player's track list.
 				if (strType == "SUB") {
-						if (islive) {
+						if (isLive) {
 								GameController.Instance.UMP_Live.SpuTrack = GameController.Instance.UMP_Live.SpuTracks [intId];
 						} else {
 								GameController.Instance.UMP_Other.SpuTrack = GameController.Instance.UMP_Other.SpuTracks [intId];
 						}
 				} else {
-						if (islive) {
+						if (isLive) {
 								GameController.Instance.UMP_Live.AudioTrack = GameController.Instance.UMP_Live.AudioTracks [intId];
 						} else {
 								GameController.Instance.UMP_Other.AudioTrack = GameController.Instance.UMP_Other.AudioTracks [intId];
